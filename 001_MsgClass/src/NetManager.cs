@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BinaryUtils;
 using MsgClass;
 using UnityEngine;
 using UnityEngine.SceneManagement;

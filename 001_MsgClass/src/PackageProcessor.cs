@@ -1,7 +1,6 @@
 using MsgClass;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using BinaryUtils;
 
 /// <summary>
 /// Runs queued network callbacks from Update, so every handler runs on Unity's main thread.

@@ -1,0 +1,5 @@
+
+/// <summary>
+/// Error handler slot of SocketClientProxy.
+/// </summary>
+public delegate void SessionError(SessionData sd);

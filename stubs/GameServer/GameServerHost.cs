@@ -1,0 +1,102 @@
+// Stand-in for the game's server: a TCP listener on 127.0.0.1 that keeps its players in memory
+// and answers each request through the handler registered for its cmd. Handlers run one at a
+// time under a single lock.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace GameServer
+{
+    public partial class GameServerHost : IDisposable
+    {
+        public delegate void Handler(ClientSession session, int seq, byte[] body);
+
+        readonly object _gate = new object();
+        readonly Dictionary<int, Handler> _handlers = new Dictionary<int, Handler>();
+        readonly List<ClientSession> _sessions = new List<ClientSession>();
+        readonly Dictionary<int, PlayerState> _players = new Dictionary<int, PlayerState>();
+        TcpListener _listener;
+
+        public GameServerHost()
+        {
+            RegisterLogin();
+        }
+
+        public int Port { get; private set; }
+
+        public void Start(int port)
+        {
+            _listener = new TcpListener(IPAddress.Loopback, port);
+            _listener.Start();
+            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
+            var thread = new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer.Accept" };
+            thread.Start();
+        }
+
+        public void Stop()
+        {
+            _listener?.Stop();
+            foreach (ClientSession session in Sessions()) session.Close();
+        }
+
+        public void Dispose() { Stop(); }
+
+        void AcceptLoop()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = _listener.AcceptTcpClient();
+                }
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                    return;
+                }
+                var session = new ClientSession(this, client);
+                lock (_gate) _sessions.Add(session);
+                new Thread(session.Run) { IsBackground = true, Name = "GameServer.Client" }.Start();
+            }
+        }
+
+        ClientSession[] Sessions()
+        {
+            lock (_gate) return _sessions.ToArray();
+        }
+
+        internal void Forget(ClientSession session)
+        {
+            lock (_gate) _sessions.Remove(session);
+        }
+
+        void On(CToSEventCode cmd, Handler handler) { _handlers[(int)cmd] = handler; }
+
+        internal void Dispatch(ClientSession session, int cmd, int seq, byte[] body)
+        {
+            lock (_gate)
+            {
+                if (_handlers.TryGetValue(cmd, out Handler handler)) handler(session, seq, body);
+                else Console.WriteLine("game server stand-in: no handler for cmd " + cmd);
+            }
+        }
+
+        /// <summary>The player kept under this id; a new one starts with an empty name and progress 0.</summary>
+        public PlayerState GetPlayer(int playerID)
+        {
+            lock (_gate)
+            {
+                if (!_players.TryGetValue(playerID, out PlayerState player))
+                {
+                    player = new PlayerState { PlayerID = playerID, Name = "" };
+                    _players.Add(playerID, player);
+                }
+                return player;
+            }
+        }
+
+        public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.Time: engine time advanced by FramePump.Tick.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; internal set; }
+
+        public static float deltaTime { get; internal set; }
+
+        public static float unscaledDeltaTime { get; internal set; }
+
+        public static float timeScale { get; set; } = 1f;
+
+        public static float fixedTime { get; internal set; }
+
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+
+        public static float realtimeSinceStartup { get; internal set; }
+
+        public static int frameCount { get; internal set; }
+    }
+}
