@@ -37,6 +37,7 @@ namespace GameServer
 
         public void Stop()
         {
+            StopWeb();
             _listener?.Stop();
             foreach (ClientSession session in Sessions()) session.Close();
         }
