@@ -2,7 +2,7 @@
 /// <summary>
 /// Command ids of the answers and pushes the server sends. An answer carries its request's number
 /// (see CToSEventCode); names for the same message share one number; a push that answers no
-/// request has a number of its own.
+/// request has a number of its own in its range.
 /// </summary>
 public enum SToCEventCode
 {
@@ -14,37 +14,17 @@ public enum SToCEventCode
     Ans_SyncTime = 1004,
     _1007_RecommendServer = 1007,
 
-    // Player, ships, officers, appearance
-    GetPlayerWarsInfo = 1101,
-    GetPlayerShipInfoList = 1102,
-    GetPlayerShipInfo = 1103,
-    GetPlayerShipDetail = 1104,
-    UpdatePlayerName = 1106,
-    UpdatePlayerProgress = 1107,
-    PlayerWarsInfoChg = 1108,
-    Ans_PlayerWarsInfoChg = 1108,
-    HaveChangeMoney = 1110,
-    UnlockScreen = 1111,
-    UnLockNewShip = 1201,
-    BuyNewShip = 1202,
-    Res_SellShip = 1203,
-    SellShipS = 1203,
-    SellShipSuccess = 1203,
-    Res_UnlockParts = 1204,
-    Ans_ModifyOfficer = 1206,
-    AnsModifyOfficer = 1206,
-    s_modify_officer = 1206,
-    s_get_player_officer_info = 1207,
-    s_trans_rank = 1208,
-
-    // Store and inventory
-    Ans_BuyProduct = 1301,
-    Ans_GetProductBuyData = 1302,
-    Evt_ProductBuyData = 1303,
-    Ans_PlayerInventory = 1304,
-    Ans_ArrangeInventory = 1305,
-    Ans_UpdateGoods = 1306,
-    Ans_UseGoods = 1307,
+    // Player
+    GetPlayerWarsInfo = 2001,
+    GetPlayerShipInfoList = 2002,
+    GetPlayerShipInfo = 2003,
+    GetPlayerShipDetail = 2004,
+    UpdatePlayerName = 2006,
+    UpdatePlayerProgress = 2007,
+    HaveChangeMoney = 2008,
+    UnlockScreen = 2009,
+    PlayerWarsInfoChg = 2015,
+    Ans_PlayerWarsInfoChg = 2015,
 
     // Mail
     Ans_PlayerMails = 2016,
@@ -57,34 +37,58 @@ public enum SToCEventCode
     GetMailAward_Ans_2021 = 2021,
     Ans_GetMailAward = 2021,
 
-    // Battle entry and teams
-    REQ_LEAVE_BATTLE_RLT = 3002,
-    SweepMission = 3003,
+    // Officers
+    s_get_player_officer_info = 2031,
+    Ans_ModifyOfficer = 2032,
+    AnsModifyOfficer = 2032,
+    s_modify_officer = 2032,
+    s_trans_rank = 2033,
 
-    // In battle
-    REQ_PLAYER_FIRE_GUN_RLT = 3012,
-    REQ_NEXT_STAGE_RLT = 3013,
-    REQ_CONFIRM_HIT_RLT = 3014,
-    Answer_ConfirmHit = 3014,
-    REQ_SYNC_PLAYER_INFO_RLT = 3015,
-    PLAYER_DEVICE_SHIP_COLLIDITION_RLT = 3016,
-    effect_capturePointInfoUpdate = 3017,
-    Rsp_RefreshTeamScore = 3018,
-    REQ_PLAYER_BATTLE_INFO = 3020,
-    Answer_PlayerBattleInfo = 3020,
-    effect_playerEntrance = 3020,
-    REQ_PLAYER_RESPAWN_RLT = 3021,
-    SHIP_WRECK_RLT = 3022,
-    effect_wreck = 3022,
-    SHIP_DEBUFF_RLT = 3023,
-    Answer_PlayerShipDebuff = 3023,
-    SHIP_HP_CHANGE_RLT = 3024,
-    Answer_ShipHPChange = 3024,
-    REQ_BATTLE_OVER_RLT = 3025,
-    BattleOver = 3025,
+    // Tasks, chat
+    AchieveList = 2051,
+    GetAchieveAward = 2052,
+    Chat = 2071,
 
-    // Tasks, activities, chat
-    AchieveList = 4001,
-    GetAchieveAward = 4002,
-    Chat = 5001,
+    // Ships
+    UnLockNewShip = 2201,
+    Res_UnlockParts = 2202,
+    BuyNewShip = 2203,
+    Res_SellShip = 2204,
+    SellShipS = 2204,
+    SellShipSuccess = 2204,
+
+    // Battle
+    REQ_LEAVE_BATTLE_RLT = 2402,
+    REQ_PLAYER_BATTLE_INFO = 2404,
+    Answer_PlayerBattleInfo = 2404,
+    effect_playerEntrance = 2404,
+    REQ_SYNC_PLAYER_INFO_RLT = 2406,
+    REQ_PLAYER_FIRE_GUN_RLT = 2407,
+    REQ_CONFIRM_HIT_RLT = 2408,
+    Answer_ConfirmHit = 2408,
+    SHIP_WRECK_RLT = 2409,
+    effect_wreck = 2409,
+    REQ_NEXT_STAGE_RLT = 2410,
+    REQ_BATTLE_OVER_RLT = 2412,
+    BattleOver = 2412,
+    effect_capturePointInfoUpdate = 2413,
+    Rsp_RefreshTeamScore = 2418,
+    REQ_PLAYER_RESPAWN_RLT = 2419,
+    SweepMission = 2424,
+    SHIP_DEBUFF_RLT = 2425,
+    Answer_PlayerShipDebuff = 2425,
+    SHIP_HP_CHANGE_RLT = 2426,
+    Answer_ShipHPChange = 2426,
+    PLAYER_DEVICE_SHIP_COLLIDITION_RLT = 2427,
+
+    // Store
+    Ans_BuyProduct = 2501,
+    Ans_GetProductBuyData = 2504,
+    Evt_ProductBuyData = 2505,
+
+    // Inventory
+    Ans_PlayerInventory = 2601,
+    Ans_ArrangeInventory = 2602,
+    Ans_UpdateGoods = 2603,
+    Ans_UseGoods = 2604,
 }
