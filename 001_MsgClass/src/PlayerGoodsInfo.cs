@@ -1,0 +1,76 @@
+namespace MsgClass
+{
+    using ProtoBuf;
+    using System;
+
+    /// <summary>
+    /// Goods in one inventory slot: the slot, the kind of goods (GoodsType), which goods and how
+    /// many.
+    /// </summary>
+    [Serializable, ProtoContract(Name="PlayerGoodsInfo")]
+    public class PlayerGoodsInfo : IExtensible
+    {
+        private int _slotID;
+        private int _goodsType;
+        private int _goodsID;
+        private int _goodsNum;
+        private IExtension extensionObject;
+
+        [ProtoMember(1, IsRequired=true, Name="slotID", DataFormat=DataFormat.TwosComplement)]
+        public int slotID
+        {
+            get
+            {
+                return this._slotID;
+            }
+            set
+            {
+                this._slotID = value;
+            }
+        }
+
+        [ProtoMember(2, IsRequired=true, Name="goodsType", DataFormat=DataFormat.TwosComplement)]
+        public int goodsType
+        {
+            get
+            {
+                return this._goodsType;
+            }
+            set
+            {
+                this._goodsType = value;
+            }
+        }
+
+        [ProtoMember(3, IsRequired=true, Name="goodsID", DataFormat=DataFormat.TwosComplement)]
+        public int goodsID
+        {
+            get
+            {
+                return this._goodsID;
+            }
+            set
+            {
+                this._goodsID = value;
+            }
+        }
+
+        [ProtoMember(4, IsRequired=true, Name="goodsNum", DataFormat=DataFormat.TwosComplement)]
+        public int goodsNum
+        {
+            get
+            {
+                return this._goodsNum;
+            }
+            set
+            {
+                this._goodsNum = value;
+            }
+        }
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        }
+    }
+}
