@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EasyObjectPool;
 using UnityEngine;
 
 public class BattleLvUpPanel : MonoBehaviour

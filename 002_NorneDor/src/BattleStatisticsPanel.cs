@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Scoreboard panel listing both teams side by side plus the battle's win conditions.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Main weapon button that toggles a row of buttons, one per non-empty gun group, and switches the

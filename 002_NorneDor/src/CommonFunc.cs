@@ -89,6 +89,24 @@ public class CommonFunc : Singleton<CommonFunc>
 		camTrans.localPosition 						= new Vector3(0f, localValue.shipData.gunSets[weaponSets].camLocalPosY, localValue.shipData.gunSets[weaponSets].camLocalPosZ);
 		camTrans.LookAt (point);
 	}
+
+	/// <summary>
+	/// Where SetCamWhenLookWeapon would put the camera for this weapon slot, without moving it:
+	/// the world position and angles of the camera, the gun base it orbits (targetTrans) and the
+	/// camera's offset from that pivot (targetOffset).
+	/// </summary>
+	public void _getTargetCameraPos( int weaponSets, ref Vector3 targetPos, ref Vector3 targetAngles, ref Transform targetTrans, ref Vector3 targetOffset )
+	{
+		Wars_ShipLocalValue localValue 			    = CommonFunc.Instance.GetCurShipLocalValue();
+		Wars_GlobalGunData curChooseGunData 	    = GetCurSetsWeaponData(weaponSets);
+		targetTrans 								= localValue.shipElements.gunPos[weaponSets];
+		Vector3 pivot 								= localValue.transform.position + targetTrans.localPosition;
+		float roundAngleY 							= localValue.shipData.gunSets[weaponSets].camParentAngleY - targetTrans.eulerAngles.y;
+		targetOffset 								= Quaternion.Euler(0f, roundAngleY, 0f) * new Vector3(0f, localValue.shipData.gunSets[weaponSets].camLocalPosY, localValue.shipData.gunSets[weaponSets].camLocalPosZ);
+		targetPos 									= pivot + targetOffset;
+		Vector3 point 							    = pivot + new Vector3 (0f, (null == curChooseGunData ? 0f : curChooseGunData.camLookPointY), 0f);
+		targetAngles 								= Quaternion.LookRotation(point - targetPos).eulerAngles;
+	}
 	
 	/// <summary>
 	/// 显示一个DialogBox，关闭的Button，有自己解决问题的方法以作为监听器的函数的名字为枚举类型

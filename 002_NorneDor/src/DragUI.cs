@@ -221,10 +221,10 @@ public class DragUI : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 	}
 	void SetShipSpeedAndSlider()
 	{
-		if(SYRITRASceneManager.player != null)
+		if(NFLSceneManager.player != null)
 		{
 			float cameraEularY = Camera.main.transform.eulerAngles.y;
-			float playerEularY = SYRITRASceneManager.player.transform.eulerAngles.y;
+			float playerEularY = NFLSceneManager.player.transform.eulerAngles.y;
 			// Rotates the joystick by the camera-to-ship yaw difference so up on the stick matches
 			// the ship's heading on screen.
 			float curDegree = (cameraEularY - playerEularY);
@@ -236,7 +236,7 @@ public class DragUI : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 			if (isSpeedAdd)
 			{
 				// Speed is knob distance over radius, 0 at center and 1 at the rim.
-				SYRITRASceneManager.player.objectSpeed = m_DragUIRectTrans.anchoredPosition.magnitude / m_MaxR;
+				NFLSceneManager.player.objectSpeed = m_DragUIRectTrans.anchoredPosition.magnitude / m_MaxR;
 			}
 			else
 			{
@@ -245,22 +245,22 @@ public class DragUI : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 				float addDegree = Mathf.Acos(Vector2.Dot(Vector2.down, vec2)) * 360.0f / (2 * Mathf.PI);
 				bool isAddSpeed = addDegree < m_BackSpeedRegionHalfAngle;
 				float operateSpeedType = isAddSpeed ? -1 : 1;
-				SYRITRASceneManager.player.objectSpeed = operateSpeedType * m_DragUIRectTrans.anchoredPosition.magnitude / m_MaxR;
+				NFLSceneManager.player.objectSpeed = operateSpeedType * m_DragUIRectTrans.anchoredPosition.magnitude / m_MaxR;
 			}
 			float turnAngleDirectToObjRotate = m_DragUIRectTrans.anchoredPosition.x > 0.00001f ? 1 : -1;
 			if(isSpeedAdd)
 			{
 				// Forward turn is the sine of the angle from up: 0 straight ahead, ±1 sideways.
-				SYRITRASceneManager.player.turnAngle = Mathf.Sin(Mathf.Acos(Vector2.Dot(Vector2.up, vec2))) * turnAngleDirectToObjRotate;
+				NFLSceneManager.player.turnAngle = Mathf.Sin(Mathf.Acos(Vector2.Dot(Vector2.up, vec2))) * turnAngleDirectToObjRotate;
 			}
 			else
 			{
 				// Below the center line turning is always full in the knob's x direction.
-				SYRITRASceneManager.player.turnAngle = turnAngleDirectToObjRotate;
+				NFLSceneManager.player.turnAngle = turnAngleDirectToObjRotate;
 			}
             if(EventClass.OnDragUIPosChange != null)
             {
-                EventClass.OnDragUIPosChange(SYRITRASceneManager.player.objectSpeed);
+                EventClass.OnDragUIPosChange(NFLSceneManager.player.objectSpeed);
             }
 		}
 	}

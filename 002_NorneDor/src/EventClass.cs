@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Stores;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -118,6 +117,14 @@ public class EventClass
         {
             _eventDic[type](sd);
         }
+    }
+
+    /// <summary>
+    /// TriggerEvent for callers that name the data type; the listeners get it as SessionData.
+    /// </summary>
+    public static void TriggerEvent<T>(SToCEventCode type, T sd) where T : SessionData
+    {
+        TriggerEvent(type, (SessionData)sd);
     }
 
     /// <summary>

@@ -20,17 +20,17 @@ public class FloatingSystem : MonoBehaviour {
 	/// </summary>
 	private void Update ()
 	{
-        if (SYRITRASceneManager.player != null)
+        if (NFLSceneManager.player != null)
         {
             if (Belt != null)
             {
                 // The ship's X rotation (pitch) is shown as a Z rotation on the flat UI.
-                Belt.transform.eulerAngles = new Vector3(0f, 0f,  SYRITRASceneManager.player.gameObject.transform.eulerAngles.x * -1);
+                Belt.transform.eulerAngles = new Vector3(0f, 0f,  NFLSceneManager.player.gameObject.transform.eulerAngles.x * -1);
    
             }
             if (Front != null)
              {
-                Front.transform.eulerAngles = new Vector3(0f, 0f,  SYRITRASceneManager.player.gameObject.transform.eulerAngles.z* -1);
+                Front.transform.eulerAngles = new Vector3(0f, 0f,  NFLSceneManager.player.gameObject.transform.eulerAngles.z* -1);
               }
                 
         }

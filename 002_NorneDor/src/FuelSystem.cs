@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 
 /// <summary>
 /// 燃料系統.
@@ -72,12 +71,12 @@ public class FuelSystem : MonoBehaviour
 
     private void _addDelegate()
     {
-        EventClass.AddListener((SToCEventCode)EventClass.SEventCode.Ans_PlayerWarsInfoChg, _receivePlayerWarsInfoChg);
+        EventClass.AddListener((SToCEventCode)SToCEventCode.Ans_PlayerWarsInfoChg, _receivePlayerWarsInfoChg);
     }
 
     private void _removeDelegate()
     {
-        EventClass.RemoveListener((SToCEventCode)EventClass.SEventCode.Ans_PlayerWarsInfoChg, _receivePlayerWarsInfoChg);
+        EventClass.RemoveListener((SToCEventCode)SToCEventCode.Ans_PlayerWarsInfoChg, _receivePlayerWarsInfoChg);
     }
 
     /// <summary>
@@ -105,7 +104,7 @@ public class FuelSystem : MonoBehaviour
 
 			try{
 				MsgClass.Req_RecoverFuel sendData = new MsgClass.Req_RecoverFuel();
-				NetManager.Send(sendData, (CToSEventCode)EventClass.CEventCode.Req_RecoverFuel);
+				NetManager.Send(sendData, (CToSEventCode)CToSEventCode.Req_RecoverFuel);
 				
 			}catch(System.Exception e){
 				throw e;

@@ -28,6 +28,7 @@ public class GameAnalysticsHandler : MonoBehaviour
         PressAutoAim = 11, // 按下自动瞄准命令
         ChangeBullet = 12, // 给切换子弹命令
         HitCheck4 = 13, // 检测开炮
+        Unrecognized = -1, // not reported to analytics
     }
 
     [System.Serializable]

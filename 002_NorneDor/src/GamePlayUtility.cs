@@ -8,7 +8,6 @@ using System.Text;
 
 using UnityEngine.UI;
 using LitJson;
-using PGDataPacketClass;
 using UnityEngine;
 using UnityEngine.Purchasing;
 

@@ -6,6 +6,20 @@ using UnityEngine;
 /// </summary>
 public class GameSetting : MonoBehaviour
 {
+    /// <summary>
+    /// Values of the music and sound switches kept in PlayerPrefs (NFLMusic, NFLAudio).
+    /// </summary>
+    public enum MusicSwitch
+    {
+        OFF = 0,
+        ON = 1,
+    }
+
+    public enum AudioSwitch
+    {
+        OFF = 0,
+        ON = 1,
+    }
 
     public static GameSetting ins = null;
 

@@ -60,7 +60,7 @@ public class GunAimer : MonoBehaviour
 	void LateUpdate() 
 	{
         // While spectating another ship, all gun markers are hidden and nothing is recomputed.
-        if (SYRITRASceneManager.observer!=null&&SYRITRASceneManager.observer!=SYRITRASceneManager.player)
+        if (NFLSceneManager.observer!=null&&NFLSceneManager.observer!=NFLSceneManager.player)
         {
             for (int i = 0; i < gunAimers.Count; i++)
             {

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MsgClass;
 using NorneDor;
-using TimeSystem;
 
 #endregion Namespaces
 

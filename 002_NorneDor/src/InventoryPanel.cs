@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using MsgClass;
 using NorneDor;
-using TimeSystem;
+using static TimeSystem;
 
 #endregion Namespaces
 
@@ -287,7 +287,7 @@ public class InventoryPanel : BaseUIClass
         }
 
         // Only a change to slot capacity re-pages. This updates the page count and the buttons.
-        if (data.goodsType == (int)GoodsType.ITEM_EXTENT)
+        if (data.goodsType == (int)GoodsType.GOODS_SLOT)
         {
             _processPageAndPageButton();
         }
@@ -390,7 +390,7 @@ public class InventoryPanel : BaseUIClass
         _refreshClock.CountSeconds = _refreshTimeInterval;
         _refreshClock.TimeUpCallback = (TimerDelegate)_alarmCallBack;
         _refreshClock.RemoveAlarmCallback = (RemoveTimerDelegate)_removeClockCallBack;
-        _clockID = MonoSingleton<TimeSystem.TimeSystem>.Instance.AddAlarmClock(ref _refreshClock);
+        _clockID = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref _refreshClock);
 
         _isRefreshCoolDown = true;
         _clearSelect();
@@ -477,9 +477,9 @@ public class InventoryPanel : BaseUIClass
     {
         // The time system may already be destroyed during teardown, so it is checked before the
         // clock is removed.
-        if (_clockID >= 0 && MonoSingleton<TimeSystem.TimeSystem>.Instance != null)
+        if (_clockID >= 0 && MonoSingleton<TimeSystem>.Instance != null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(_clockID);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(_clockID);
             _clockID = -1;
         }
         _removeDelegate();

@@ -372,7 +372,7 @@ public class LoginPanel : MonoBehaviour
     private void _receiveLogin(SessionData sd)
     {
         DebugHandler.Log("LoginPanel._receiveLogin");
-        GameAnalysticsHandler._ins.SetEventGameProgress(GameAnalysticsHandler.GameProgressEnum.SYRITRALoginGameServer);
+        GameAnalysticsHandler._ins.SetEventGameProgress(GameAnalysticsHandler.GameProgressEnum.NFLLoginGameServer);
         MsgClass.Ans_Login lMsg = sd.getData<MsgClass.Ans_Login>();
 
         //矫正玩家信息
@@ -813,7 +813,7 @@ public class LoginPanel : MonoBehaviour
 
         //GA统计
         GameAnalysticsHandler._ins.SetAccount(Wars_Values.p_data.id.ToString());
-        GameAnalysticsHandler._ins.SetEventGameProgress(GameAnalysticsHandler.GameProgressEnum.SYRITRALoginWebServer);
+        GameAnalysticsHandler._ins.SetEventGameProgress(GameAnalysticsHandler.GameProgressEnum.NFLLoginWebServer);
 
         return true;
     }
@@ -1074,7 +1074,7 @@ public class LoginPanel : MonoBehaviour
 
         //GA统计
         GameAnalysticsHandler._ins.SetAccount(Wars_Values.p_data.id.ToString());
-        GameAnalysticsHandler._ins.SetEventGameProgress(GameAnalysticsHandler.GameProgressEnum.SYRITRALoginWebServer);
+        GameAnalysticsHandler._ins.SetEventGameProgress(GameAnalysticsHandler.GameProgressEnum.NFLLoginWebServer);
 
         return true;
     }
@@ -2353,7 +2353,7 @@ GamePlayUtility.MD5Encrypt(m_PasswordInput.text) + _secretKey);
 
     private bool OnQuitGame()
     {
-        SYRITRAMain.ins.QuitGame();
+        NFLMain.ins.QuitGame();
         return true;
     }
 

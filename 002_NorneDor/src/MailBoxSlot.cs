@@ -214,9 +214,9 @@ public class MailBoxSlot : BaseUIClass
         UIManager.ins.GetCompByName<MailBoxPanel>("MailBoxPanel").SetMailInfo(_allInfo);
 
         //When open the mail, if it is not opened and has no attachment, set it opened and send it to the server to record here
-        if (_allInfo.status != (int)MailBoxPanel.MailStatus.Opened && _allInfo.mailAwardInfo.Count <= 0)
+        if (_allInfo.status != (int)MailBoxPanel.MailStatus.OldAndDrawed && _allInfo.mailAwardInfo.Count <= 0)
         {
-            _allInfo.status = (int)MailBoxPanel.MailStatus.Opened;
+            _allInfo.status = (int)MailBoxPanel.MailStatus.OldAndDrawed;
             // Local state is changed before the server request, so the list re-sorts at once
             // without waiting for an answer.
             Wars_Values.p_data.UnreadMailCount--;
@@ -237,7 +237,7 @@ public class MailBoxSlot : BaseUIClass
     {
         // Opened mails show neither mark; unopened ones always show the status mark and the
         // attachment mark only if they carry awards.
-        if (_allInfo.status == (int)MailBoxPanel.MailStatus.Opened)
+        if (_allInfo.status == (int)MailBoxPanel.MailStatus.OldAndDrawed)
         {
             StatusMark.SetActive(false);
             AttachedMark.SetActive(false);

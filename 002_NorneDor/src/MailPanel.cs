@@ -148,7 +148,7 @@ public class MailPanel : BaseUIClass
         {
             _setDrawed(true);
         }
-        else if (info.status == (int)MailBoxPanel.MailStatus.Opened)
+        else if (info.status == (int)MailBoxPanel.MailStatus.OldAndDrawed)
         {
             _setDrawed(true);
         }
@@ -229,7 +229,7 @@ public class MailPanel : BaseUIClass
     {
         // Deleting an unopened mail that still has awards asks for confirmation first; other mails
         // are deleted without a prompt.
-        if (_mailInfo.status != (int)MailBoxPanel.MailStatus.Opened &&
+        if (_mailInfo.status != (int)MailBoxPanel.MailStatus.OldAndDrawed &&
             _mailInfo.mailAwardInfo.Count > 0)
         {
             MessageBox.Show(new MessageBoxInfo 
@@ -253,7 +253,7 @@ public class MailPanel : BaseUIClass
         }
 
         //Attachment has been drawed
-        if (_mailInfo.status == (int)MailBoxPanel.MailStatus.Opened)
+        if (_mailInfo.status == (int)MailBoxPanel.MailStatus.OldAndDrawed)
         {
             MonoSingleton<ErrorMessage>.Instance.SetErrorMsg(IsDrawedMsg);
             return;
@@ -266,8 +266,8 @@ public class MailPanel : BaseUIClass
         for(int i = 0; i < _mailInfo.mailAwardInfo.Count; i++)
         {
             //Check this item whether is a special one
-            if (_mailInfo.mailAwardInfo[i].goodsType == (int)NorneDor.GoodsType.COIN ||
-                _mailInfo.mailAwardInfo[i].goodsType == (int)NorneDor.GoodsType.GEM)
+            if (_mailInfo.mailAwardInfo[i].goodsType == (int)NorneDor.GoodsType.NORMAL_MONEY ||
+                _mailInfo.mailAwardInfo[i].goodsType == (int)NorneDor.GoodsType.GOLD_MONEY)
             {
                 continue;
             }

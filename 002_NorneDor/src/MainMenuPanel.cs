@@ -565,7 +565,7 @@ public class MainMenuPanel : BaseUIClass
             // fires, not from the dock that set the alarm.
             noparm.appearanceID = Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].camouflage;
             MesgerEvent.SendMessageEvt<bool>(MesgerEvent.EventEnum.OverCoatingMainPanel, true);
-            NetManager.Send(noparm, (CToSEventCode)MsgClass.CToSEventCode.CheckAppearanceExpire);
+            NetManager.Send(noparm, (CToSEventCode)CToSEventCode.CheckAppearanceExpire);
         }
         catch (Exception ex)
         {
@@ -789,7 +789,7 @@ public class MainMenuPanel : BaseUIClass
                 // Option 1 with bit 0 is sent as the team status change. Its meaning is defined by
                 // the server.
                 tmp.option = 1;
-                NetManager.Send(tmp, (CToSEventCode)MsgClass.CToSEventCode.TeamMemberChangeStatus);
+                NetManager.Send(tmp, (CToSEventCode)CToSEventCode.TeamMemberChangeStatus);
             }
         }
     }
@@ -1169,7 +1169,7 @@ public class MainMenuPanel : BaseUIClass
         {
             MsgClass.Req_GetPlayerAppearanceInfo noparm = new MsgClass.Req_GetPlayerAppearanceInfo();
             noparm.dockID = Wars_Values.p_data.GetDockSelected();
-            NetManager.Send(noparm, (CToSEventCode)MsgClass.CToSEventCode.GetPlayerAppearanceInfo);
+            NetManager.Send(noparm, (CToSEventCode)CToSEventCode.GetPlayerAppearanceInfo);
             // Opens a waiting box until the appearance reply arrives.
             Singleton<CommonFunc>.Instance.ShowSendMsgBox(MessageBoxType.RequestDetailWaiting);
         }
@@ -1215,7 +1215,7 @@ public class MainMenuPanel : BaseUIClass
 
         try
         {
-            NetManager.Send(noparm, (CToSEventCode)MsgClass.CToSEventCode.UpdatePlayerName);
+            NetManager.Send(noparm, (CToSEventCode)CToSEventCode.UpdatePlayerName);
         }
         catch (Exception ex)
         {
@@ -1231,7 +1231,7 @@ public class MainMenuPanel : BaseUIClass
 
         try
         {
-            NetManager.Send(noparm, (CToSEventCode)MsgClass.CToSEventCode.UpdatePlayerProgress);
+            NetManager.Send(noparm, (CToSEventCode)CToSEventCode.UpdatePlayerProgress);
         }
         catch (Exception ex)
         {
@@ -1243,7 +1243,7 @@ public class MainMenuPanel : BaseUIClass
         try
         {
             MsgClass.Req_GetPlayerTechInfo noparm = new MsgClass.Req_GetPlayerTechInfo();
-            NetManager.Send(noparm, (CToSEventCode)MsgClass.CToSEventCode.GetPlayerTechInfo);
+            NetManager.Send(noparm, (CToSEventCode)CToSEventCode.GetPlayerTechInfo);
         }
         catch (Exception ex)
         {
@@ -1256,7 +1256,7 @@ public class MainMenuPanel : BaseUIClass
         try
         {
             MsgClass.Req_GetPlayerShipInfo noparm = new MsgClass.Req_GetPlayerShipInfo();
-            NetManager.Send(noparm, (CToSEventCode)MsgClass.CToSEventCode.GetPlayerShipInfo);
+            NetManager.Send(noparm, (CToSEventCode)CToSEventCode.GetPlayerShipInfo);
         }
         catch (Exception ex)
         {
@@ -1269,7 +1269,7 @@ public class MainMenuPanel : BaseUIClass
         try
         {
             MsgClass.Req_MailsCount noparm = new MsgClass.Req_MailsCount();
-            NetManager.Send(noparm, (CToSEventCode)MsgClass.CToSEventCode.GetMailsCount);
+            NetManager.Send(noparm, (CToSEventCode)CToSEventCode.GetMailsCount);
         }
         catch (Exception ex)
         {
@@ -1421,7 +1421,7 @@ public class MainMenuPanel : BaseUIClass
 
         try
         {
-            NetManager.Send(noparm, (CToSEventCode)MsgClass.CToSEventCode.GetPlayerAppearanceInfo);
+            NetManager.Send(noparm, (CToSEventCode)CToSEventCode.GetPlayerAppearanceInfo);
         }
         catch (Exception ex)
         {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using NorneDor;
-using Message = MsgClass.Message;
 using Random = UnityEngine.Random;
 
 

@@ -77,7 +77,7 @@ public class NFLMain : MonoBehaviour
         // NFLMusic themselves.
         if (EventClass.OnMusicSwitchChange != null)
         {
-            EventClass.OnMusicSwitchChange((GameSetting.MusicSwitch)bgMusic);
+            EventClass.OnMusicSwitchChange((int)(GameSetting.MusicSwitch)bgMusic);
         }
 
         //音效开关
@@ -93,7 +93,7 @@ public class NFLMain : MonoBehaviour
         }
         if (EventClass.OnAudioSwitchChange != null)
         {
-            EventClass.OnAudioSwitchChange((GameSetting.AudioSwitch)audioEffect);
+            EventClass.OnAudioSwitchChange((int)(GameSetting.AudioSwitch)audioEffect);
         }
 
         //海洋渲染清晰度

@@ -1,4 +1,3 @@
-using UIData;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

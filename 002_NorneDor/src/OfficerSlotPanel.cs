@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MsgClass = NFLMsgClass;
 
 /// <summary>
 /// Officer slot panel.

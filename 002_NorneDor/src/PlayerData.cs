@@ -10,6 +10,15 @@ using UnityEngine;
 /// </summary>
 public class PlayerData
 {
+    /// <summary>
+    /// Steps of the new player's progress (progress): 0 before a name is made.
+    /// </summary>
+    public enum PROGRESS
+    {
+        CREATE_NAME = 1,
+        SELECT_NATION = 2,
+    }
+
     public delegate void OnPlayerLevelChgDel(int level);
     public delegate void CheckGuideDel();
     public delegate void OnValidateTimeChangeEvent();
@@ -723,7 +732,7 @@ public class PlayerData
         {
             if (i < MaxMailDisplay)
             {
-                if (_masterList[i].status != (int)NorneDor.MailStatus.Done)
+                if (_masterList[i].status != (int)MailBoxPanel.MailStatus.OldAndDrawed)
                 {
                     HighPriorityMailList.Add(_masterList[i]);
                 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using NorneDor;
 using UnityEngine;
 using UnityEngine.UI;
-using ConfigSpace;
 /// <summary>
 /// Shows the two team scores against the goal score of a respawn-mode PVP match and plays a warning
 /// sound when either side comes within 200 points of the goal.

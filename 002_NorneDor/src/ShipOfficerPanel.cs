@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MsgClass = NFLMsgClass;
 using UnityEngine;
 using NorneDor;
 using UnityEngine.UI;

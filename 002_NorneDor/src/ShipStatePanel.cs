@@ -92,7 +92,7 @@ public class ShipStatePanel : BaseUIClass {
 
     void Init()
     {
-        Wars_Player data = Wars_Values.p_data;
+        PlayerData data = Wars_Values.p_data;
 
         // The value from GetDockSelected is used directly as an index into p_ships. An
         // out-of-range selection throws here.

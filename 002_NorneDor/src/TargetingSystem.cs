@@ -4,13 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using CodeStage.AntiCheat.ObscuredTypes;
-using KoreanEncoding;
 using ExitGames.Client.Photon;
-using Photon.Realtime;
-using Photon.Pun;
 using PhotonHashtable = ExitGames.Client.Photon.Hashtable;
-using com.ootii.Cameras;
 using System.Collections.Generic;
 
 

@@ -4,6 +4,15 @@ using UnityEngine;
 
 public static class Wars_Values
 {
+	/// <summary>
+	/// Index of a bullet type in a gun's per-type lists (e.g. defaultBulletCount).
+	/// </summary>
+	public enum BulletIndex
+	{
+		A = 0,
+		B = 1,
+	}
+
 	public static ZenUserInfo playerSDKInfo = null;
 
 	public static int platform = 1;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Code;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Photon;
 using MsgClass;
 
 /// <summary>
