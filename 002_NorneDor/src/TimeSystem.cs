@@ -146,11 +146,13 @@ public class TimeSystem : MonoSingleton<TimeSystem>
             double timeLeft = clock.AlarmTime - now;
             if (timeLeft <= 0)
             {
+                int id = clock.ID;
                 if (clock.TimeUpCallback != null)
                 {
                     clock.TimeUpCallback(0, clock.TimeUpArg);
                 }
-                if (_clocks.Contains(clock))
+                // A clock re-armed by its own callback has a new ID and stays.
+                if (clock.ID == id && _clocks.Contains(clock))
                 {
                     _remove(clock);
                 }
