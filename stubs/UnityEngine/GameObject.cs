@@ -21,7 +21,7 @@ namespace UnityEngine
             foreach (Type t in components) AddComponent(t);
         }
 
-        GameObject(string name, bool register)
+        internal GameObject(string name, bool register)
         {
             this.name = name;
             sceneName = SceneManagement.SceneManager.activeSceneName;
