@@ -151,12 +151,16 @@ namespace UnityEngine
         // For a prefab's {"asset":"bundleName/assetName"} reference: the asset in a loaded bundle of that name.
         internal static Object LoadFromLoadedBundle(string bundleName, string assetName, Type type)
         {
-            for (int i = _loaded.Count - 1; i >= 0; i--)
+            // A bundle read from memory without a naming comment may be the one meant.
+            foreach (bool byName in new[] { true, false })
             {
-                AssetBundle bundle = _loaded[i];
-                if (!string.Equals(bundle.name, bundleName, StringComparison.OrdinalIgnoreCase)) continue;
-                Object asset = bundle.LoadAsset(assetName, type);
-                if (asset != null) return asset;
+                for (int i = _loaded.Count - 1; i >= 0; i--)
+                {
+                    AssetBundle bundle = _loaded[i];
+                    if (byName ? !string.Equals(bundle.name, bundleName, StringComparison.OrdinalIgnoreCase) : !string.IsNullOrEmpty(bundle.name)) continue;
+                    Object asset = bundle.LoadAsset(assetName, type);
+                    if (asset != null) return asset;
+                }
             }
             return null;
         }
