@@ -93,6 +93,8 @@ namespace UnityEngine
                 rt.Attach(this);
                 return rt;
             }
+            foreach (RequireComponent required in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(required.m_Type0) == null) AddComponent(required.m_Type0);
             var c = (Component)Activator.CreateInstance(componentType, true);
             return AddComponentInternal(c, true);
         }

@@ -50,6 +50,8 @@ namespace UnityEngine
             FramePump.ScheduleDestroy(obj, t);
         }
 
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
 
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
@@ -196,8 +198,9 @@ namespace UnityEngine
             if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && !type.Namespace?.StartsWith("System") == true)
             {
                 object copy = CloneShallow(value);
-                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    f.SetValue(copy, CopyValue(f.GetValue(copy), map, depth + 1));
+                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(copy, f.IsNotSerialized ? null : CopyValue(f.GetValue(copy), map, depth + 1));
                 return copy;
             }
             return value;

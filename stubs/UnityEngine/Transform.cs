@@ -187,14 +187,25 @@ namespace UnityEngine
 
         public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.TRS(position, rotation, lossyScale); } }
 
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Quaternion inverse = Quaternion.Inverse(rotation);
+                Vector3 s = lossyScale;
+                Vector3 c0 = InverseScale(inverse * Vector3.right, s);
+                Vector3 c1 = InverseScale(inverse * Vector3.up, s);
+                Vector3 c2 = InverseScale(inverse * Vector3.forward, s);
+                Vector3 p = position;
+                return new Matrix4x4(c0, c1, c2, -(c0 * p.x + c1 * p.y + c2 * p.z));
+            }
+        }
+
+        static Vector3 InverseScale(Vector3 v, Vector3 s) { return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z)); }
+
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 local = Quaternion.Inverse(rotation) * (p - position);
-            Vector3 s = lossyScale;
-            return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
-        }
+        public Vector3 InverseTransformPoint(Vector3 p) { return InverseScale(Quaternion.Inverse(rotation) * (p - position), lossyScale); }
 
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
@@ -205,6 +216,12 @@ namespace UnityEngine
         public void Rotate(Vector3 eulers) { _localRotation = _localRotation * Quaternion.Euler(eulers); }
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            if (relativeTo == Space.Self) _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
+            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
 
         public void LookAt(Transform target) { LookAt(target.position); }
 

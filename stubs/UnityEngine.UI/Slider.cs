@@ -1,0 +1,53 @@
+// Stand-in for UnityEngine.UI.Slider: a value kept within minValue..maxValue; a change raises
+// onValueChanged.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        float _minValue;
+        float _maxValue = 1f;
+        float _value;
+
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+
+        public float minValue
+        {
+            get { return _minValue; }
+            set
+            {
+                _minValue = value;
+                this.value = _value;
+            }
+        }
+
+        public float maxValue
+        {
+            get { return _maxValue; }
+            set
+            {
+                _maxValue = value;
+                this.value = _value;
+            }
+        }
+
+        public float value
+        {
+            get { return _value; }
+            set
+            {
+                float clamped = Mathf.Clamp(value, _minValue, _maxValue);
+                if (_value == clamped) return;
+                _value = clamped;
+                onValueChanged.Invoke(clamped);
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode. No input device is attached to
+// the stand-in: there are no touches, no key or button is down and the mouse rests at (0, 0).
+using System;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        static readonly Touch[] _touches = new Touch[0];
+
+        public static int touchCount { get { return _touches.Length; } }
+
+        public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= _touches.Length) throw new ArgumentException("Index out of bounds.");
+            return _touches[index];
+        }
+
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+
+        public static bool GetKey(KeyCode key) { return false; }
+
+        public static bool GetKeyDown(KeyCode key) { return false; }
+
+        public static bool GetMouseButtonDown(int button) { return false; }
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 deltaPosition { get; set; }
+
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum TouchPhase
+    {
+        Began = 0,
+        Ended = 3,
+        Canceled = 4
+    }
+
+    public enum KeyCode
+    {
+        Escape = 27,
+        Space = 32,
+        Alpha1 = 49,
+        Alpha2 = 50,
+        Alpha3 = 51,
+        J = 106,
+        R = 114,
+        T = 116
+    }
+}
