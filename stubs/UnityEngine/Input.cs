@@ -29,13 +29,13 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
+        public int fingerId { get; }
 
-        public Vector2 position { get; set; }
+        public Vector2 position { get; }
 
-        public Vector2 deltaPosition { get; set; }
+        public Vector2 deltaPosition { get; }
 
-        public TouchPhase phase { get; set; }
+        public TouchPhase phase { get; }
     }
 
     public enum TouchPhase

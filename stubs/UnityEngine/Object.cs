@@ -200,7 +200,7 @@ namespace UnityEngine
                 object copy = CloneShallow(value);
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        f.SetValue(copy, f.IsNotSerialized ? null : CopyValue(f.GetValue(copy), map, depth + 1));
+                        f.SetValue(copy, f.IsDefined(typeof(NonSerializedAttribute), false) ? null : CopyValue(f.GetValue(copy), map, depth + 1));
                 return copy;
             }
             return value;

@@ -1,5 +1,5 @@
 // Stand-ins for UnityEngine.Texture, Texture2D, RenderTexture and Cubemap: image assets with their
-// size and settings held as state (no pixels are kept; nothing is rendered).
+// size held as state (no pixels are kept; nothing is rendered).
 namespace UnityEngine
 {
     public class Texture : Object
@@ -29,13 +29,7 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
-            this.format = format;
         }
-
-        public int depth { get; set; }
-
-        public RenderTextureFormat format { get; set; }
 
         public bool isPowerOfTwo { get; set; }
     }

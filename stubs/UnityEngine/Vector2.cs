@@ -27,6 +27,8 @@ namespace UnityEngine
             }
         }
 
+        public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
+
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
         public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
