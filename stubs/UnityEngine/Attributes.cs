@@ -4,18 +4,14 @@ using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
+    public class HideInInspector : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
-    // Unity marks it obsolete; it is still accepted on fields.
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializePrivateVariables : Attribute
     {
     }
