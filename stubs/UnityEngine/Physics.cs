@@ -45,8 +45,9 @@ namespace UnityEngine
         {
             lock (_layers)
             {
+                if (string.IsNullOrEmpty(layerName)) return -1;
                 int index = _layers.IndexOf(layerName);
-                if (index >= 0 || string.IsNullOrEmpty(layerName)) return string.IsNullOrEmpty(layerName) ? -1 : index;
+                if (index >= 0) return index;
                 if (_layers.Count >= 32) return -1;
                 _layers.Add(layerName);
                 return _layers.Count - 1;
