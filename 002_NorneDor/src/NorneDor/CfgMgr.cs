@@ -10,7 +10,8 @@ namespace NorneDor
     /// table is WarsRandomTable, as Wars_MissionData.WriteToFile names it). A table is tab-separated
     /// with one header line, and each further line becomes one row object through string2Item.
     /// Unique tables are keyed by the row ID; multiple tables keep every row under its ID (the
-    /// mission, package, ship class ... the rows belong to), in file order.
+    /// mission, package, ship class ... the rows belong to), in file order. Three plain text tables
+    /// fill the text dictionaries of Wars_Values: Strings, TypesShipName and NPCName.
     /// </summary>
     public class CfgMgr : Singleton<CfgMgr>
     {
