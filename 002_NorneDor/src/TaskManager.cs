@@ -92,7 +92,7 @@ public class TaskManager : MonoBehaviour
 		EventClass.RemoveListener(SToCEventCode.AchieveList, _receiveAchieveInfoList);
 		EventClass.RemoveErrorListener(SToCEventCode.AchieveList, _receiveAchieveInfoListError);
 		NetManager.RemoveListener(SToCEventCode.GetAchieveAward, _receiveAchieveWard);
-		NetManager.AddErrorListener(SToCEventCode.GetAchieveAward, _receiveAchieveRewardError);
+		NetManager.RemoveErrorListener(SToCEventCode.GetAchieveAward, _receiveAchieveRewardError);
 		NetManager.RemoveSignalRecoverCallback(_requestTasknfoFromServer);
 	}
 
