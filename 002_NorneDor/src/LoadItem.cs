@@ -3,9 +3,9 @@
 /// </summary>
 public enum LoadItem
 {
-    CheckNewVersion,    //检查新版本
-    GetNotice,          //获取公告
-    WebBuildInfo,       //获取服务器BuildInfo
-    Bundle,             //加载Bundle
-    ImportantAssets,    //加载重要资源
+    CheckNewVersion,    //the version check
+    GetNotice,          //the announcement
+    WebBuildInfo,       //the web BuildInfo list
+    Bundle,             //the bundles
+    ImportantAssets,    //config and data read after the bundles
 }

@@ -4,8 +4,8 @@
 /// </summary>
 public enum LoadState
 {
-    CheckGameVersion,   //检查游戏版本
-    GetNoticeContent,   //获取公告内容
-    LoadBundles,        //加载Bundle
-    End,                //结束
+    CheckGameVersion,
+    GetNoticeContent,
+    LoadBundles,
+    End,
 }
