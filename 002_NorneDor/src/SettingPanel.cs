@@ -119,7 +119,7 @@ public class SettingPanel : BaseUIClass
         }
         int level = Mathf.RoundToInt(value);
         SaveInt("NFLQuality", level);
-        QualitySettings.SetQualityLevel(level, true);
+        QualitySettings.SetQualityLevel(level, false);
         if (EventClass.OnQualityChange != null)
         {
             EventClass.OnQualityChange(level);
