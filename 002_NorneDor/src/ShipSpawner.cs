@@ -116,7 +116,7 @@ public class ShipSpawner : UnityEngine.MonoBehaviour {
                 num2 = i;
             }
             if (num2 != -1) {
-                pObject.displacement += pObject.gunMounted[num2].gunData.weight + (float)(pObject.gunMounted[num2].bullets[0] / pObject.gunMounted[num2].gunData.bind) * pObject.gunMounted[num2].gunData.weightPerBind + (float)(pObject.gunMounted[num2].bullets[1] / pObject.gunMounted[num2].gunData.bind) * pObject.gunMounted[num2].gunData.weightPerBind;
+                pObject.displacement += (int)(pObject.gunMounted[num2].gunData.weight + (float)(pObject.gunMounted[num2].bullets[0] / pObject.gunMounted[num2].gunData.bind) * pObject.gunMounted[num2].gunData.weightPerBind + (float)(pObject.gunMounted[num2].bullets[1] / pObject.gunMounted[num2].gunData.bind) * pObject.gunMounted[num2].gunData.weightPerBind);
                 pObject.gunMounted[num2].GetComponent<Wars_NavalGun>().ApplyDataToGun(pObject, num2);
                 pObject.gunMounted[num2].GetComponent<Wars_NavalGun>().SetGunEnabled(true);
             }

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using ExitGames.Client.Photon;
-using PhotonHashtable = ExitGames.Client.Photon.Hashtable;
 using System.Collections.Generic;
 
 

@@ -40,6 +40,15 @@ namespace UnityEngine
             _startTime = Time.time;
         }
 
+        // withChildren also plays the particle systems below this one.
+        public void Play(bool withChildren)
+        {
+            Play();
+            if (!withChildren) return;
+            foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>())
+                if (child != this) child.Play();
+        }
+
         public void Stop() { _playing = false; }
 
         public struct EmissionModule

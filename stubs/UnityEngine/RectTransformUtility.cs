@@ -24,5 +24,12 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(worldPoint);
             return true;
         }
+
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            if (!ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 localPoint)) return false;
+            Rect r = rect.rect;
+            return localPoint.x >= r.x && localPoint.x < r.x + r.width && localPoint.y >= r.y && localPoint.y < r.y + r.height;
+        }
     }
 }
