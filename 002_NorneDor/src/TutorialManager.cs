@@ -1,21 +1,38 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The scene manager of the tutorial scene (NFLSceneManager._instance there). The tutorial's ships
-/// are made by ShipSpawners and found by their object names; the allies and the second enemy wave
-/// wait hidden until their steps call them in, and the first enemy wave is removed when its step
-/// is over. CurrentStep is the tutorial's step (TutorialPlayer's event index); setting it moves the
-/// tutorial to that step.
+/// The scene manager of the tutorial scene (NFLSceneManager._instance there). It makes the
+/// tutorial's fleets from ship models of the "objects" bundle (each model sets itself up through
+/// its ShipSelfActive), so the ships are named like "WoErKe(USA)(Clone)" and found by that name:
+/// the allies and the first enemy wave once the important data is loaded, the second enemy wave
+/// when its step calls it in around a ship. CurrentStep is the tutorial's step (TutorialPlayer's
+/// event index); setting it moves the tutorial to that step.
 /// </summary>
 public class TutorialManager : NFLSceneManager
 {
-    public ShipSpawner[] FriendShips;
-    public ShipSpawner[] EnemyShipsFirst;
     /// <summary>
-    /// Each spawner's local position and turn are the ship's place relative to the ship the wave
-    /// is set up around (InitEnemyShipsSecond).
+    /// One ship of a fleet: its model, team and place (for the second wave, relative to the ship
+    /// the wave is set up around: position in that ship's own space, rotY added to its heading).
     /// </summary>
-    public ShipSpawner[] EnemyShipsSecond;
+    [Serializable]
+    public class TutorialShip
+    {
+        public string objectName;
+        public int team;
+        public Vector3 position;
+        public float rotY;
+    }
+
+    public TutorialShip[] FriendShips;
+    public TutorialShip[] EnemyShipsFirst;
+    public TutorialShip[] EnemyShipsSecond;
+
+    private List<Wars_ShipLocalValue> _ships = new List<Wars_ShipLocalValue>();
+    private List<Wars_ShipLocalValue> _friendShips = new List<Wars_ShipLocalValue>();
+    private List<Wars_ShipLocalValue> _enemyShipsFirst = new List<Wars_ShipLocalValue>();
+    private bool _fleetsMade;
 
     public Step CurrentStep
     {
@@ -32,56 +49,78 @@ public class TutorialManager : NFLSceneManager
         }
     }
 
+    void Update()
+    {
+        if (_fleetsMade || !AssetBundleHandler.runLoadImportant)
+            return;
+        _fleetsMade = true;
+        for (int i = 0; i < FriendShips.Length; i++)
+        {
+            Wars_ShipLocalValue ship = CreateShip(FriendShips[i], FriendShips[i].position, FriendShips[i].rotY);
+            if (ship != null)
+                _friendShips.Add(ship);
+        }
+        for (int i = 0; i < EnemyShipsFirst.Length; i++)
+        {
+            Wars_ShipLocalValue ship = CreateShip(EnemyShipsFirst[i], EnemyShipsFirst[i].position, EnemyShipsFirst[i].rotY);
+            if (ship != null)
+                _enemyShipsFirst.Add(ship);
+        }
+    }
+
     /// <summary>
-    /// The tutorial ship with this object name (made ships are named like "WoErKe(USA)(Clone)"),
-    /// shown or hidden; null when there is none.
+    /// The tutorial ship with this object name, shown or hidden: one of the fleets, a ship made by
+    /// a ShipSpawner or any other ship in the scene; null when there is none.
     /// </summary>
     public Wars_ShipLocalValue GetShip(string shipName)
     {
+        for (int i = 0; i < _ships.Count; i++)
+        {
+            if (_ships[i] != null && _ships[i].gameObject.name == shipName)
+                return _ships[i];
+        }
         ShipSpawner[] spawners = FindObjectsOfType<ShipSpawner>();
         for (int i = 0; i < spawners.Length; i++)
         {
             if (spawners[i].shipObj != null && spawners[i].shipObj.gameObject.name == shipName)
-            {
                 return spawners[i].shipObj;
-            }
         }
-        GameObject obj = GameObject.Find(shipName);
-        return obj == null ? null : obj.GetComponent<Wars_ShipLocalValue>();
+        Wars_ShipLocalValue[] ships = FindObjectsOfType<Wars_ShipLocalValue>();
+        for (int i = 0; i < ships.Length; i++)
+        {
+            if (ships[i].gameObject.name == shipName)
+                return ships[i];
+        }
+        return null;
     }
 
     /// <summary>
-    /// Shows the allied ships where their spawners put them, under way at speed (a part of their
-    /// top speed, -1 to 1).
+    /// Puts the allies under way at speed (a part of their top speed, -1 to 1).
     /// </summary>
     public void InitFriendShips(float speed)
     {
-        for (int i = 0; i < FriendShips.Length; i++)
+        for (int i = 0; i < _friendShips.Count; i++)
         {
-            Wars_ShipLocalValue ship = FriendShips[i].shipObj;
-            if (ship == null)
+            if (_friendShips[i] == null || _friendShips[i].sunk)
                 continue;
-            ship.shipManager.ChangeShipPosition(FriendShips[i].transform.position, FriendShips[i].transform.eulerAngles.y);
-            StartShip(ship, speed);
+            if (!_friendShips[i].gameObject.activeSelf)
+                _friendShips[i].gameObject.SetActive(true);
+            _friendShips[i].objectSpeed = Mathf.Clamp(speed, -1f, 1f);
         }
     }
 
     /// <summary>
-    /// Shows the second enemy wave around center, each ship at its spawner's local place turned
-    /// with center's heading, under way at speed; they become lockable targets.
+    /// Makes the second enemy wave around center, under way at speed.
     /// </summary>
     public void InitEnemyShipsSecond(Wars_ShipLocalValue center, float speed)
     {
+        Quaternion heading = Quaternion.Euler(0f, center.transform.eulerAngles.y, 0f);
         for (int i = 0; i < EnemyShipsSecond.Length; i++)
         {
-            Wars_ShipLocalValue ship = EnemyShipsSecond[i].shipObj;
-            if (ship == null)
-                continue;
-            Transform place = EnemyShipsSecond[i].transform;
-            Vector3 pos = center.transform.position + Quaternion.Euler(0f, center.transform.eulerAngles.y, 0f) * place.localPosition;
-            ship.shipManager.ChangeShipPosition(pos, center.transform.eulerAngles.y + place.localEulerAngles.y);
-            StartShip(ship, speed);
-            TargetingSystem.RegistLockableTarget(ship);
+            Vector3 pos = center.transform.position + heading * EnemyShipsSecond[i].position;
+            Wars_ShipLocalValue ship = CreateShip(EnemyShipsSecond[i], pos, center.transform.eulerAngles.y + EnemyShipsSecond[i].rotY);
+            if (ship != null)
+                ship.objectSpeed = Mathf.Clamp(speed, -1f, 1f);
         }
     }
 
@@ -90,9 +129,9 @@ public class TutorialManager : NFLSceneManager
     /// </summary>
     public void DestroyEnemyShipsFirst()
     {
-        for (int i = 0; i < EnemyShipsFirst.Length; i++)
+        for (int i = 0; i < _enemyShipsFirst.Count; i++)
         {
-            Wars_ShipLocalValue ship = EnemyShipsFirst[i].shipObj;
+            Wars_ShipLocalValue ship = _enemyShipsFirst[i];
             if (ship == null)
                 continue;
             if (TargetingSystem.GetLockedTarget() == ship)
@@ -101,9 +140,10 @@ public class TutorialManager : NFLSceneManager
             }
             // Marked sunk as well, so the targeting lists that still hold it pass it over.
             ship.sunk = true;
+            _ships.Remove(ship);
             Destroy(ship.gameObject);
-            EnemyShipsFirst[i].shipObj = null;
         }
+        _enemyShipsFirst.Clear();
     }
 
     /// <summary>
@@ -118,12 +158,19 @@ public class TutorialManager : NFLSceneManager
         TargetingSystem.SetLockTarget(target);
     }
 
-    private void StartShip(Wars_ShipLocalValue ship, float speed)
+    private Wars_ShipLocalValue CreateShip(TutorialShip set, Vector3 position, float rotY)
     {
-        if (!ship.gameObject.activeSelf)
+        GameObject obj = Wars_Values.LoadObject(LoadAssetType.objects, set.objectName) as GameObject;
+        Wars_ShipLocalValue ship = obj == null ? null : obj.GetComponent<Wars_ShipLocalValue>();
+        if (ship == null)
         {
-            ship.gameObject.SetActive(true);
+            DebugHandler.LogError("错误:教学船只" + set.objectName + "无法创建");
+            return null;
         }
-        ship.objectSpeed = Mathf.Clamp(speed, -1f, 1f);
+        ship.playerTeam = set.team;
+        ship.shipManager.ChangeShipPosition(position, rotY);
+        _ships.Add(ship);
+        TargetingSystem.RegistLockableTarget(ship);
+        return ship;
     }
 }
