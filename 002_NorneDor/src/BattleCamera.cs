@@ -84,9 +84,12 @@ public class BattleCamera : MonoBehaviour
         {
             _ins = null;
         }
-        _input.OnTouchDown -= OnTouchDown;
-        _input.OnTouchMove -= OnTouchMove;
-        _input.OnTouchUp -= OnTouchUp;
+        if (_input != null)
+        {
+            _input.OnTouchDown -= OnTouchDown;
+            _input.OnTouchMove -= OnTouchMove;
+            _input.OnTouchUp -= OnTouchUp;
+        }
         if (CutShipPanel != null)
         {
             UGUIListener.Get(CutShipPanel).onClick -= OnClickCutShip;

@@ -25,6 +25,8 @@ public class ControlStatus : MonoBehaviour
 
     void OnDestroy()
     {
+        if (_input == null)
+            return;
         _input.OnTouchDown -= OnTouchDown;
         _input.OnTouchMove -= OnTouchMove;
         _input.OnTouchUp -= OnTouchUp;
