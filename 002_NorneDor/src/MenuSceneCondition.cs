@@ -17,7 +17,7 @@ public class MenuSceneCondition : MonoBehaviour {
 	/// </summary>
 	void SetStageCondition(int conNum){
         Transform lightModel = 
-        (Instantiate(Wars_Values.LoadObject(LoadAssetType.conditions, Wars_Values.missionData.conditions[conNum].seaLight)) as GameObject).transform;
+        (Instantiate(Wars_Values.LoadObject(LoadAssetType.conditions, Wars_Values.missionData.conditions[conNum].seaLight) as GameObject) as GameObject).transform;
         OceanControlSystem.SetOceanObject(lightModel.gameObject);
         RenderSettings.fogColor = Wars_Values.missionData.conditions[conNum].fogColor;
         RenderSettings.fogStartDistance = (float)Wars_Values.missionData.conditions[conNum].nearFog;

@@ -31,6 +31,16 @@ public class UIContext : MonoBehaviour
         return (T)context.data;
     }
 
+    /// <summary>
+    /// The data attached to obj; hasValue tells whether any is attached.
+    /// </summary>
+    public static T Get<T>(GameObject obj, ref bool hasValue)
+    {
+        UIContext context = obj.GetComponent<UIContext>();
+        hasValue = context != null && context.data != null;
+        return hasValue ? (T)context.data : default(T);
+    }
+
     public static void Dettach(GameObject obj)
     {
         UIContext context = obj.GetComponent<UIContext>();
