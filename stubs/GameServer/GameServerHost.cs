@@ -22,6 +22,7 @@ namespace GameServer
         public GameServerHost()
         {
             RegisterLogin();
+            RegisterCore();
         }
 
         public int Port { get; private set; }

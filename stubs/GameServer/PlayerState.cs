@@ -1,4 +1,6 @@
 // Stand-in for the game's server: what it keeps of one player.
+using System.Collections.Generic;
+
 namespace GameServer
 {
     public class PlayerState
@@ -6,5 +8,7 @@ namespace GameServer
         public int PlayerID;
         public string Name;
         public int Progress;
+        /// <summary>The docks holding one of the player's ships.</summary>
+        public List<int> ShipDocks = new List<int>();
     }
 }
