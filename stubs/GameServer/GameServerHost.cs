@@ -22,6 +22,7 @@ namespace GameServer
         public GameServerHost()
         {
             RegisterLogin();
+            RegisterLoading();
         }
 
         public int Port { get; private set; }

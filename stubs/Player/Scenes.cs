@@ -1,0 +1,238 @@
+// Not part of the game: the start program's stand-in for the game's scene files. Unity would
+// build each scene's objects from its scene file; here they are built in code when the scene
+// loads (SceneManager.sceneLoaded), with the values and the plain engine objects (UI nodes, no
+// art) their scripts read. Open installs the builders and loads the first scene, "Logo".
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Scenes
+    {
+        /// <summary>What the scenes are built with: where the web stand-in is and the client's version.</summary>
+        public class Settings
+        {
+            /// <summary>GameSetting.LoginWebUrl: the web services' base url, without a trailing slash.</summary>
+            public string LoginWebUrl;
+
+            /// <summary>GameSetting.BundleResourceWebUrl: the content server's base url, ending with a slash.</summary>
+            public string BundleResourceWebUrl;
+
+            /// <summary>GameSetting.version, the client's version as the version check compares it.</summary>
+            public string Version = ClientVersion;
+
+            /// <summary>GameSetting.ChannelName.</summary>
+            public string ChannelName = "10000";
+        }
+
+        /// <summary>The version the start program's client has.</summary>
+        public const string ClientVersion = "000001";
+
+        public const string Logo = "Logo";
+
+        static Settings _settings;
+        static bool _installed;
+
+        /// <summary>Builds each scene as it loads from now on, then loads "Logo" (at the end of the next frame).</summary>
+        public static void Open(Settings settings)
+        {
+            _settings = settings;
+            if (!_installed)
+            {
+                _installed = true;
+                SceneManager.sceneLoaded += OnSceneLoaded;
+            }
+            SceneManager.LoadScene(Logo);
+        }
+
+        static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            switch (scene.name)
+            {
+                case Logo:
+                    BuildLogo(_settings);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The first scene's objects, in the order they wake: GameSetting, NFLMain, SDKHandler,
+        /// GameAnalysticsHandler, AssetBundleHandler, MessageBox, NetMessageBox, ErrorMessage and
+        /// LoadPanel, whose Start begins loading.
+        /// </summary>
+        public static void BuildLogo(Settings settings)
+        {
+            GameObject setting = Inactive("GameSetting");
+            GameSetting gs = setting.AddComponent<GameSetting>();
+            gs.LoginWebUrl = settings.LoginWebUrl;
+            gs.BundleResourceWebUrl = settings.BundleResourceWebUrl;
+            gs.version = settings.Version;
+            gs.ChannelName = settings.ChannelName;
+            gs.IsUseSystemLanguage = false;
+            gs.m_LanguageType = SystemLanguage.English;
+            gs.LoadingTipsText = Texts("Loading...");
+            gs.DisConnectTipsText = Texts("Cannot reach the server. Check the network and try again.");
+            gs.CancelText = Texts("Cancel");
+            gs.ConfirmText = Texts("OK");
+            gs.TryAgainText = Texts("Try again");
+            gs.GameHasNewVersionText = Texts("A new version of the game is out. Please update it.");
+            gs.UpdateText = Texts("Update");
+            gs.ThisUpdateSizeText = Texts("This update downloads ");
+            gs.IsWifiText = Texts("you are on Wi-Fi.");
+            gs.IsNotWifiText = Texts("you are not on Wi-Fi.");
+            gs.UpdateSizeText = Texts("Update size");
+            gs.UpdatingText = Texts("Updating...");
+            setting.SetActive(true);
+
+            Single<NFLMain>("NFLMain");
+            Single<SDKHandler>("SDKHandler");
+            GameObject analytics = Inactive("GameAnalysticsHandler");
+            GameAnalysticsHandler gah = analytics.AddComponent<GameAnalysticsHandler>();
+            gah.TutorialInfoList = new List<GameAnalysticsHandler.TutorialInfo>();
+            gah.NewbieGuideInfoList = new List<GameAnalysticsHandler.NewbieGuideInfo>();
+            gah.ItemInfoList = new List<GameAnalysticsHandler.ItemInfo>();
+            gah.MainUIClickInfoList = new List<GameAnalysticsHandler.MainUIClickInfo>();
+            gah.GameProgressInfoList = new List<GameAnalysticsHandler.GameProgressInfo>();
+            gah.BattleModeSelectInfoList = new List<GameAnalysticsHandler.BattleModeSelectInfo>();
+            analytics.SetActive(true);
+            Single<AssetBundleHandler>("AssetBundleHandler");
+
+            BuildMessageBox();
+            BuildNetMessageBox();
+            BuildErrorMessage();
+            BuildLoadPanel();
+        }
+
+        static void BuildLoadPanel()
+        {
+            GameObject root = Inactive("LoadPanel");
+            root.AddComponent<RectTransform>();
+            LoadPanel panel = root.AddComponent<LoadPanel>();
+            panel.m_TempObj = Node("Temp", root);
+            Slider slider = Node("Slider", root).AddComponent<Slider>();
+            panel.m_Slider = slider;
+            panel.m_ParticleTrans = (RectTransform)Node("Particle", slider.gameObject).transform;
+
+            panel.m_TotalLoadObj = Node("TotalLoad", root);
+            panel.m_LoadingText = Label("LoadingText", panel.m_TotalLoadObj);
+            panel.m_ProgressPercent = Label("ProgressPercent", panel.m_TotalLoadObj);
+            panel.m_ProgressNum = Label("ProgressNum", panel.m_TotalLoadObj);
+
+            panel.m_BundleLoadObj = Node("BundleLoad", root);
+            panel.m_BundleLoadUpdateSizeText = Label("UpdateSizeText", panel.m_BundleLoadObj);
+            panel.m_BundleLoadProgressText = Label("ProgressText", panel.m_BundleLoadObj);
+            panel.m_BundleLoadLoadedSizeText = Label("LoadedSizeText", panel.m_BundleLoadObj);
+            panel.m_BundleLoadUpdatingText = Label("UpdatingText", panel.m_BundleLoadObj);
+            panel.m_BundleLoadObj.SetActive(false);
+
+            panel.m_TipsRoot = Node("Tips", root);
+            panel.m_TipsContentText = Label("Content", panel.m_TipsRoot);
+            panel.m_TipsCancelBtn = ButtonNode("CancelBtn", panel.m_TipsRoot, out panel.m_TipsCancelText);
+            panel.m_TipsOKBtn = ButtonNode("OKBtn", panel.m_TipsRoot, out panel.m_TipsOKText);
+            panel.m_TipsRoot.SetActive(false);
+            root.SetActive(true);
+        }
+
+        static void BuildMessageBox()
+        {
+            GameObject root = Inactive("MessageBox");
+            root.AddComponent<RectTransform>();
+            root.AddComponent<CanvasGroup>();
+            MessageBox box = root.AddComponent<MessageBox>();
+            box.m_RootObj = Node("Root", root);
+            GameObject scale = Node("Scale", box.m_RootObj);
+            box.m_ScaleTrans = scale.transform;
+            box.m_TitleText = Label("Title", scale);
+            box.m_WarningIcon = Node("WarningIcon", scale);
+            box.m_ContentText = Label("Content", scale);
+            box.m_ContentTrans = box.m_ContentText.rectTransform;
+            box.m_OkBtn = (RectTransform)ButtonNode("OkBtn", scale, out box.m_OkText).transform;
+            box.m_CancelBtn = (RectTransform)ButtonNode("CancelBtn", scale, out box.m_CancelText).transform;
+            box.m_InputField = Node("InputField", scale).AddComponent<InputField>();
+            box.m_InputFieldTrans = (RectTransform)box.m_InputField.transform;
+            box.m_InputTips = Label("InputTips", scale);
+            box.m_RandomObj = Node("Random", scale);
+            box.m_RandomBtn = ButtonNode("RandomBtn", box.m_RandomObj, out Text _);
+            box.m_RootObj.SetActive(false);
+            box.m_ExitGameObj = Node("ExitGame", root);
+            box.m_ConfirmExitBtn = ButtonNode("ConfirmBtn", box.m_ExitGameObj, out Text _);
+            box.m_CancelExitBtn = ButtonNode("CancelBtn", box.m_ExitGameObj, out Text _);
+            box.m_ExitGameObj.SetActive(false);
+            root.SetActive(true);
+        }
+
+        static void BuildNetMessageBox()
+        {
+            GameObject root = Inactive("NetMessageBox");
+            root.AddComponent<RectTransform>();
+            NetMessageBox box = root.AddComponent<NetMessageBox>();
+            box.RootObj = Node("Root", root);
+            GameObject scale = Node("Scale", box.RootObj);
+            box.ScaleTrans = scale.transform;
+            box.ContentText = Label("Content", scale);
+            box.OkBtn = ButtonNode("OkBtn", scale, out box.OkBtnText);
+            box.RootObj.SetActive(false);
+            root.SetActive(true);
+        }
+
+        static void BuildErrorMessage()
+        {
+            GameObject root = Inactive("ErrorMessage");
+            root.AddComponent<RectTransform>();
+            ErrorMessage errors = root.AddComponent<ErrorMessage>();
+            errors.GridRoot = Node("Grid", root);
+            errors.MessageList = new List<Text>();
+            for (int i = 0; i < 5; i++)
+            {
+                Text line = Label("Message" + i, errors.GridRoot);
+                line.gameObject.SetActive(false);
+                errors.MessageList.Add(line);
+            }
+            root.SetActive(true);
+        }
+
+        static string[] Texts(string english)
+        {
+            // One entry per Language (CH, EN, JP); every one holds the English text.
+            return new[] { english, english, english };
+        }
+
+        static GameObject Inactive(string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            return go;
+        }
+
+        static T Single<T>(string name) where T : Component
+        {
+            GameObject go = Inactive(name);
+            T component = go.AddComponent<T>();
+            go.SetActive(true);
+            return component;
+        }
+
+        static GameObject Node(string name, GameObject parent)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        static Text Label(string name, GameObject parent)
+        {
+            return Node(name, parent).AddComponent<Text>();
+        }
+
+        static GameObject ButtonNode(string name, GameObject parent, out Text label)
+        {
+            GameObject button = Node(name, parent);
+            button.AddComponent<Button>();
+            label = Label("Text", button);
+            return button;
+        }
+    }
+}
