@@ -18,19 +18,19 @@ namespace GameServer
         public const string CdnPath = "/cdn/";
 
         /// <summary>The newest client version the version check answers (newestVer).</summary>
-        public string NewestClientVersion = "000001";
+        public string NewestClientVersion;
 
         /// <summary>The newest resource version (newestResourceVer): the folder the bundle list and bundles are served under.</summary>
-        public string NewestResourceVersion = "2";
+        public string NewestResourceVersion;
 
         /// <summary>The newest notice version (newestAnnounceVer): the notice is served under this name.</summary>
-        public string NewestAnnounceVersion = "1";
+        public string NewestAnnounceVersion;
 
         /// <summary>Where a client older than NewestClientVersion gets the new one (newUrl).</summary>
-        public string NewClientUrl = "http://127.0.0.1/client/download";
+        public string NewClientUrl;
 
         /// <summary>The notice text, in every language.</summary>
-        public string NoticeText = "Welcome aboard, captain.";
+        public string NoticeText;
 
         /// <summary>The folder of bundle files served for download (<name>.assetbundle).</summary>
         public string BundleFolder;
@@ -54,8 +54,26 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// Back to the startup answers: newest client 000001, resources "2" (the shipped list says
+        /// "1", so the client fetches this one), notice "1", no requests recorded.
+        /// </summary>
+        public void ResetLoading()
+        {
+            lock (_gate)
+            {
+                NewestClientVersion = "000001";
+                NewestResourceVersion = "2";
+                NewestAnnounceVersion = "1";
+                NewClientUrl = "http://127.0.0.1/client/download";
+                NoticeText = "Welcome aboard, captain.";
+                lock (WebRequests) WebRequests.Clear();
+            }
+        }
+
         void RegisterLoading()
         {
+            ResetLoading();
             OnWeb("/verControl/getVersionInfo", (form, path) =>
             {
                 lock (WebRequests) WebRequests.Add(path);
