@@ -17,10 +17,11 @@
 //   - Start (and so Load and the fixture) first calls Reset: it destroys every object, those kept
 //     by DontDestroyOnLoad too (their OnDestroy runs, so the game's singletons let go and remove
 //     their NetManager callbacks), except NetManager's PackageProcessor and HeartBeatProcessor
-//     (NetManager makes them once per process, in its static initializer), drops pending scene loads, disconnects NetManager, clears the
-//     EventClass delegates (every subscriber is a behaviour, all now gone) and the MessageBox
-//     queue, sets runLoadImportant back to false and the stand-in's loading answers back to their
-//     defaults (GameServerHost.ResetLoading). A new game then starts from the Logo scene.
+//     (NetManager makes them once per process, in its static initializer); it drops pending scene
+//     loads, disconnects NetManager, clears the EventClass delegates (every subscriber is a
+//     behaviour, all now gone) and the MessageBox queue, sets runLoadImportant back to false and
+//     the stand-in's loading answers back to their defaults (GameServerHost.ResetLoading). A new
+//     game then starts from the Logo scene.
 //   - Static state of a later area that a fresh program would not have (players kept by the
 //     stand-in, Wars_Values data set by a login...) is that area's to reset: add it to Reset.
 //   - PlayerPrefs and the sandbox (persistentDataPath/NFL) stay on disk between loads, as on a
