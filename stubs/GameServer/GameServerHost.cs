@@ -23,6 +23,7 @@ namespace GameServer
         {
             RegisterLogin();
             RegisterCore();
+            RegisterLoading();
         }
 
         public int Port { get; private set; }
