@@ -17,6 +17,7 @@ namespace Tests
         public ServerEventTests()
         {
             _server.Start(0);
+            _server.IssueKey(7, "cert-key");
             NetManager.loginInfo = new WebLoginInfo
             {
                 key = "cert-key",

@@ -15,6 +15,7 @@ namespace Tests
         public NetworkTests()
         {
             _server.Start(0);
+            _server.IssueKey(7, "cert-key");
             NetManager.loginInfo = new WebLoginInfo
             {
                 key = "cert-key",
@@ -97,8 +98,8 @@ namespace Tests
         [Fact]
         public void HeartbeatMeasuresDelayThenReportsLossAndServerLost()
         {
-            PlayerPrefs.SetString("NFLServerIP", "127.0.0.1");
-            PlayerPrefs.SetString("NFLServerPort", _server.Port.ToString());
+            PlayerPrefs.SetString("SYRITRAServerIP", "127.0.0.1");
+            PlayerPrefs.SetString("SYRITRAServerPort", _server.Port.ToString());
             var events = new List<string>();
             NetManager.OnSignalLostDel onLost = () => events.Add("signal lost");
             NetManager.OnServerLostDel onServerLost = () => events.Add("server lost");
@@ -121,8 +122,8 @@ namespace Tests
             {
                 NetManager.RemoveSignalLostCallback(onLost);
                 NetManager.RemoveServerLostCallback(onServerLost);
-                PlayerPrefs.DeleteKey("NFLServerIP");
-                PlayerPrefs.DeleteKey("NFLServerPort");
+                PlayerPrefs.DeleteKey("SYRITRAServerIP");
+                PlayerPrefs.DeleteKey("SYRITRAServerPort");
             }
         }
     }

@@ -16,6 +16,7 @@ public enum CToSEventCode
     Req_SyncTime = 1004,
 
     // Player
+    GetPlayerWarsInfo = 2001,
     GetPlayerShipInfo = 2002,
     GetPlayerShipDetail = 2004,
     GetPlayerTechInfo = 2005,

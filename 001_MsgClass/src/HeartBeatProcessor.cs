@@ -306,13 +306,13 @@ public class HeartBeatProcessor : MonoBehaviour
     {
         // Without both saved keys no connect is made, yet the caller still counts the attempt
         // toward the limit of 3.
-        if (!PlayerPrefs.HasKey("NFLServerIP") || !PlayerPrefs.HasKey("NFLServerPort"))
+        if (!PlayerPrefs.HasKey("SYRITRAServerIP") || !PlayerPrefs.HasKey("SYRITRAServerPort"))
         {
             return;
         }
-        _serverIP = PlayerPrefs.GetString("NFLServerIP");
+        _serverIP = PlayerPrefs.GetString("SYRITRAServerIP");
         // int.Parse throws if the saved port is not a whole number.
-        _serverPort = int.Parse(PlayerPrefs.GetString("NFLServerPort"));
+        _serverPort = int.Parse(PlayerPrefs.GetString("SYRITRAServerPort"));
         NetManager.ConnectAsync(_serverIP, _serverPort, _onTokenConnected, 0);
     }
 

@@ -428,6 +428,12 @@ public class LoginPanel : MonoBehaviour
             //立即清理掉变更的部分,防止再读取账号保存状态时没读取到正确内容的bug再现
             PlayerPrefs.Save();
         }
+
+        MessageBox.GotoNext(MessageBoxType.Login);
+        NetManager.HeartBeatStart();
+        MonoSingleton<TimeSystem>.Instance.RequestServerTime();
+        NetManager.Send(new MsgClass.Req_GetPlayerWarsInfo(), CToSEventCode.GetPlayerWarsInfo);
+        ChangeScenePanel.GoTo((lMsg.progress == 0 && GameSetting.ins.IsNeedTutorial) ? "Tutorial" : "Menu");
     }
 
     private void _receiveRecommendServer(SessionData sd)

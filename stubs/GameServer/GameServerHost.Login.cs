@@ -1,4 +1,6 @@
-// Stand-in for the game's server: login, heartbeat and the session token refresh.
+// Stand-in for the game's server: login (with a key the web login or an earlier token issued for
+// the player), heartbeat, the session token refresh, and the player data the login step asks for
+// (the server time, the player's wars info).
 using System;
 using MsgClass;
 
@@ -14,7 +16,7 @@ namespace GameServer
             On(CToSEventCode.S_Login, (session, seq, body) =>
             {
                 var req = ClientSession.Parse<Req_Login>(body);
-                if (string.IsNullOrEmpty(req.certStr))
+                if (!IsKeyOf(req.certStr, req.playerID))
                 {
                     session.Refuse((int)CToSEventCode.S_Login, seq, ErrorInvalidCert, "invalid certificate");
                     return;
@@ -29,17 +31,28 @@ namespace GameServer
                     playerName = player.Name,
                     progress = player.Progress
                 });
-                session.Push((int)SToCEventCode.C_UpdateCertStr, NewCert());
+                session.Push((int)SToCEventCode.C_UpdateCertStr, NewCert(player));
             });
             On(CToSEventCode.S_HeartBeatData, (session, seq, body) =>
                 session.Answer((int)CToSEventCode.S_HeartBeatData, seq, null));
             On(CToSEventCode.S_UpdateCertStr, (session, seq, body) =>
-                session.Answer((int)CToSEventCode.S_UpdateCertStr, seq, NewCert()));
+            {
+                if (session.Player == null) session.Refuse((int)CToSEventCode.S_UpdateCertStr, seq, ErrorInvalidCert, "not logged in");
+                else session.Answer((int)CToSEventCode.S_UpdateCertStr, seq, NewCert(session.Player));
+            });
+            On(CToSEventCode.Req_SyncTime, (session, seq, body) =>
+                session.Answer((int)CToSEventCode.Req_SyncTime, seq, new Ans_SyncTime { curTime = Now() }));
+            On(CToSEventCode.GetPlayerWarsInfo, (session, seq, body) =>
+            {
+                if (session.Player == null) session.Refuse((int)CToSEventCode.GetPlayerWarsInfo, seq, ErrorInvalidCert, "not logged in");
+                else session.Answer((int)CToSEventCode.GetPlayerWarsInfo, seq, new Ans_GetPlayerWarsInfo { progress = session.Player.Progress });
+            });
         }
 
-        static Ans_UpdateCertStr NewCert()
+        // A new token for the player, which a token login then presents as its key.
+        Ans_UpdateCertStr NewCert(PlayerState player)
         {
-            return new Ans_UpdateCertStr { certStr = Guid.NewGuid().ToString("N"), expireTime = Now() + TokenLifetime };
+            return new Ans_UpdateCertStr { certStr = IssueKey(player.PlayerID), expireTime = Now() + TokenLifetime };
         }
     }
 }

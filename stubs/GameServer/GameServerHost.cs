@@ -24,6 +24,7 @@ namespace GameServer
             RegisterLogin();
             RegisterCore();
             RegisterLoading();
+            RegisterAccount();
         }
 
         public int Port { get; private set; }

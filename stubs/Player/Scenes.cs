@@ -1,9 +1,13 @@
 // Not part of the game: the start program's stand-in for the game's scene files. Unity would
 // build each scene's objects from its scene file; here they are built in code when the scene
 // loads (SceneManager.sceneLoaded), with the values and the plain engine objects (UI nodes, no
-// art) their scripts read. Open installs the builders and loads the first scene, "Logo".
+// art) their scripts read. Open installs the builders and loads the first scene, "Logo"; the
+// title scene, "TitleWars", is built when the game loads it. A scene without a builder here
+// ("Loading" comes with its panel, "Menu" and "Tutorial" are built by later work) loads empty.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -31,6 +35,7 @@ namespace Player
         public const string ClientVersion = "000001";
 
         public const string Logo = "Logo";
+        public const string TitleWars = "TitleWars";
 
         static Settings _settings;
         static bool _installed;
@@ -53,6 +58,9 @@ namespace Player
             {
                 case Logo:
                     BuildLogo(_settings);
+                    break;
+                case TitleWars:
+                    BuildTitleWars();
                     break;
             }
         }
@@ -103,6 +111,108 @@ namespace Player
             BuildNetMessageBox();
             BuildErrorMessage();
             BuildLoadPanel();
+        }
+
+        /// <summary>
+        /// The title scene's objects: the input mask, an EventSystem, the system menu (ExitLogin)
+        /// and LoginPanel with its parts: the login (account and password fields raising the input
+        /// change event, remember me on, enter-game and register buttons), the registration, the
+        /// server list (the status icons "0" to "3", the item template LoginPanel copies per
+        /// server: Temp/BK, ClickBK, Name, State), the settings and the tips.
+        /// </summary>
+        public static void BuildTitleWars()
+        {
+            GameObject mask = Inactive("UIMask");
+            mask.AddComponent<RectTransform>();
+            mask.AddComponent<UIMask>().maskObj = Node("Mask", mask);
+            mask.GetComponent<UIMask>().maskObj.SetActive(false);
+            mask.SetActive(true);
+            Single<EventSystem>("EventSystem");
+
+            GameObject exit = Inactive("ExitLogin");
+            exit.AddComponent<RectTransform>();
+            ExitLogin exitLogin = exit.AddComponent<ExitLogin>();
+            exitLogin.SystemMenuBK = Node("SystemMenuBK", exit);
+            exitLogin.SystemMenu = Node("SystemMenu", exit);
+            exitLogin.Exit = ButtonNode("Exit", exitLogin.SystemMenu, out Text _);
+            exitLogin.RetrurnGame = ButtonNode("ReturnGame", exitLogin.SystemMenu, out Text _);
+            exitLogin.SystemMenuBK.SetActive(false);
+            exitLogin.SystemMenu.SetActive(false);
+            exit.SetActive(true);
+
+            GameObject root = Inactive("LoginPanel");
+            root.AddComponent<RectTransform>();
+            LoginPanel panel = root.AddComponent<LoginPanel>();
+            panel.m_CommonUIRoot = Node("CommonUI", root);
+            panel.m_SettingBtn = ButtonNode("SettingBtn", panel.m_CommonUIRoot, out Text _);
+            panel.m_SDKBtn = ButtonNode("SDKBtn", panel.m_CommonUIRoot, out Text _);
+
+            panel.m_LoginPart = Node("LoginPart", root);
+            panel.m_AccountInput = InputNode("AccountInput", panel.m_LoginPart, true);
+            panel.m_PasswordInput = InputNode("PasswordInput", panel.m_LoginPart, true);
+            panel.m_RememberAccount = Node("RememberAccount", panel.m_LoginPart).AddComponent<Toggle>();
+            panel.m_RememberAccount.isOn = true;
+            panel.m_ForgetCodeBtn = ButtonNode("ForgetCodeBtn", panel.m_LoginPart, out Text _);
+            panel.m_EnterGame = ButtonNode("EnterGame", panel.m_LoginPart, out panel.m_EnterGameText);
+            panel.m_RegisterNew = ButtonNode("RegisterNew", panel.m_LoginPart, out Text _);
+
+            panel.m_RegisterNewRoot = Node("RegisterNew", root);
+            panel.m_NewAccount = InputNode("NewAccount", panel.m_RegisterNewRoot, false);
+            panel.m_NewPassword = InputNode("NewPassword", panel.m_RegisterNewRoot, false);
+            panel.m_NewPassword2 = InputNode("NewPassword2", panel.m_RegisterNewRoot, false);
+            panel.m_RegImmediately = ButtonNode("RegImmediately", panel.m_RegisterNewRoot, out Text _);
+            panel.m_CancleReg = ButtonNode("CancelReg", panel.m_RegisterNewRoot, out Text _);
+            panel.m_RegisterNewRoot.SetActive(false);
+
+            panel.m_SelectServerObj = Node("SelectServer", root);
+            panel.m_SelectServerReturnBtn = ButtonNode("ReturnBtn", panel.m_SelectServerObj, out Text _);
+            GameObject current = Node("CurServer", panel.m_SelectServerObj);
+            panel.m_CurSelectState = Node("State", current).AddComponent<Image>();
+            panel.m_CurSelectName = Label("Name", current);
+            current.SetActive(false);
+            panel.m_GotoGameBtn = ButtonNode("GotoGameBtn", panel.m_SelectServerObj, out Text _);
+            GameObject scrollView = Node("ScrollView", panel.m_SelectServerObj);
+            panel.m_ScrollViewTrans = (RectTransform)scrollView.transform;
+            panel.m_SelectBkTrans = (RectTransform)Node("SelectBK", scrollView).transform;
+            panel.m_SelectBkTrans.gameObject.SetActive(false);
+            panel.m_ServersParent = Node("Servers", scrollView).transform;
+            GameObject states = Node("ServerStates", panel.m_SelectServerObj);
+            foreach (string state in new[] { "0", "1", "2", "3" }) Node(state, states).AddComponent<Image>();
+            typeof(LoginPanel).GetField("m_ServerStateTrans", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, states.transform);
+            panel.m_ServerItemPrefab = Node("ServerItem", panel.m_SelectServerObj);
+            GameObject item = Node("Temp", panel.m_ServerItemPrefab);
+            Node("BK", item).AddComponent<Image>();
+            ButtonNode("ClickBK", item, out Text _);
+            Label("Name", item);
+            Node("State", item).AddComponent<Image>();
+            panel.m_ServerItemPrefab.SetActive(false);
+            panel.m_SelectServerObj.SetActive(false);
+
+            panel.m_SettingMainObj = Node("Setting", root);
+            panel.m_SettingMainObj.SetActive(false);
+            panel.m_TipsRoot = Node("Tips", root);
+            panel.m_TipsContentText = Label("Content", panel.m_TipsRoot);
+            panel.m_TipsCancelBtn = ButtonNode("CancelBtn", panel.m_TipsRoot, out panel.m_TipsCancelText);
+            panel.m_TipsOKBtn = ButtonNode("OKBtn", panel.m_TipsRoot, out panel.m_TipsOKText);
+            panel.m_TipsRoot.SetActive(false);
+            root.SetActive(true);
+        }
+
+        // An input field; on the login part each edit raises the input change event LoginPanel
+        // follows (InputDeleteSomeChar, which also keeps spaces out).
+        static InputField InputNode(string name, GameObject parent, bool raisesChange)
+        {
+            GameObject go = Node(name, parent);
+            go.SetActive(false);
+            InputField field = go.AddComponent<InputField>();
+            if (raisesChange)
+            {
+                InputDeleteSomeChar filter = go.AddComponent<InputDeleteSomeChar>();
+                filter.m_InputField = field;
+                filter.m_DeleteChars = new List<char> { ' ' };
+            }
+            go.SetActive(true);
+            return field;
         }
 
         static void BuildLoadPanel()
