@@ -6,12 +6,22 @@
 //   - A test class that starts from a loaded game takes it as a class fixture:
 //       public class LoginTests : IClassFixture<GameWorld> { ... }
 //     The fixture loads the game once for the class (Logo -> version check, notice, bundle check,
-//     config and data -> Loading -> "TitleWars"); later tests build the "TitleWars" scene's objects
-//     themselves, or through Player.Scenes once a later issue adds it.
+//     config and data -> Loading -> "TitleWars", whose objects Player.Scenes builds: LoginPanel
+//     and the rest of the title screen).
 //   - GameWorld.Host is the stand-in (Host.Port for the game server, Host.WebUrl / Host.CdnUrl for
 //     the web services); GameWorld.Start(configure) starts a fresh game without pumping, after
 //     configure has set the stand-in's answers (for tests of the loading path itself);
 //     GameWorld.Load(configure) also pumps until the game reaches "TitleWars".
+//   - A test that starts from a logged-in player calls GameWorld.LogIn(name, progress) (after
+//     the fixture has loaded the game, or on its own: it loads the game first when the title
+//     screen is not up). It registers a new account with the stand-in (password LogInPassword),
+//     gives its player that name and progress, and logs in through the title scene's LoginPanel
+//     as a player would (Player.TitleLogin: account and password typed, enter-game, server list,
+//     go-to-game), then pumps until Ans_Login has been handled (player data saved, heartbeat
+//     started, the player's wars info and the server time asked for) and the game has loaded the
+//     scene it goes to next: "Menu", or "Tutorial" for progress 0 (GameSetting.IsNeedTutorial).
+//     Those scenes load empty unless a builder in Player.Scenes makes their objects. It returns
+//     the account; its player on the stand-in is Host.GetPlayer(account.PlayerID).
 //
 // Rules for repeated use in one run (the engine's and the game's state is static):
 //   - Start (and so Load and the fixture) first calls Reset: it destroys every object, those kept
@@ -22,8 +32,16 @@
 //     behaviour, all now gone) and the MessageBox queue, sets runLoadImportant back to false and
 //     the stand-in's loading answers back to their defaults (GameServerHost.ResetLoading). A new
 //     game then starts from the Logo scene.
-//   - Static state of a later area that a fresh program would not have (players kept by the
-//     stand-in, Wars_Values data set by a login...) is that area's to reset: add it to Reset.
+//   - Reset also forgets the stand-in's accounts, keys and players (GameServerHost.ResetAccounts)
+//     and the PlayerPrefs keys the title screen writes (LoginPrefs), makes Wars_Values.p_data
+//     anew (as at program start), drops NetManager.loginInfo and the answers still queued in
+//     NetManager, and sets back what a heartbeat left in HeartBeatProcessor (the measured delay,
+//     the token received). The fixture also resets
+//     when its class ends (Dispose), so a logged-in connection does not reach later classes; a
+//     class that calls Load or Start itself calls Reset in its own Dispose (the title screen
+//     reacts to network answers and connection events that other classes' tests cause).
+//   - Static state of a later area that a fresh program would not have is that area's to reset:
+//     add it to Reset.
 //   - PlayerPrefs and the sandbox (persistentDataPath/NFL) stay on disk between loads, as on a
 //     phone between starts; DeleteSandbox removes the sandbox for a first start.
 //   - Tests run one at a time (Engine.cs turns off parallel runs); do not pump frames from two
@@ -38,9 +56,20 @@ using UnityEngine.SceneManagement;
 
 namespace Tests
 {
-    public sealed class GameWorld
+    public sealed class GameWorld : IDisposable
     {
         public const string TitleScene = "TitleWars";
+
+        /// <summary>The password of the accounts LogIn registers.</summary>
+        public const string LogInPassword = "secret01";
+
+        /// <summary>The PlayerPrefs keys LoginPanel writes: remember me, the account, the server.</summary>
+        public static readonly string[] LoginPrefs =
+        {
+            "IsSaveSYRITRACount", "SYRITRAAcount", "SYRITRAPassword", "SYRITRAServerIP", "SYRITRAServerPort", "SYRITRAServerShowName"
+        };
+
+        static int _logIns;
 
         static GameServerHost _host;
 
@@ -72,6 +101,12 @@ namespace Tests
             Load();
         }
 
+        /// <summary>At the end of the class the fixture resets, so no connection or heartbeat outlives it.</summary>
+        public void Dispose()
+        {
+            Reset();
+        }
+
         /// <summary>Starts a fresh game and pumps until it reaches "TitleWars" with its important data loaded.</summary>
         public static void Load(Action<GameServerHost> configure = null)
         {
@@ -79,6 +114,33 @@ namespace Tests
             if (!Engine.PumpUntil(() => AssetBundleHandler.runLoadImportant && SceneManager.GetActiveScene().name == TitleScene, 1f / 60f, 30))
                 throw new InvalidOperationException("the game did not load: scene " + SceneManager.GetActiveScene().name
                     + ", runLoadImportant " + AssetBundleHandler.runLoadImportant);
+        }
+
+        /// <summary>
+        /// Logs a new player with that name and progress in through the title screen and pumps
+        /// until the game has loaded the scene the login sends it to: see the header.
+        /// </summary>
+        public static GameServerHost.Account LogIn(string playerName = "Captain", int progress = 2)
+        {
+            if (SceneManager.GetActiveScene().name != TitleScene || TitleLogin.Panel == null) Load();
+            if (!Engine.PumpUntil(() => TitleLogin.Ready))
+                throw new InvalidOperationException("the title screen did not start");
+            GameServerHost.Account account = Host.AddAccount("player" + (++_logIns), LogInPassword);
+            PlayerState player = Host.GetPlayer(account.PlayerID);
+            player.Name = playerName;
+            player.Progress = progress;
+
+            TitleLogin.EnterGame(account.LoginName, LogInPassword);
+            if (!Engine.PumpUntil(() => TitleLogin.ServerListShown || MessageBox.ins.m_OkBtn.gameObject.activeInHierarchy))
+                throw new InvalidOperationException("the web login was not answered");
+            if (!TitleLogin.ServerListShown)
+                throw new InvalidOperationException("the web login failed: " + MessageBox.ins.m_ContentText.text);
+            TitleLogin.GotoGame();
+            if (!Engine.PumpUntil(() => ChangeScenePanel.m_SceneName != TitleScene))
+                throw new InvalidOperationException("the game-server login was not answered");
+            if (!Engine.PumpUntil(() => SceneManager.GetActiveScene().name == ChangeScenePanel.m_SceneName))
+                throw new InvalidOperationException("the game did not load " + ChangeScenePanel.m_SceneName);
+            return account;
         }
 
         /// <summary>Resets, lets configure set the stand-in's answers, then opens the Logo scene (built at the end of the next frame).</summary>
@@ -114,6 +176,20 @@ namespace Tests
             Application.quitRequested = false;
             Application.lastOpenedUrl = null;
             Host.ResetLoading();
+            Host.ResetAccounts();
+            foreach (string key in LoginPrefs) PlayerPrefs.DeleteKey(key);
+            PlayerPrefs.Save();
+            Wars_Values.p_data = new PlayerData();
+            NetManager.loginInfo = null;
+            // Answers received before the disconnect and not yet handed out belong to the ended game.
+            while (NetManager.IsReceiveData()) NetManager.GetDataAndCallBack();
+            while (NetManager.IsReceiveError()) NetManager.GetErrorDataAndCallBack();
+            HeartBeatProcessor heartBeat = UnityEngine.Object.FindObjectOfType<HeartBeatProcessor>();
+            if (heartBeat != null)
+            {
+                typeof(HeartBeatProcessor).GetField("_delay", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(heartBeat, 0);
+                typeof(HeartBeatProcessor).GetField("_isTokenReceive", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(heartBeat, false);
+            }
         }
 
         // The network layer's own objects (001_MsgClass), made once by NetManager's static initializer.

@@ -10,8 +10,14 @@ using Xunit;
 
 namespace Tests
 {
-    public class LoadingTests
+    public class LoadingTests : IDisposable
     {
+        // The loaded game (its title screen reacts to the network) is not left to later classes.
+        public void Dispose()
+        {
+            GameWorld.Reset();
+        }
+
         [Fact]
         public void FirstStartChecksVersionReadsNoticeTakesShippedBundlesAndGoesToTitleWars()
         {

@@ -34,7 +34,10 @@ namespace GameServer
                 session.Push((int)SToCEventCode.C_UpdateCertStr, NewCert(player));
             });
             On(CToSEventCode.S_HeartBeatData, (session, seq, body) =>
-                session.Answer((int)CToSEventCode.S_HeartBeatData, seq, null));
+            {
+                if (session.Player != null) session.Player.HeartBeats++;
+                session.Answer((int)CToSEventCode.S_HeartBeatData, seq, null);
+            });
             On(CToSEventCode.S_UpdateCertStr, (session, seq, body) =>
             {
                 if (session.Player == null) session.Refuse((int)CToSEventCode.S_UpdateCertStr, seq, ErrorInvalidCert, "not logged in");

@@ -8,6 +8,8 @@ namespace GameServer
         public int PlayerID;
         public string Name;
         public int Progress;
+        /// <summary>The heartbeats received from the player's connections.</summary>
+        public int HeartBeats;
         /// <summary>The docks holding one of the player's ships.</summary>
         public List<int> ShipDocks = new List<int>();
     }
