@@ -126,6 +126,7 @@ public class NFLMain : MonoBehaviour
 
         // Removed again in OnDestroy, so the NetManager never calls into a destroyed object.
         NetManager.AddForceBackToTitleCallback(_forceBackToTitleCallback);
+        NetManager.AddErrorListener(SToCEventCode.C_Login, _receiveLoginError);
     }
 
     //由NetManager传过来的,强制返回标题场景
@@ -138,6 +139,7 @@ public class NFLMain : MonoBehaviour
     {
         Singleton<ServerEventMgr>.Instance.Destroy();
         NetManager.RemoveForceBackToTitleCallback(_forceBackToTitleCallback);
+        NetManager.RemoveErrorListener(SToCEventCode.C_Login, _receiveLoginError);
     }
 	
     private void Update()
@@ -226,8 +228,9 @@ public class NFLMain : MonoBehaviour
     /// <summary>
     /// Codes other than these two mismatches are ignored here.
     /// </summary>
-    public void _receiveLoginError(int errorCode)
+    public void _receiveLoginError(SessionData sd)
     {
+        int errorCode = sd.getData<MsgClass.ErrorMes>().errorCode;
         switch (errorCode)
         {
             case (int)RetCode.RET_CLIENT_VERSION_NOT_MATCH:

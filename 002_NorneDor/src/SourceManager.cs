@@ -123,7 +123,7 @@ public class SourceManager : MonoBehaviour {
     //初始化一個源物件，給物件池使用
     public void InitSourceObjPool(string filename) {
         // Prewarms exactly one object per name. A name that already has a list is left untouched.
-        if (!SourceObjDic.ContainsKey(filename))
+        if (!string.IsNullOrEmpty(filename) && !SourceObjDic.ContainsKey(filename))
         {
             //增加一個源物件
             List<GameObject> gameObjList = new List<GameObject>();
@@ -415,6 +415,8 @@ public class SourceManager : MonoBehaviour {
         {
             SourceObjDic[fileName] = new List<GameObject>();
             SourceObjDic[fileName].Add(sourceObj);
+            sourceObj.SetActive(false);
+            sourceObj.GetComponent<SourceCtrl>().enabled = false;
             _nowBufferCount++;
         }
     }

@@ -5,6 +5,9 @@
 // (<channel>/<resource version>/Android/<name>.assetbundle). The bundles come from a folder the
 // caller names (the shipped StreamingAssets/Android); the list is built from those files with
 // their MD5s and sizes, and the dependencies the shipped BuildInfo gives each bundle.
+// When told to, it answers the version check with another ret, and refuses every game-server
+// login with a given code (RefuseLoginWith), as the server does to a client whose version or
+// resources no longer match.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,8 +35,16 @@ namespace GameServer
         /// <summary>The notice text, in every language.</summary>
         public string NoticeText;
 
-        /// <summary>The folder of bundle files served for download (<name>.assetbundle).</summary>
+        /// <summary>The folder of bundle files served for download (<name>.assetbundle); ResetLoading sets it back to the one ServeBundles named.</summary>
         public string BundleFolder;
+
+        /// <summary>The ret the version check answers (0: success; -1 is also what a request without game id or channel gets).</summary>
+        public int VersionCheckRet;
+
+        /// <summary>When not 0, every game-server login is refused with this error code.</summary>
+        public int RefuseLoginWith;
+
+        string _servedBundleFolder;
 
         /// <summary>The shipped BuildInfo.txt; its dependencies are kept for the bundles it names.</summary>
         public string ShippedBuildInfo;
@@ -49,14 +60,15 @@ namespace GameServer
         {
             lock (_gate)
             {
-                BundleFolder = bundleFolder;
+                BundleFolder = _servedBundleFolder = bundleFolder;
                 ShippedBuildInfo = shippedBuildInfo;
             }
         }
 
         /// <summary>
         /// Back to the startup answers: newest client 000001, resources "2" (the shipped list says
-        /// "1", so the client fetches this one), notice "1", no requests recorded.
+        /// "1", so the client fetches this one), notice "1", the bundles ServeBundles named, ret 0,
+        /// logins not refused, no requests recorded.
         /// </summary>
         public void ResetLoading()
         {
@@ -67,6 +79,9 @@ namespace GameServer
                 NewestAnnounceVersion = "1";
                 NewClientUrl = "http://127.0.0.1/client/download";
                 NoticeText = "Welcome aboard, captain.";
+                BundleFolder = _servedBundleFolder;
+                VersionCheckRet = 0;
+                RefuseLoginWith = 0;
                 lock (WebRequests) WebRequests.Clear();
             }
         }
@@ -80,7 +95,7 @@ namespace GameServer
                 // The client posts its game id and channel; without either the answer is ret -1.
                 bool complete = form.TryGetValue("gameId", out string gameId) && gameId.Length > 0
                     && form.TryGetValue("channel", out string channel) && channel.Length > 0;
-                string json = "{\"ret\":" + (complete ? 0 : -1)
+                string json = "{\"ret\":" + (complete ? VersionCheckRet : -1)
                     + ",\"newestVer\":" + Quote(NewestClientVersion)
                     + ",\"newUrl\":" + Quote(NewClientUrl)
                     + ",\"newestResourceVer\":" + Quote(NewestResourceVersion)
@@ -103,6 +118,13 @@ namespace GameServer
                 }
                 return null;
             });
+            // The login handler stays as the login area wrote it; a refusal asked for comes first.
+            if (_handlers.TryGetValue((int)CToSEventCode.S_Login, out Handler login))
+                On(CToSEventCode.S_Login, (session, seq, body) =>
+                {
+                    if (RefuseLoginWith != 0) session.Refuse((int)CToSEventCode.S_Login, seq, RefuseLoginWith, "login refused");
+                    else login(session, seq, body);
+                });
         }
 
         /// <summary>The bundle list in the form AssetBundleHandler reads: version, header, then name,1,md5,dependencies,size in name order.</summary>

@@ -83,6 +83,8 @@ namespace UnityEngine
                     Stop();
                     return;
                 }
+                // Stopped by its own step (its object was deactivated or destroyed).
+                if (Finished) return;
                 if (!moved)
                 {
                     _stack.Pop();
