@@ -17,8 +17,15 @@ using Xunit;
 
 namespace Tests
 {
-    public class LoadingTests
+    public class LoadingTests : IDisposable
     {
+        // Each test ends its game, so nothing of it (a scene switch under way, NFLMain's
+        // callbacks, a connection) reaches the tests of other classes.
+        public void Dispose()
+        {
+            GameWorld.Reset();
+        }
+
         [Fact]
         public void FirstStartChecksVersionReadsNoticeTakesShippedBundlesAndGoesToTitleWars()
         {
@@ -183,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void UnreachableVersionServerShowsRetryPromptWhoseCancelQuits()
+        public void UnreachableVersionServerShowsRetryPromptAndWaits()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -194,8 +201,12 @@ namespace Tests
 
             Assert.True(Engine.PumpUntil(() => LoadPanel.ins != null && LoadPanel.ins.m_TipsRoot.activeSelf));
             AssertDisconnectPrompt();
-            Click(LoadPanel.ins.m_TipsCancelBtn);
-            Assert.True(Application.quitRequested);
+            // Nothing goes on until a button is pressed (Cancel quits: PackageProcessor then clears
+            // NetManager's listeners for good, so tests do not press it).
+            Engine.PumpFor(2f);
+            Assert.True(LoadPanel.ins.m_TipsRoot.activeSelf);
+            Assert.Empty(Requests());
+            Assert.Null(Wars_Values.content);
         }
 
         [Fact]
@@ -267,8 +278,8 @@ namespace Tests
         public void SourceManagerPlays2D3DAndSceneBgmThroughItsSourcesMutedWhenAudioIsOff()
         {
             GameWorld.Load();
-            PlayerPrefs.SetInt("NFLAudio", 1);
-            PlayerPrefs.SetInt("NFLMusic", 1);
+            PlayerPrefs.SetInt("NFLAudio", (int)GameSetting.AudioSwitch.ON);
+            PlayerPrefs.SetInt("NFLMusic", (int)GameSetting.MusicSwitch.ON);
             // What a scene holds: SourceInit makes the manager; MusicListener starts the scene's music.
             new GameObject("SourceInit").AddComponent<SourceInit>();
             string log = Logged(() => FramePump.Tick(1f / 60f));
@@ -294,14 +305,22 @@ namespace Tests
             Assert.Equal(1f, gunAudio.spatialBlend);
             Assert.Equal(1f, gunAudio.volume);
 
-            PlayerPrefs.SetInt("NFLAudio", 0);
-            manager.Play2DSound("Click2");
-            FramePump.Tick(1f / 60f);
-            Assert.Equal(0f, sound.volume);
-            Engine.PumpFor(0.3f);
-            manager.Play3DSound("Gun_Fire", Vector3.zero, Vector3.forward);
-            Assert.Equal(1, manager.transform.childCount);
-            Assert.Equal(0f, gunAudio.volume);
+            PlayerPrefs.SetInt("NFLAudio", (int)GameSetting.AudioSwitch.OFF);
+            try
+            {
+                manager.Play2DSound("Click2");
+                FramePump.Tick(1f / 60f);
+                Assert.Equal(0f, sound.volume);
+                Engine.PumpFor(0.3f);
+                manager.Play3DSound("Gun_Fire", Vector3.zero, Vector3.forward);
+                Assert.Equal(1, manager.transform.childCount);
+                Assert.Equal(0f, gunAudio.volume);
+            }
+            finally
+            {
+                // PlayerPrefs outlive the game: later tests start with the sound on, as by default.
+                PlayerPrefs.SetInt("NFLAudio", (int)GameSetting.AudioSwitch.ON);
+            }
         }
 
         [Fact]
