@@ -20,7 +20,8 @@
 //     go-to-game), then pumps until Ans_Login has been handled (player data saved, heartbeat
 //     started, the player's wars info and the server time asked for) and the game has loaded the
 //     scene it goes to next: "Menu", or "Tutorial" for progress 0 (GameSetting.IsNeedTutorial).
-//     Those scenes load empty unless a builder in Player.Scenes makes their objects. It returns
+//     Those scenes load empty unless a builder in Player.Scenes makes their objects (a test
+//     builds "Menu" with MenuScene.Build). It returns
 //     the account; its player on the stand-in is Host.GetPlayer(account.PlayerID).
 //
 // Rules for repeated use in one run (the engine's and the game's state is static):
@@ -34,7 +35,8 @@
 //     game then starts from the Logo scene.
 //   - Reset also forgets the stand-in's accounts, keys and players (GameServerHost.ResetAccounts)
 //     and the PlayerPrefs keys the title screen writes (LoginPrefs), makes Wars_Values.p_data
-//     anew (as at program start), drops NetManager.loginInfo and the answers still queued in
+//     anew (as at program start), forgets CoatingPanel's appearances and the main menu's marks on
+//     the next appearance answer (IsOpenFormMainUI, IsReceieve), drops NetManager.loginInfo and the answers still queued in
 //     NetManager, and sets back what a heartbeat left in HeartBeatProcessor (the measured delay,
 //     the token received). The fixture also resets
 //     when its class ends (Dispose), so a logged-in connection does not reach later classes; a
@@ -180,6 +182,10 @@ namespace Tests
             foreach (string key in LoginPrefs) PlayerPrefs.DeleteKey(key);
             PlayerPrefs.Save();
             Wars_Values.p_data = new PlayerData();
+            // The main menu's request for every dock's appearances marks the next answer as its own.
+            CoatingPanel.AllCoatingDateList.Clear();
+            CoatingPanel.IsOpenFormMainUI = false;
+            CoatingPanel.IsReceieve = false;
             NetManager.loginInfo = null;
             // Answers received before the disconnect and not yet handed out belong to the ended game.
             while (NetManager.IsReceiveData()) NetManager.GetDataAndCallBack();

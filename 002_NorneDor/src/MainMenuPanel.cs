@@ -1389,7 +1389,7 @@ public class MainMenuPanel : BaseUIClass
         if (data.playerShipInfos.Count > 0)
         {
             //如果玩家选择了一个船只，则显示玩家选择的船只
-            if (Wars_Values.p_data.GetDockSelected() >= 0 && Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].shipClass > 0)
+            if (Wars_Values.p_data.GetDockSelected() >= 0 && Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].shipClass >= 0)
             {
                 SelectShip(Wars_Values.p_data.GetDockSelected());
             }
@@ -1400,7 +1400,7 @@ public class MainMenuPanel : BaseUIClass
                 // stays as it was.
                 for (int i = 0; i < Wars_Values.p_data.p_dockOwned; i++)
                 {
-                    if (Wars_Values.p_data.p_ships[i].shipClass > 0)
+                    if (Wars_Values.p_data.p_ships[i].shipClass >= 0)
                     {
                         Wars_Values.p_data.SetDockSelected(i);
                         SelectShip(i);

@@ -8,7 +8,8 @@ using UnityEngine;
 /// EventClass.TriggerEvent / TriggerErrorEvent under its cmd; Destroy undoes that. Answers the game
 /// re-raises into EventClass itself (Wars_SceneManage: the player battle info and the respawn
 /// error) are left to it. Also sends the chat, activity, achievement and ship-detail requests and
-/// keeps the received chat lines.
+/// keeps the received chat lines, and keeps the player's wars info in Wars_Values.p_data before
+/// its listeners hear of it (the login asks for it before the menu that listens exists).
 /// </summary>
 public class ServerEventMgr : Singleton<ServerEventMgr>
 {
@@ -199,7 +200,45 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
 
     private void _receiveAnswer(SessionData sd)
     {
+        if (sd.cmd == (int)SToCEventCode.GetPlayerWarsInfo)
+        {
+            _keepPlayerWarsInfo(sd.getData<Ans_GetPlayerWarsInfo>());
+        }
         EventClass.TriggerEvent((SToCEventCode)sd.cmd, sd);
+    }
+
+    /// <summary>
+    /// The wars info fills the player's money, level, docks, fuel, premium time, progress and
+    /// record, field by field as named, and marks the player's data as got from the server.
+    /// </summary>
+    private void _keepPlayerWarsInfo(Ans_GetPlayerWarsInfo info)
+    {
+        if (info == null)
+        {
+            return;
+        }
+        PlayerData data = Wars_Values.p_data;
+        data.p_moneyG = info.goldMoney;
+        data.p_moneyN = info.normalMoney;
+        data.p_Medal = info.medal;
+        data.p_dockOwned = info.activeDocks;
+        data.p_exp = info.exp;
+        data.p_fuel = info.fuel;
+        data.p_lastRecoverFuelTime = info.lastRecoverFuelTime;
+        data.p_speaker = info.speaker;
+        data.VipTime = info.premium;
+        data.progress = info.progress;
+        data.win = info.win;
+        data.loss = info.loss;
+        data.duce = info.equal;
+        data.shipSunk = info.shipSunk;
+        data.beSunked = info.beSunked;
+        data.lastWinTime = info.lastWinTime;
+        data.createTime = info.createTime;
+        data.CompletedMissionList.Clear();
+        data.CompletedMissionList.AddRange(info.completedMissionIDs);
+        data.p_level = info.level;
+        data.isGotDataFromServer = true;
     }
 
     private void _receiveError(SessionData sd)

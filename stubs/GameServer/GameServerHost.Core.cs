@@ -13,7 +13,7 @@ namespace GameServer
             On(CToSEventCode.Req_SellShip, (session, seq, body) =>
             {
                 var req = ClientSession.Parse<Req_SellShip>(body);
-                if (session.Player == null || !session.Player.ShipDocks.Remove(req.dockID))
+                if (session.Player == null || !session.Player.Ships.Remove(req.dockID))
                 {
                     session.Refuse((int)CToSEventCode.Req_SellShip, seq, ErrorNoShipInDock, "no ship in dock");
                     return;

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: login (with a key the web login or an earlier token issued for
-// the player), heartbeat, the session token refresh, and the player data the login step asks for
-// (the server time, the player's wars info).
+// the player), heartbeat, the session token refresh and the server time the login step asks for
+// (the player's wars info is answered in GameServerHost.Menu).
 using System;
 using MsgClass;
 
@@ -45,11 +45,6 @@ namespace GameServer
             });
             On(CToSEventCode.Req_SyncTime, (session, seq, body) =>
                 session.Answer((int)CToSEventCode.Req_SyncTime, seq, new Ans_SyncTime { curTime = Now() }));
-            On(CToSEventCode.GetPlayerWarsInfo, (session, seq, body) =>
-            {
-                if (session.Player == null) session.Refuse((int)CToSEventCode.GetPlayerWarsInfo, seq, ErrorInvalidCert, "not logged in");
-                else session.Answer((int)CToSEventCode.GetPlayerWarsInfo, seq, new Ans_GetPlayerWarsInfo { progress = session.Player.Progress });
-            });
         }
 
         // A new token for the player, which a token login then presents as its key.

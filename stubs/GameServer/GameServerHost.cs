@@ -25,6 +25,7 @@ namespace GameServer
             RegisterCore();
             RegisterLoading();
             RegisterAccount();
+            RegisterMenu();
         }
 
         public int Port { get; private set; }
@@ -87,14 +88,14 @@ namespace GameServer
             }
         }
 
-        /// <summary>The player kept under this id; a new one starts with an empty name and progress 0.</summary>
+        /// <summary>The player kept under this id; a new one starts as PlayerState says (empty name, progress 0).</summary>
         public PlayerState GetPlayer(int playerID)
         {
             lock (_gate)
             {
                 if (!_players.TryGetValue(playerID, out PlayerState player))
                 {
-                    player = new PlayerState { PlayerID = playerID, Name = "" };
+                    player = new PlayerState(Data, playerID, Now());
                     _players.Add(playerID, player);
                 }
                 return player;

@@ -1,0 +1,62 @@
+// Issue 7, the main menu and its services, through MainMenuPanel on the Menu scene (MenuScene)
+// against the game-server stand-in.
+using System;
+using System.Globalization;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class MenuTests : IClassFixture<GameWorld>
+    {
+        const string ClockFormat = "yyyy/MM/dd HH:mm:ss";
+
+        [Fact]
+        public void MainMenuFillsDocksFromServerSavesChosenDockAndTicksServerClock()
+        {
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2);
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            // The starting ship (the first nation's first ship, class 0) is in dock 0; a second one in dock 1.
+            ShipState second = player.AddShip(2, "Seawind", 1, GameServerHost.Now());
+
+            MenuScene menu = MenuScene.Build();
+            MainMenuPanel panel = menu.MainMenu;
+            Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.isGotShipInfoFromServer));
+
+            // The wars info the login asked for is the player's, shown on the menu.
+            PlayerData data = Wars_Values.p_data;
+            Assert.True(data.isGotDataFromServer);
+            Assert.Equal(player.Gold.ToString(), panel.GoldCoinText.text);
+            Assert.Equal(player.NormalMoney.ToString(), panel.SilverCoinText.text);
+            Assert.Equal("Lv.1", panel.PlayerLevelText.text);
+            Assert.Equal(PlayerState.StartingDocks, data.p_dockOwned);
+
+            // The ships fill the dock list: two ships, an empty dock, then the way to the store.
+            Assert.Equal("Resolute", panel.ShipButtons[0].NameText.text);
+            Assert.Equal(Wars_Values.ShipInfo(0).year.ToString(), panel.ShipButtons[0].LevelText.text);
+            Assert.Equal("Seawind", panel.ShipButtons[1].NameText.text);
+            Assert.Equal(player.Displacement(second), data.p_ships[1].displacement);
+            Assert.True(panel.ShipButtons[2].EmptyObj.activeSelf);
+            Assert.True(panel.ShipButtons[3].BuyObj.activeSelf);
+            // With no dock chosen before, the first ship is shown and the battle can start.
+            Assert.Equal(0, data.GetDockSelected());
+            Assert.True(panel.BattleButtonObj.GetComponent<UnityEngine.UI.Button>().interactable);
+
+            // Choosing the second dock selects it and keeps the choice for this player.
+            MenuScene.Tap(panel.ShipButtons[1].gameObject);
+            Assert.Equal(1, data.GetDockSelected());
+            Assert.Equal(1, PlayerPrefs.GetInt(account.PlayerID + "SaveDockSelected"));
+            Assert.Same(panel.ShipButtons[1].transform, panel.SelectUI.transform.parent);
+
+            // The clock shows the server time kept by TimeSystem, moving with the engine's time.
+            DateTime before = DateTime.ParseExact(panel.ServerTimeText.text, ClockFormat, CultureInfo.InvariantCulture);
+            double serverBefore = MonoSingleton<TimeSystem>.Instance.GetServerTime();
+            Engine.PumpFor(5f);
+            double serverAfter = MonoSingleton<TimeSystem>.Instance.GetServerTime();
+            DateTime after = DateTime.ParseExact(panel.ServerTimeText.text, ClockFormat, CultureInfo.InvariantCulture);
+            Assert.InRange(serverAfter - serverBefore, 4.9, 5.2);
+            Assert.InRange((after - before).TotalSeconds, 4, 6);
+        }
+    }
+}
