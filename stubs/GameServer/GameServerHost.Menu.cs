@@ -10,7 +10,8 @@ namespace GameServer
 {
     public partial class GameServerHost
     {
-        public const int ErrorNotLoggedIn = -101002;
+        /// <summary>The detail of a dock without a ship is refused (codes are -(100000 + cmd)).</summary>
+        public const int ErrorNoShipDetail = -102004;
 
         ShippedData _data;
 
@@ -40,7 +41,7 @@ namespace GameServer
                 ShipState ship = session.Player.Ship(req.dockID);
                 if (ship == null)
                 {
-                    session.Refuse((int)CToSEventCode.GetPlayerShipDetail, seq, ErrorNoShipInDock, "no ship in dock");
+                    session.Refuse((int)CToSEventCode.GetPlayerShipDetail, seq, ErrorNoShipDetail, "no ship in dock");
                     return;
                 }
                 session.Answer((int)CToSEventCode.GetPlayerShipDetail, seq, ShipDetail(ship));
@@ -76,12 +77,12 @@ namespace GameServer
             });
         }
 
-        /// <summary>Registers a handler that only a logged-in connection reaches; others are refused.</summary>
+        /// <summary>Registers a handler that only a logged-in connection reaches; others are refused as an invalid certificate.</summary>
         void OnPlayer(CToSEventCode cmd, Handler handler)
         {
             On(cmd, (session, seq, body) =>
             {
-                if (session.Player == null) session.Refuse((int)cmd, seq, ErrorNotLoggedIn, "not logged in");
+                if (session.Player == null) session.Refuse((int)cmd, seq, ErrorInvalidCert, "not logged in");
                 else handler(session, seq, body);
             });
         }
