@@ -179,6 +179,12 @@ namespace Tests
             Application.lastOpenedUrl = null;
             Host.ResetLoading();
             Host.ResetAccounts();
+            // The platform: its users and the orders on the stand-in, the analytics calls recorded,
+            // the store's one-shot payment and the SDK's account.
+            Host.ResetPlatform();
+            TalkingDataGA.calls.Clear();
+            UnityEngine.Purchasing.UnityPurchasing.payNextPurchase = false;
+            Wars_Values.playerSDKInfo = null;
             foreach (string key in LoginPrefs) PlayerPrefs.DeleteKey(key);
             PlayerPrefs.Save();
             Wars_Values.p_data = new PlayerData();

@@ -50,6 +50,9 @@ namespace Tests
             menu.UIRoot.AddComponent<RectTransform>();
             menu.UIManager = menu.UIRoot.AddComponent<UIManager>();
             BuildMainMenuPanel(menu);
+            BuildGameStorePanel(menu);
+            BuildConfirmBuyPanel(menu);
+            BuildFastBuyEnergyPanel(menu);
             menu.UIRoot.SetActive(true);
             return menu;
         }
@@ -182,6 +185,105 @@ namespace Tests
             button.EmptyObj = Node("Empty", root);
             button.BuyObj = Node("Buy", root);
             return button;
+        }
+
+        /// <summary>The store (hidden until the shop button opens it), the quantity dialog and the quick fuel purchase (hidden).</summary>
+        public GameStorePanel Store;
+        public ConfirmBuyPanel ConfirmBuy;
+        public FastBuyEnergyPanel FastBuyEnergy;
+
+        // The store: one bottom tab per store group (0-5: a tab object whose first child holds the
+        // tab's image and text), the goods list (a ScrollRect's content; goods of other tabs are
+        // parked under TempProps) and the StoreProp template the goods are copied from.
+        static void BuildGameStorePanel(MenuScene menu)
+        {
+            GameObject root = Node("GameStorePanel", menu.UIRoot);
+            root.SetActive(false);
+            GameStorePanel store = root.AddComponent<GameStorePanel>();
+            menu.Store = store;
+            store.m_TitleText = Label("Title", root);
+            store.Btn_Return = ButtonNode("ReturnBtn", root, out Text _);
+            store.m_GoldText = Label("Gold", root);
+            store.m_MedalText = Label("Medal", root);
+            store.m_FastGoldBtn = ButtonNode("FastGoldBtn", root, out Text _);
+            GameObject tabs = Node("Tabs", root);
+            store.Bottom_Buttons = new GameObject[6];
+            for (int i = 0; i < store.Bottom_Buttons.Length; i++)
+            {
+                store.Bottom_Buttons[i] = Node("Tab" + i, tabs);
+                GameObject face = Node("Face", store.Bottom_Buttons[i]);
+                face.AddComponent<Image>();
+                Label("Text", face);
+            }
+            store.m_SelectBKTrans = (RectTransform)Node("SelectBK", tabs).transform;
+            GameObject scroll = Node("PropsScroll", root);
+            store.m_PropsScrollRect = scroll.AddComponent<ScrollRect>();
+            GameObject content = Node("Content", scroll);
+            store.m_PropsScrollRect.content = (RectTransform)content.transform;
+            store.m_PropsTrans = content.transform;
+            GameObject parked = Node("TempProps", root);
+            parked.SetActive(false);
+            store.m_TempParent = parked.transform;
+            store.m_StorePropPrefab = BuildStoreProp(root);
+        }
+
+        static GameObject BuildStoreProp(GameObject parent)
+        {
+            GameObject root = Node("StoreProp", parent);
+            root.SetActive(false);
+            StoreProp prop = root.AddComponent<StoreProp>();
+            prop.m_GoldIcon = Node("GoldIcon", root).AddComponent<Image>();
+            prop.m_MedalIcon = Node("MedalIcon", root).AddComponent<Image>();
+            prop.m_GoldIcon.gameObject.SetActive(false);
+            prop.m_MedalIcon.gameObject.SetActive(false);
+            prop.m_NameText = Label("Name", root);
+            prop.m_IconImage = Node("Icon", root).AddComponent<RawImage>();
+            prop.m_BuyBtnTrans = (RectTransform)ButtonNode("BuyBtn", root, out Text _).transform;
+            prop.m_GiveBtn = ButtonNode("GiveBtn", root, out Text _);
+            prop.m_MoneyTypeImage = Node("MoneyType", root).AddComponent<Image>();
+            prop.m_MoneyCostText = Label("Cost", root);
+            prop.m_NationText = Label("Nation", root);
+            return root;
+        }
+
+        static void BuildConfirmBuyPanel(MenuScene menu)
+        {
+            GameObject root = Node("ConfirmBuyPanel", menu.UIRoot);
+            root.SetActive(false);
+            ConfirmBuyPanel panel = root.AddComponent<ConfirmBuyPanel>();
+            menu.ConfirmBuy = panel;
+            panel.m_GoldIcon = Node("GoldIcon", root).AddComponent<Image>();
+            panel.m_MedalIcon = Node("MedalIcon", root).AddComponent<Image>();
+            panel.m_NameText = Label("Name", root);
+            panel.m_DescText = Label("Desc", root);
+            panel.m_Icon = Node("Icon", root).AddComponent<RawImage>();
+            panel.m_MinusBtn = ButtonNode("MinusBtn", root, out Text _);
+            panel.m_AddBtn = ButtonNode("AddBtn", root, out Text _);
+            panel.m_AmountText = Label("Amount", root);
+            panel.m_MoneyTypeImage = Node("MoneyType", root).AddComponent<Image>();
+            panel.m_NeedMoneyText = Label("NeedMoney", root);
+            panel.m_ConfirmBtn = ButtonNode("ConfirmBtn", root, out Text _);
+            panel.m_CancelBtn = ButtonNode("CancelBtn", root, out Text _);
+            panel.m_CloseBtn = ButtonNode("CloseBtn", root, out Text _);
+        }
+
+        static void BuildFastBuyEnergyPanel(MenuScene menu)
+        {
+            GameObject root = Node("FastBuyEnergyPanel", menu.UIRoot);
+            root.SetActive(false);
+            FastBuyEnergyPanel panel = root.AddComponent<FastBuyEnergyPanel>();
+            menu.FastBuyEnergy = panel;
+            panel.m_GoldIcon = Node("GoldIcon", root).AddComponent<Image>();
+            panel.m_MedalIcon = Node("MedalIcon", root).AddComponent<Image>();
+            panel.m_NameText = Label("Name", root);
+            panel.m_DescText = Label("Desc", root);
+            panel.m_HasBuyCountText = Label("HasBuyCount", root);
+            panel.m_Icon = Node("Icon", root).AddComponent<RawImage>();
+            panel.m_MoneyTypeImage = Node("MoneyType", root).AddComponent<Image>();
+            panel.m_NeedMoneyText = Label("NeedMoney", root);
+            panel.m_ConfirmBtn = ButtonNode("ConfirmBtn", root, out Text _);
+            panel.m_CancelBtn = ButtonNode("CancelBtn", root, out Text _);
+            panel.m_CloseBtn = ButtonNode("CloseBtn", root, out Text _);
         }
 
         /// <summary>A tap on the object: every click handler on it gets the click.</summary>
