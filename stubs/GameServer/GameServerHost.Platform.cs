@@ -3,8 +3,8 @@
 // user id and the key the platform gave it) and order endpoint (POST pay/createOrder, as
 // Purchaser.SendOrderToWeb places a real-money order: it is recorded, no payment is taken and no
 // goods are given). The platform's own sign-in is PlatformSignIn: it issues the key its SDK hands
-// to the game. On the game server, the buy requests (BuyProductReq) are recorded, not answered:
-// the store's answer belongs to the main menu's services.
+// to the game. On the game server, the buy requests (BuyProductReq) are recorded; the answer is
+// the main menu's services' (their handler, registered before RegisterPlatform, gets each request).
 using System;
 using System.Collections.Generic;
 using MsgClass;
@@ -104,8 +104,13 @@ namespace GameServer
                 Orders.Add(order);
                 return Json(new Dictionary<string, object> { ["ret"] = WebNoError, ["orderId"] = order.OrderID });
             });
+            // Recorded, then handed to the store's own handler when one is registered before this.
+            _handlers.TryGetValue((int)CToSEventCode.BuyProductReq, out Handler answer);
             OnPlayer(CToSEventCode.BuyProductReq, (session, seq, body) =>
-                BuyRequests.Add(new KeyValuePair<int, Req_BuyProduct>(session.Player.PlayerID, ClientSession.Parse<Req_BuyProduct>(body))));
+            {
+                BuyRequests.Add(new KeyValuePair<int, Req_BuyProduct>(session.Player.PlayerID, ClientSession.Parse<Req_BuyProduct>(body)));
+                answer?.Invoke(session, seq, body);
+            });
         }
 
         bool IsRealMoneyGood(int productID)
