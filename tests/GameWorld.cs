@@ -173,6 +173,18 @@ namespace Tests
             }
             AssetBundleHandler.runLoadImportant = false;
             Wars_Values.content = null;
+            if (Application.quitRequested)
+            {
+                // A quit (OnApplicationQuit) cleared NetManager's listeners, of which the heartbeat's,
+                // made once per program, are registered again, and left the game's singletons
+                // refusing to be made again.
+                HeartBeatProcessor beat = UnityEngine.Object.FindObjectOfType<HeartBeatProcessor>();
+                foreach (string step in new[] { "OnDestroy", "Start" })
+                    typeof(HeartBeatProcessor).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(beat, null);
+                foreach (Type type in typeof(MonoSingleton<>).Assembly.GetTypes())
+                    if (type.BaseType != null && type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition() == typeof(MonoSingleton<>))
+                        type.BaseType.GetField("_isQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            }
             Application.quitRequested = false;
             Application.lastOpenedUrl = null;
             Host.ResetLoading();

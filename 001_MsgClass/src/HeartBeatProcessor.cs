@@ -335,5 +335,9 @@ public class HeartBeatProcessor : MonoBehaviour
         reqLogin.resourceVer = NetManager.loginInfo.resourceVer;
 
         NetManager.Send(reqLogin, CToSEventCode.S_Login);
+        // Heartbeats pause while the reconnect cycle is open, and only a heartbeat reply closes it:
+        // one goes out right after the login.
+        _delayTimeRecorder = Time.fixedTime;
+        NetManager.Send(new HeartBeatData(), CToSEventCode.S_HeartBeatData);
     }
 }

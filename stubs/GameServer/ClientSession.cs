@@ -27,6 +27,9 @@ namespace GameServer
             _stream = client.GetStream();
         }
 
+        /// <summary>The id of the listed game server this connection came in on.</summary>
+        public int ServerID { get; set; }
+
         /// <summary>The player logged in on this connection, or null before the login.</summary>
         public PlayerState Player { get; set; }
 

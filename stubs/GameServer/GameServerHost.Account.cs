@@ -1,14 +1,20 @@
 // Stand-in for the game's web account service, as LoginPanel calls it: POST account/nameLogin
 // (login by name with the MD5 password), account/mobileReg (registration, the quick one with a
 // random name and the normal one alike) and server/allVersionServer (the server list: this
-// stand-in's own game server on 127.0.0.1). Accounts are kept in memory. Each login or
-// registration issues a key for the account's player, the key the game-server login
-// (GameServerHost.Login) then checks.
+// stand-in's own game server on 127.0.0.1, and the servers AddServer lists beside it).
+// Accounts are kept in memory. Each login or registration issues a key for the account's player,
+// the key the game-server login (GameServerHost.Login) then checks. Also the game server's
+// naming requests: Req_UpdatePlayerName (a new player's name, which moves progress 0 on to
+// CREATE_NAME, or a rename) and Req_UpdatePlayerProgress.
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using System.Threading;
+using MsgClass;
 
 namespace GameServer
 {
@@ -31,6 +37,26 @@ namespace GameServer
         public const int ServerID = 1;
 
         public const string ServerName = "Server 1";
+
+        // The game server's result codes for naming, CommonErrCodeCfg ids as the client shows them
+        // (RetCode.RET_FAIL, "That name is already taken.").
+        public const int ErrorFail = 1;
+        public const int ErrorNameTaken = 6;
+
+        // PlayerData.PROGRESS: a named player, then one who has chosen a nation.
+        public const int ProgressCreateName = 1;
+
+        /// <summary>A further game server in the list: its own port on 127.0.0.1, this host's handlers and players.</summary>
+        class ListedServer
+        {
+            public int ID;
+            public string Name;
+            public TcpListener Listener;
+            public int Port;
+            public string ManualStatus = "-1";
+        }
+
+        readonly List<ListedServer> _listedServers = new List<ListedServer>();
 
         /// <summary>One account of the web service.</summary>
         public class Account
@@ -67,7 +93,7 @@ namespace GameServer
             lock (_gate) return _accounts.TryGetValue(loginName, out Account account) ? account : null;
         }
 
-        /// <summary>Forgets every account, issued key and player.</summary>
+        /// <summary>Forgets every account, issued key and player, and closes the servers AddServer listed.</summary>
         public void ResetAccounts()
         {
             lock (_gate)
@@ -75,6 +101,64 @@ namespace GameServer
                 _accounts.Clear();
                 _keys.Clear();
                 _players.Clear();
+                _ownManualStatus = "-1";
+            }
+            StopListedServers();
+        }
+
+        /// <summary>
+        /// Lists one more game server, named name, listening on its own port of 127.0.0.1 (PortOf)
+        /// and answering as this one does; returns its id.
+        /// </summary>
+        public int AddServer(string name)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var server = new ListedServer { Name = name, Listener = listener, Port = ((IPEndPoint)listener.LocalEndpoint).Port };
+            lock (_gate)
+            {
+                server.ID = ServerID + 1 + _listedServers.Count;
+                _listedServers.Add(server);
+            }
+            new Thread(() => AcceptLoop(listener, server.ID)) { IsBackground = true, Name = "GameServer.Accept" + server.ID }.Start();
+            return server.ID;
+        }
+
+        /// <summary>The port of a listed game server.</summary>
+        public int PortOf(int serverID)
+        {
+            if (serverID == ServerID) return Port;
+            lock (_gate) return _listedServers.Find(s => s.ID == serverID).Port;
+        }
+
+        /// <summary>
+        /// The status the list gives a server by hand ("ManualStatus": -1 none, so its real status
+        /// counts; 0 maintenance; 1 to 3 fluent to crowded).
+        /// </summary>
+        public void SetManualStatus(int serverID, int status)
+        {
+            lock (_gate)
+            {
+                if (serverID == ServerID) _ownManualStatus = status.ToString();
+                else _listedServers.Find(s => s.ID == serverID).ManualStatus = status.ToString();
+            }
+        }
+
+        string _ownManualStatus = "-1";
+
+        void StopListedServers()
+        {
+            ListedServer[] servers;
+            lock (_gate)
+            {
+                servers = _listedServers.ToArray();
+                _listedServers.Clear();
+            }
+            foreach (ListedServer server in servers)
+            {
+                server.Listener.Stop();
+                foreach (ClientSession session in Sessions())
+                    if (session.ServerID == server.ID) session.Close();
             }
         }
 
@@ -137,25 +221,107 @@ namespace GameServer
             OnWeb("/server/allVersionServer", (form, path) =>
             {
                 lock (WebRequests) WebRequests.Add(path);
-                var server = new Dictionary<string, object>
+                string version = form.TryGetValue("version", out string v) ? v : "";
+                var servers = new List<Dictionary<string, object>>();
+                lock (_gate)
                 {
-                    ["ServerID"] = ServerID.ToString(),
-                    ["ServerName"] = ServerName,
-                    ["Host"] = "127.0.0.1",
-                    ["Port"] = Port.ToString(),
-                    ["ManualStatus"] = "-1",
-                    ["RealStatus"] = "1",
-                    ["Num"] = Sessions().Length.ToString(),
-                    ["Time"] = Now().ToString(),
-                    ["GameID"] = GameID.ToString(),
-                    ["Version"] = form.TryGetValue("version", out string version) ? version : ""
-                };
+                    servers.Add(ServerEntry(ServerID, ServerName, Port, _ownManualStatus, version));
+                    foreach (ListedServer server in _listedServers)
+                        servers.Add(ServerEntry(server.ID, server.Name, server.Port, server.ManualStatus, version));
+                }
                 return Json(new Dictionary<string, object>
                 {
                     ["ret"] = WebNoError,
                     ["recommendSvr"] = ServerID.ToString(),
-                    ["status"] = new[] { server }
+                    ["status"] = servers
                 });
+            });
+        }
+
+        // One server of the list, with the fields LoginPanel reads; its number of players is the
+        // connections it holds.
+        Dictionary<string, object> ServerEntry(int id, string name, int port, string manualStatus, string version)
+        {
+            int players = 0;
+            foreach (ClientSession session in _sessions)
+                if (session.ServerID == id) players++;
+            return new Dictionary<string, object>
+            {
+                ["ServerID"] = id.ToString(),
+                ["ServerName"] = name,
+                ["Host"] = "127.0.0.1",
+                ["Port"] = port.ToString(),
+                ["ManualStatus"] = manualStatus,
+                ["RealStatus"] = "1",
+                ["Num"] = players.ToString(),
+                ["Time"] = Now().ToString(),
+                ["GameID"] = GameID.ToString(),
+                ["Version"] = version
+            };
+        }
+
+        // Ans_UpdatePlayerProgress as the server writes it: progress always on the wire (the client's
+        // class leaves out its default, 1, and an empty body reads as no answer at all).
+        [ProtoBuf.ProtoContract(Name = "Ans_UpdatePlayerProgress")]
+        class ProgressAnswer
+        {
+            [ProtoBuf.ProtoMember(1, IsRequired = true, Name = "progress", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+            public int progress;
+        }
+
+        void RegisterNaming()
+        {
+            On(CToSEventCode.UpdatePlayerName, (session, seq, body) =>
+            {
+                const int cmd = (int)CToSEventCode.UpdatePlayerName;
+                var req = ClientSession.Parse<Req_UpdatePlayerName>(body);
+                PlayerState player = session.Player;
+                string name = req.playerName ?? "";
+                if (player == null)
+                {
+                    session.Refuse(cmd, seq, ErrorInvalidCert, "not logged in");
+                    return;
+                }
+                if (name.Trim().Length == 0)
+                {
+                    session.Refuse(cmd, seq, ErrorFail, "empty name");
+                    return;
+                }
+                foreach (PlayerState other in _players.Values)
+                {
+                    if (other.Name == name)
+                    {
+                        session.Refuse(cmd, seq, ErrorNameTaken, "name taken");
+                        return;
+                    }
+                }
+                player.Name = name;
+                session.Answer(cmd, seq, null);
+                // Naming is the step from a new player (progress 0) to CREATE_NAME.
+                if (player.Progress == 0)
+                {
+                    player.Progress = ProgressCreateName;
+                    session.Push((int)SToCEventCode.UpdatePlayerProgress, new ProgressAnswer { progress = player.Progress });
+                }
+            });
+            On(CToSEventCode.UpdatePlayerProgress, (session, seq, body) =>
+            {
+                const int cmd = (int)CToSEventCode.UpdatePlayerProgress;
+                var req = ClientSession.Parse<Req_UpdatePlayerProgress>(body);
+                PlayerState player = session.Player;
+                if (player == null)
+                {
+                    session.Refuse(cmd, seq, ErrorInvalidCert, "not logged in");
+                    return;
+                }
+                // Only the next step, and the first one (CREATE_NAME) only by naming.
+                if (player.Progress == 0 || req.targetProgress != player.Progress + 1)
+                {
+                    session.Refuse(cmd, seq, ErrorFail, "progress " + player.Progress + " cannot go to " + req.targetProgress);
+                    return;
+                }
+                player.Progress = req.targetProgress;
+                session.Answer(cmd, seq, new ProgressAnswer { progress = player.Progress });
             });
         }
 

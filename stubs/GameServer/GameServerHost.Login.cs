@@ -1,6 +1,8 @@
 // Stand-in for the game's server: login (with a key the web login or an earlier token issued for
 // the player), heartbeat, the session token refresh, and the player data the login step asks for
-// (the server time, the player's wars info).
+// (the server time, the player's wars info). A player whose battle runs on another listed server
+// is sent there: the login is answered with that server's id (Ans_RecommendServer) and the
+// connection closed. DropPlayer cuts a player's connections, as a network loss would.
 using System;
 using MsgClass;
 
@@ -22,7 +24,15 @@ namespace GameServer
                     return;
                 }
                 PlayerState player = GetPlayer(req.playerID);
+                if (player.BattleServerID != 0 && player.BattleServerID != session.ServerID)
+                {
+                    session.Push((int)SToCEventCode._1007_RecommendServer, new Ans_RecommendServer { recommendSvrID = player.BattleServerID });
+                    session.Close();
+                    return;
+                }
                 session.Player = player;
+                player.ServerID = session.ServerID;
+                player.Logins++;
                 session.Answer((int)CToSEventCode.S_Login, seq, new Ans_Login
                 {
                     ret = 0,
@@ -50,6 +60,13 @@ namespace GameServer
                 if (session.Player == null) session.Refuse((int)CToSEventCode.GetPlayerWarsInfo, seq, ErrorInvalidCert, "not logged in");
                 else session.Answer((int)CToSEventCode.GetPlayerWarsInfo, seq, new Ans_GetPlayerWarsInfo { progress = session.Player.Progress });
             });
+        }
+
+        /// <summary>Closes every connection the player is logged in on.</summary>
+        public void DropPlayer(int playerID)
+        {
+            foreach (ClientSession session in Sessions())
+                if (session.Player != null && session.Player.PlayerID == playerID) session.Close();
         }
 
         // A new token for the player, which a token login then presents as its key.

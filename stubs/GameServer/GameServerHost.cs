@@ -25,6 +25,7 @@ namespace GameServer
             RegisterCore();
             RegisterLoading();
             RegisterAccount();
+            RegisterNaming();
         }
 
         public int Port { get; private set; }
@@ -34,33 +35,36 @@ namespace GameServer
             _listener = new TcpListener(IPAddress.Loopback, port);
             _listener.Start();
             Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
-            var thread = new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer.Accept" };
+            TcpListener listener = _listener;
+            var thread = new Thread(() => AcceptLoop(listener, ServerID)) { IsBackground = true, Name = "GameServer.Accept" };
             thread.Start();
         }
 
         public void Stop()
         {
             StopWeb();
+            StopListedServers();
             _listener?.Stop();
             foreach (ClientSession session in Sessions()) session.Close();
         }
 
         public void Dispose() { Stop(); }
 
-        void AcceptLoop()
+        // Serves the connections of one listed game server (serverID) with this host's handlers.
+        void AcceptLoop(TcpListener listener, int serverID)
         {
             while (true)
             {
                 TcpClient client;
                 try
                 {
-                    client = _listener.AcceptTcpClient();
+                    client = listener.AcceptTcpClient();
                 }
                 catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException)
                 {
                     return;
                 }
-                var session = new ClientSession(this, client);
+                var session = new ClientSession(this, client) { ServerID = serverID };
                 lock (_gate) _sessions.Add(session);
                 new Thread(session.Run) { IsBackground = true, Name = "GameServer.Client" }.Start();
             }

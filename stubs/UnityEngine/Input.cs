@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode. No input device is attached to
-// the stand-in: there are no touches, no key or button is down and the mouse rests at (0, 0).
+// the stand-in: there are no touches, no button is down and the mouse rests at (0, 0); a key is
+// down only in the frame after a test or the start program presses it (PressKey).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -22,7 +24,18 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return false; }
 
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return _keyDownFrames.TryGetValue(key, out int frame) && frame == Time.frameCount;
+        }
+
+        static readonly Dictionary<KeyCode, int> _keyDownFrames = new Dictionary<KeyCode, int>();
+
+        // A key pressed now is down (GetKeyDown) during the next frame the pump runs.
+        internal static void PressKey(KeyCode key)
+        {
+            _keyDownFrames[key] = Time.frameCount + 1;
+        }
 
         public static bool GetMouseButtonDown(int button) { return false; }
     }
