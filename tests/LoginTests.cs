@@ -73,6 +73,24 @@ namespace Tests
         }
 
         [Fact]
+        public void RememberMeOffForgetsTheAccountAfterTheLogin()
+        {
+            LoginPanel panel = FreshTitle();
+            TitleLogin.Click(panel.m_RememberAccount.gameObject);
+            GameWorld.LogIn("Captain", 2);
+            Assert.Equal(0, PlayerPrefs.GetInt("IsSaveSYRITRACount"));
+            Assert.False(PlayerPrefs.HasKey("SYRITRAAcount"));
+            Assert.False(PlayerPrefs.HasKey("SYRITRAPassword"));
+
+            NetManager.Disconnect();
+            ChangeScenePanel.GoTo(GameWorld.TitleScene);
+            Assert.True(Engine.PumpUntil(() => SceneManager.GetActiveScene().name == GameWorld.TitleScene && TitleLogin.Ready));
+            Assert.False(TitleLogin.Panel.m_RememberAccount.isOn);
+            Assert.Equal("", TitleLogin.Panel.m_AccountInput.text);
+            Assert.Equal(Text(StringEnum.QuickPlayGame), TitleLogin.Panel.m_EnterGameText.text);
+        }
+
+        [Fact]
         public void WrongOrEmptyPasswordShowsItsTextAndMakesNoGameLogin()
         {
             LoginPanel panel = FreshTitle();
@@ -216,6 +234,25 @@ namespace Tests
             Assert.Equal(2, player.Logins);
             int beats = player.HeartBeats;
             Assert.True(Engine.PumpUntil(() => player.HeartBeats > beats, 0.1f));
+        }
+
+        [Fact]
+        public void RefusedTokenEndsTheSessionAtTheFirstReconnect()
+        {
+            FreshTitle();
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2);
+            // The server forgets the player's keys and drops the connection.
+            GameWorld.Host.ResetAccounts();
+            GameWorld.Host.DropPlayer(account.PlayerID);
+
+            // The signal is lost after about 12 s; the refused token login ends the session then,
+            // well before the reconnect attempts would run out (about 30 s later).
+            Engine.PumpFor(20f, 0.1f);
+            string serverLost;
+            if (!Wars_Values.stringsDic.TryGetValue(NetMessageBox.ServerLostMsg, out serverLost)) serverLost = "Net Error: " + NetMessageBox.ServerLostMsg;
+            Assert.True(NetMessageBox.ins.RootObj.activeSelf && NetMessageBox.ins.OkBtn.activeSelf);
+            Assert.Equal(serverLost, NetMessageBox.ins.ContentText.text);
+            Assert.Equal(0, GameWorld.Host.GetPlayer(account.PlayerID).Logins);
         }
 
         [Fact]

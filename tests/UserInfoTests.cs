@@ -10,18 +10,10 @@ namespace Tests
         [Fact]
         public void UserInfoShowsTheStatsAndARenameIsSentAndShown()
         {
+            LoginTests.FreshTitle();
             GameServerHost.Account account = GameWorld.LogIn("Captain", 2);
             PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
-            // What the player's wars info brings.
-            PlayerData data = Wars_Values.p_data;
-            data.p_level = 3;
-            data.p_exp = 450;
-            data.win = 6;
-            data.loss = 3;
-            data.duce = 1;
-            data.shipSunk = 12;
-            data.beSunked = 4;
-            data.p_moneyG = 1000;
+            WarsInfo();
             MainMenuPanel menu = MenuPanels.Build();
             Engine.PumpFor(0.1f);
 
@@ -55,6 +47,44 @@ namespace Tests
             // Closing the info shows the new name on the main menu.
             TitleLogin.Click(info.CloseBtn);
             Assert.Equal("Admiral", menu.PlayerNameText.text);
+        }
+
+        [Fact]
+        public void RenameToANameAnotherPlayerHasIsRefusedAndThePanelStaysOpen()
+        {
+            LoginTests.FreshTitle();
+            GameWorld.Host.GetPlayer(GameWorld.Host.AddAccount("other", GameWorld.LogInPassword).PlayerID).Name = "Admiral";
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2);
+            WarsInfo();
+            MainMenuPanel menu = MenuPanels.Build();
+            Engine.PumpFor(0.1f);
+            TitleLogin.Click(menu.UserInfoClickObj);
+            UserInfoPanel info = UIManager.ins.GetCompByName<UserInfoPanel>("UserInfoPanel");
+            TitleLogin.Click(info.PlayerEditBut);
+            ChangeNamePanel rename = UIManager.ins.GetCompByName<ChangeNamePanel>("ChangeNamePanel");
+
+            rename.NameInputField.text = "Admiral";
+            TitleLogin.Click(rename.OkBut);
+            // The refusal shows the panel again, with the name the player has.
+            Assert.True(Engine.PumpUntil(() => rename.NameInputField.text == "Captain"));
+            Assert.True(rename.gameObject.activeSelf);
+            Assert.Equal("Captain", GameWorld.Host.GetPlayer(account.PlayerID).Name);
+            Assert.Equal("Captain", Wars_Values.p_data.playerName);
+            Assert.Equal("Captain", info.PlayerName_Text.text);
+        }
+
+        // What the player's wars info brings (level, experience, battles, gold enough to rename).
+        static void WarsInfo()
+        {
+            PlayerData data = Wars_Values.p_data;
+            data.p_level = 3;
+            data.p_exp = 450;
+            data.win = 6;
+            data.loss = 3;
+            data.duce = 1;
+            data.shipSunk = 12;
+            data.beSunked = 4;
+            data.p_moneyG = 1000;
         }
     }
 }
