@@ -187,6 +187,7 @@ namespace Tests
             }
             Application.quitRequested = false;
             Application.lastOpenedUrl = null;
+            ChangeNamePanel.curPlayerName = null;
             Host.ResetLoading();
             Host.ResetAccounts();
             foreach (string key in LoginPrefs) PlayerPrefs.DeleteKey(key);

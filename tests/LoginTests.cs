@@ -48,7 +48,7 @@ namespace Tests
 
             // With both fields empty, enter-game registers a random account and tells its name and password.
             TitleLogin.Click(panel.m_EnterGame);
-            Assert.True(Engine.PumpUntil(() => MessageBox.ins.m_ContentText.text.StartsWith(Text(StringEnum.QuickRegisterSuccessTips1))));
+            Assert.True(Await(() => MessageBox.ins.m_ContentText.text.StartsWith(Text(StringEnum.QuickRegisterSuccessTips1))));
             string name = panel.m_AccountInput.text, password = panel.m_PasswordInput.text;
             GameServerHost.Account account = GameWorld.Host.FindAccount(name);
             Assert.Equal(GameServerHost.EncryptPassword(password), account.Password);
@@ -56,7 +56,7 @@ namespace Tests
 
             // Its OK logs the new account in; a new player goes to the tutorial.
             TitleLogin.Click(MessageBox.ins.m_OkBtn.gameObject);
-            Assert.True(Engine.PumpUntil(() => SceneManager.GetActiveScene().name == "Tutorial"));
+            Assert.True(Await(() => SceneManager.GetActiveScene().name == "Tutorial"));
             Assert.Equal(account.PlayerID, Wars_Values.p_data.id);
             Assert.Equal(1, GameWorld.Host.GetPlayer(account.PlayerID).Logins);
 
@@ -69,7 +69,7 @@ namespace Tests
             Assert.Equal(password, panel.m_PasswordInput.text);
             Assert.Equal(Text(StringEnum.EnterGame), panel.m_EnterGameText.text);
             TitleLogin.Click(panel.m_EnterGame);
-            Assert.True(Engine.PumpUntil(() => TitleLogin.ServerListShown));
+            Assert.True(Await(() => TitleLogin.ServerListShown));
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace Tests
             GameServerHost.Account account = GameWorld.Host.AddAccount("captain", GameWorld.LogInPassword);
 
             TitleLogin.EnterGame(account.LoginName, "not-the-password");
-            Assert.True(Engine.PumpUntil(() => MessageShown(Text(StringEnum.LoginSvrPasswordIncorrect))));
+            Assert.True(Await(() => MessageShown(Text(StringEnum.LoginSvrPasswordIncorrect))));
             TitleLogin.Click(MessageBox.ins.m_OkBtn.gameObject);
 
             // An empty password is refused before the web service is asked.
@@ -124,15 +124,15 @@ namespace Tests
 
             // The list's recommended server is server 1; the login there is answered with server 2.
             TitleLogin.EnterGame(account.LoginName, GameWorld.LogInPassword);
-            Assert.True(Engine.PumpUntil(() => TitleLogin.ServerListShown));
+            Assert.True(Await(() => TitleLogin.ServerListShown));
             TitleLogin.GotoGame();
             string tips = Text(StringEnum.RecommendServerGoToTips1) + "Server 2" + Text(StringEnum.RecommendServerGoToTips2);
-            Assert.True(Engine.PumpUntil(() => MessageShown(tips)));
+            Assert.True(Await(() => MessageShown(tips)));
             Assert.Equal(0, player.Logins);
 
             // Its OK chooses server 2 and logs in there.
             TitleLogin.Click(MessageBox.ins.m_OkBtn.gameObject);
-            Assert.True(Engine.PumpUntil(() => SceneManager.GetActiveScene().name == "Menu"));
+            Assert.True(Await(() => SceneManager.GetActiveScene().name == "Menu"));
             Assert.Equal(battleServer, player.ServerID);
             Assert.Equal(battleServer, Wars_Values.p_data.serverID);
             Assert.Equal(GameWorld.Host.PortOf(battleServer).ToString(), PlayerPrefs.GetString("SYRITRAServerPort"));
@@ -148,7 +148,7 @@ namespace Tests
             PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
             player.Progress = 2;
             TitleLogin.EnterGame(account.LoginName, GameWorld.LogInPassword);
-            Assert.True(Engine.PumpUntil(() => TitleLogin.ServerListShown));
+            Assert.True(Await(() => TitleLogin.ServerListShown));
 
             // The recommended server is under maintenance: no login.
             TitleLogin.GotoGame();
@@ -160,7 +160,7 @@ namespace Tests
             TitleLogin.Click(panel.m_ServersParent.Find("Server" + second + "/Temp/ClickBK").gameObject);
             Assert.Contains("Server 2", panel.m_CurSelectName.text);
             TitleLogin.GotoGame();
-            Assert.True(Engine.PumpUntil(() => SceneManager.GetActiveScene().name == "Menu"));
+            Assert.True(Await(() => SceneManager.GetActiveScene().name == "Menu"));
             Assert.Equal(second, player.ServerID);
             Assert.Equal(second, Wars_Values.p_data.serverID);
         }
@@ -189,7 +189,7 @@ namespace Tests
 
             box.m_InputField.text = "Nelson";
             TitleLogin.Click(box.m_OkBtn.gameObject);
-            Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.progress == (int)PlayerData.PROGRESS.CREATE_NAME));
+            Assert.True(Await(() => Wars_Values.p_data.progress == (int)PlayerData.PROGRESS.CREATE_NAME));
             Assert.Equal("Nelson", player.Name);
             Assert.Equal("Nelson", Wars_Values.p_data.playerName);
             Assert.Equal("Nelson", menu.PlayerNameText.text);
@@ -212,7 +212,7 @@ namespace Tests
 
             box.m_InputField.text = "Nelson";
             TitleLogin.Click(box.m_OkBtn.gameObject);
-            Assert.True(Engine.PumpUntil(() => ErrorShown(CfgMgr.Instance.GetFromUniqueDic<CommonErrCodeCfg>(CfgType.CommonErrCode, GameServerHost.ErrorNameTaken).Value)));
+            Assert.True(Await(() => ErrorShown(CfgMgr.Instance.GetFromUniqueDic<CommonErrCodeCfg>(CfgType.CommonErrCode, GameServerHost.ErrorNameTaken).Value)));
             Assert.True(box.m_RootObj.activeSelf && box.m_InputField.gameObject.activeSelf);
             Assert.Equal("", player.Name);
             Assert.Equal(0, player.Progress);
@@ -230,7 +230,7 @@ namespace Tests
             // token, and the signal comes back.
             GameWorld.Host.DropPlayer(account.PlayerID);
             Assert.True(Engine.PumpUntil(() => NetMessageBox.ins.RootObj.activeSelf, 0.1f));
-            Assert.True(Engine.PumpUntil(() => !NetMessageBox.ins.RootObj.activeSelf, 0.1f));
+            Assert.True(Await(() => !NetMessageBox.ins.RootObj.activeSelf));
             Assert.Equal(2, player.Logins);
             int beats = player.HeartBeats;
             Assert.True(Engine.PumpUntil(() => player.HeartBeats > beats, 0.1f));
@@ -246,11 +246,14 @@ namespace Tests
             GameWorld.Host.DropPlayer(account.PlayerID);
 
             // The signal is lost after about 12 s; the refused token login ends the session then,
-            // well before the reconnect attempts would run out (about 30 s later).
-            Engine.PumpFor(20f, 0.1f);
+            // well before the reconnect attempts would run out (30 s later).
+            Assert.True(Engine.PumpUntil(() => NetMessageBox.ins.RootObj.activeSelf, 0.1f));
+            float lostAt = Time.time;
+            Assert.True(Await(() => NetMessageBox.ins.OkBtn.activeSelf));
+            Assert.True(Time.time - lostAt < 10f);
             string serverLost;
             if (!Wars_Values.stringsDic.TryGetValue(NetMessageBox.ServerLostMsg, out serverLost)) serverLost = "Net Error: " + NetMessageBox.ServerLostMsg;
-            Assert.True(NetMessageBox.ins.RootObj.activeSelf && NetMessageBox.ins.OkBtn.activeSelf);
+            Assert.True(NetMessageBox.ins.RootObj.activeSelf);
             Assert.Equal(serverLost, NetMessageBox.ins.ContentText.text);
             Assert.Equal(0, GameWorld.Host.GetPlayer(account.PlayerID).Logins);
         }
@@ -289,6 +292,14 @@ namespace Tests
             GameServerHost.Account account = GameWorld.LogIn(playerName, progress);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
             return account;
+        }
+
+        // Pumps frames of about the real time one takes, so that the game's own time limits while
+        // it waits for the stand-in (the 10 s wait boxes, the 5 s quick registration, the 10 s
+        // reconnect interval) do not run out faster than the network answers.
+        internal static bool Await(Func<bool> condition)
+        {
+            return Engine.PumpUntil(condition, 0.002f);
         }
 
         static string Text(StringEnum id)

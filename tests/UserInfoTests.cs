@@ -39,7 +39,7 @@ namespace Tests
 
             rename.NameInputField.text = "Admiral";
             TitleLogin.Click(rename.OkBut);
-            Assert.True(Engine.PumpUntil(() => info.PlayerName_Text.text == "Admiral"));
+            Assert.True(LoginTests.Await(() => info.PlayerName_Text.text == "Admiral"));
             Assert.False(rename.gameObject.activeSelf);
             Assert.Equal("Admiral", player.Name);
             Assert.Equal("Admiral", Wars_Values.p_data.playerName);
@@ -66,7 +66,7 @@ namespace Tests
             rename.NameInputField.text = "Admiral";
             TitleLogin.Click(rename.OkBut);
             // The refusal shows the panel again, with the name the player has.
-            Assert.True(Engine.PumpUntil(() => rename.NameInputField.text == "Captain"));
+            Assert.True(LoginTests.Await(() => rename.NameInputField.text == "Captain"));
             Assert.True(rename.gameObject.activeSelf);
             Assert.Equal("Captain", GameWorld.Host.GetPlayer(account.PlayerID).Name);
             Assert.Equal("Captain", Wars_Values.p_data.playerName);
