@@ -5,7 +5,7 @@ namespace MsgClass
     using System.Collections.Generic;
 
     /// <summary>
-    /// Reply with the player's inventory, one entry per used slot.
+    /// Reply with the player's inventory, one entry per owned slot (goodsID 0 for an empty one).
     /// </summary>
     [Serializable, ProtoContract(Name="Ans_PlayerInventory")]
     public class Ans_PlayerInventory : IExtensible

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class GameStorePanel : BaseUIClass
 {    
-    public static bool IsNeedRefreshData = false;
+    public static bool IsNeedRefreshData = true;
 
     public Text m_TitleText;
 
@@ -53,8 +53,9 @@ public class GameStorePanel : BaseUIClass
 
     private void RequestServer()
     {
-        // The request is sent only when the static flag was set elsewhere. It is cleared right
-        // after sending, so each raised flag causes a single request.
+        // The request is sent only while the static flag is raised (it starts raised, so the
+        // first opening fetches). It is cleared right after sending, so each raised flag causes a
+        // single request.
         if (IsNeedRefreshData)
         {
             MsgClass.Req_GetProductBuyData req = new MsgClass.Req_GetProductBuyData();

@@ -8,8 +8,9 @@ using UnityEngine;
 /// EventClass.TriggerEvent / TriggerErrorEvent under its cmd; Destroy undoes that. Answers the game
 /// re-raises into EventClass itself (Wars_SceneManage: the player battle info and the respawn
 /// error) are left to it. Also sends the chat, activity, achievement and ship-detail requests and
-/// keeps the received chat lines, and keeps the player's wars info in Wars_Values.p_data before
-/// its listeners hear of it (the login asks for it before the menu that listens exists).
+/// keeps the received chat lines, and keeps in Wars_Values.p_data, before the listeners hear of
+/// them, the player's wars info (the login asks for it before the menu that listens exists) and
+/// its changes, the store purchase records, the inventory and the mails.
 /// </summary>
 public class ServerEventMgr : Singleton<ServerEventMgr>
 {
@@ -200,9 +201,57 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
 
     private void _receiveAnswer(SessionData sd)
     {
-        if (sd.cmd == (int)SToCEventCode.GetPlayerWarsInfo)
+        switch ((SToCEventCode)sd.cmd)
         {
-            _keepPlayerWarsInfo(sd.getData<Ans_GetPlayerWarsInfo>());
+            case SToCEventCode.GetPlayerWarsInfo:
+                _keepPlayerWarsInfo(sd.getData<Ans_GetPlayerWarsInfo>());
+                break;
+            case SToCEventCode.PlayerWarsInfoChg:
+                _keepPlayerWarsInfoChg(sd.getData<Ans_PlayerWarsInfoChg>());
+                break;
+            case SToCEventCode.Ans_GetProductBuyData:
+                Wars_Values.p_data.productBuyDataList.Clear();
+                Wars_Values.p_data.productBuyDataList.AddRange(sd.getData<Ans_GetProductBuyData>().productBuyData);
+                break;
+            case SToCEventCode.Evt_ProductBuyData:
+                _keepProductBuyData(sd.getData<ProductBuyData>());
+                break;
+            case SToCEventCode.Ans_PlayerInventory:
+            case SToCEventCode.Ans_ArrangeInventory:
+                Wars_Values.p_data.ItemList.Clear();
+                _keepGoods(sd.getData<Ans_PlayerInventory>().playerGoodsInfo);
+                break;
+            case SToCEventCode.Ans_UpdateGoods:
+                _keepGoods(sd.getData<Ans_UpdateGoods>().playerGoodsInfo);
+                break;
+            case SToCEventCode.Ans_PlayerMails:
+                Wars_Values.p_data.MailDic.Clear();
+                _keepMails(sd.getData<Ans_PlayerMails>().mail);
+                break;
+            case SToCEventCode.Ans_NotifyNewMail:
+                _keepMails(sd.getData<Ans_NotifyNewMail>().mail);
+                break;
+            case SToCEventCode.NTYC_NotifyPlayerMailsCount:
+                Wars_Values.p_data.UnreadMailCount = sd.getData<Ans_PlayerMails>().mail.Count;
+                break;
+            case SToCEventCode.Ans_DelMail:
+                foreach (SimpleMailInfo mail in sd.getData<Ans_DelMail>().delMails)
+                {
+                    Wars_Values.p_data.MailDic.Remove(mail.mailID);
+                }
+                _keepMails(new List<MailInfo>());
+                break;
+            case SToCEventCode.Ans_GetMailAward:
+                foreach (SimpleMailInfo mail in sd.getData<Ans_GetMailAward>().awardMails)
+                {
+                    MailInfo kept;
+                    if (Wars_Values.p_data.MailDic.TryGetValue(mail.mailID, out kept))
+                    {
+                        kept.status = (int)MailBoxPanel.MailStatus.OldAndDrawed;
+                    }
+                }
+                _keepMails(new List<MailInfo>());
+                break;
         }
         EventClass.TriggerEvent((SToCEventCode)sd.cmd, sd);
     }
@@ -239,6 +288,92 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
         data.CompletedMissionList.AddRange(info.completedMissionIDs);
         data.p_level = info.level;
         data.isGotDataFromServer = true;
+    }
+
+    /// <summary>
+    /// A change of one kind of the player's goods: num is the new amount (for VIP the end of the
+    /// premium time; for fuel param is when it last recovered; for goods slots the slots owned,
+    /// which add empty inventory pages).
+    /// </summary>
+    private void _keepPlayerWarsInfoChg(Ans_PlayerWarsInfoChg info)
+    {
+        PlayerData data = Wars_Values.p_data;
+        switch ((NorneDor.GoodsType)info.goodsType)
+        {
+            case NorneDor.GoodsType.GOLD_MONEY: data.p_moneyG = info.num; break;
+            case NorneDor.GoodsType.NORMAL_MONEY: data.p_moneyN = info.num; break;
+            case NorneDor.GoodsType.MEDAL: data.p_Medal = info.num; break;
+            case NorneDor.GoodsType.SPEAKER: data.p_speaker = info.num; break;
+            case NorneDor.GoodsType.DOCK_SLOT: data.p_dockOwned = info.num; break;
+            case NorneDor.GoodsType.OFFICER: data.p_officerSlotsOwned = info.num; break;
+            case NorneDor.GoodsType.VIP: data.VipTime = info.num; break;
+            case NorneDor.GoodsType.FUEL:
+                data.p_fuel = info.num;
+                data.p_lastRecoverFuelTime = info.param;
+                break;
+            case NorneDor.GoodsType.GOODS_SLOT:
+                _addInventoryPages(info.num - 1);
+                break;
+        }
+    }
+
+    private void _keepProductBuyData(ProductBuyData buyData)
+    {
+        List<ProductBuyData> list = Wars_Values.p_data.productBuyDataList;
+        list.RemoveAll(t => t.productID == buyData.productID);
+        list.Add(buyData);
+    }
+
+    /// <summary>
+    /// Puts each item into its inventory slot (slot ids run across the pages, PlayerData
+    /// .InventorySlotPerPage a page); a slot with no goods left is emptied.
+    /// </summary>
+    private void _keepGoods(List<PlayerGoodsInfo> goods)
+    {
+        foreach (PlayerGoodsInfo info in goods)
+        {
+            _addInventoryPages(info.slotID);
+            bool isItem = info.goodsType == (int)NorneDor.GoodsType.ITEM && info.goodsID > 0 && info.goodsNum > 0;
+            Wars_Values.p_data.GetItemByID(info.slotID).SetItem(isItem ? info.goodsID : 0, isItem ? info.goodsNum : 0, 0);
+        }
+    }
+
+    // Adds empty pages until slotID is on one.
+    private void _addInventoryPages(int slotID)
+    {
+        List<NorneDor.ItemInfo[]> pages = Wars_Values.p_data.ItemList;
+        while (pages.Count * PlayerData.InventorySlotPerPage <= slotID)
+        {
+            NorneDor.ItemInfo[] page = new NorneDor.ItemInfo[PlayerData.InventorySlotPerPage];
+            for (int i = 0; i < page.Length; i++)
+            {
+                page[i] = new NorneDor.ItemInfo();
+                page[i].SetItem(0, 0, 0);
+            }
+            pages.Add(page);
+        }
+    }
+
+    /// <summary>
+    /// Adds or replaces mails by id, then sorts the mails shown and counts those not yet read and
+    /// claimed.
+    /// </summary>
+    private void _keepMails(List<MailInfo> mails)
+    {
+        PlayerData data = Wars_Values.p_data;
+        foreach (MailInfo mail in mails)
+        {
+            data.MailDic[mail.mailID] = mail;
+        }
+        data.SetAndSortDisplayMail();
+        data.UnreadMailCount = 0;
+        foreach (MailInfo mail in data.MailDic.Values)
+        {
+            if (mail.status != (int)MailBoxPanel.MailStatus.OldAndDrawed)
+            {
+                data.UnreadMailCount++;
+            }
+        }
     }
 
     private void _receiveError(SessionData sd)

@@ -26,6 +26,10 @@ namespace GameServer
             RegisterLoading();
             RegisterAccount();
             RegisterMenu();
+            RegisterStore();
+            RegisterMail();
+            RegisterInventory();
+            RegisterChat();
         }
 
         public int Port { get; private set; }

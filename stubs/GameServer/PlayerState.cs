@@ -107,6 +107,8 @@ namespace GameServer
         /// <summary>The inventory: goods by slot.</summary>
         public List<PlayerGoodsInfo> Goods = new List<PlayerGoodsInfo>();
         public List<MailInfo> Mails = new List<MailInfo>();
+        /// <summary>The purchase record of each store product bought, by product id.</summary>
+        public Dictionary<int, ProductBuyData> ProductBuys = new Dictionary<int, ProductBuyData>();
 
         readonly ShippedData _data;
         int _progress;
