@@ -7,7 +7,7 @@
 //   Engine.PumpUntil(() => ...);          // MainMenuPanel.Start asks the server for the ships
 //
 // What is built: an EventSystem, the main camera on the ship-view pivot (ShipViewCamera) and the
-// UI root holding UIManager and its panels, of which only MainMenuPanel so far: the player's name,
+// UI root holding UIManager and its panels (the services' panels: MenuScene.Services.cs), MainMenuPanel: the player's name,
 // id, level, gold and silver, the server clock, the fuel gauge (FuelSystem), the selected ship's
 // summary (BasicShipInfo), the dock list (a ScrollRect whose content holds the inactive
 // ShipButton prototype; one ShipButtons entry per dock a player can own, all empty, as MainMenuPanel
@@ -26,7 +26,7 @@ using UnityEngine.UI;
 
 namespace Tests
 {
-    public sealed class MenuScene
+    public sealed partial class MenuScene
     {
         /// <summary>The object UIManager sits on; the panels are its children.</summary>
         public GameObject UIRoot;
@@ -50,6 +50,7 @@ namespace Tests
             menu.UIRoot.AddComponent<RectTransform>();
             menu.UIManager = menu.UIRoot.AddComponent<UIManager>();
             BuildMainMenuPanel(menu);
+            BuildServices(menu);
             menu.UIRoot.SetActive(true);
             return menu;
         }
