@@ -187,6 +187,8 @@ namespace Tests
             CoatingPanel.IsOpenFormMainUI = false;
             CoatingPanel.IsReceieve = false;
             NetManager.loginInfo = null;
+            // The store fetches its buy data on its first opening in a game.
+            GameStorePanel.IsNeedRefreshData = true;
             // Answers received before the disconnect and not yet handed out belong to the ended game.
             while (NetManager.IsReceiveData()) NetManager.GetDataAndCallBack();
             while (NetManager.IsReceiveError()) NetManager.GetErrorDataAndCallBack();

@@ -201,6 +201,8 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
 
     private void _receiveAnswer(SessionData sd)
     {
+        // An answer with nothing in it arrives as an empty body, which reads as null.
+        PlayerData data = Wars_Values.p_data;
         switch ((SToCEventCode)sd.cmd)
         {
             case SToCEventCode.GetPlayerWarsInfo:
@@ -210,42 +212,50 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
                 _keepPlayerWarsInfoChg(sd.getData<Ans_PlayerWarsInfoChg>());
                 break;
             case SToCEventCode.Ans_GetProductBuyData:
-                Wars_Values.p_data.productBuyDataList.Clear();
-                Wars_Values.p_data.productBuyDataList.AddRange(sd.getData<Ans_GetProductBuyData>().productBuyData);
+                Ans_GetProductBuyData buyData = sd.getData<Ans_GetProductBuyData>();
+                data.productBuyDataList.Clear();
+                data.productBuyDataList.AddRange(buyData != null ? buyData.productBuyData : new List<ProductBuyData>());
                 break;
             case SToCEventCode.Evt_ProductBuyData:
                 _keepProductBuyData(sd.getData<ProductBuyData>());
                 break;
             case SToCEventCode.Ans_PlayerInventory:
             case SToCEventCode.Ans_ArrangeInventory:
-                Wars_Values.p_data.ItemList.Clear();
-                _keepGoods(sd.getData<Ans_PlayerInventory>().playerGoodsInfo);
+                Ans_PlayerInventory inventory = sd.getData<Ans_PlayerInventory>();
+                data.ItemList.Clear();
+                _keepGoods(inventory != null ? inventory.playerGoodsInfo : new List<PlayerGoodsInfo>());
                 break;
             case SToCEventCode.Ans_UpdateGoods:
-                _keepGoods(sd.getData<Ans_UpdateGoods>().playerGoodsInfo);
+                Ans_UpdateGoods update = sd.getData<Ans_UpdateGoods>();
+                _keepGoods(update != null ? update.playerGoodsInfo : new List<PlayerGoodsInfo>());
                 break;
             case SToCEventCode.Ans_PlayerMails:
-                Wars_Values.p_data.MailDic.Clear();
-                _keepMails(sd.getData<Ans_PlayerMails>().mail);
+                Ans_PlayerMails mails = sd.getData<Ans_PlayerMails>();
+                data.MailDic.Clear();
+                _keepMails(mails != null ? mails.mail : new List<MailInfo>());
                 break;
             case SToCEventCode.Ans_NotifyNewMail:
-                _keepMails(sd.getData<Ans_NotifyNewMail>().mail);
+                Ans_NotifyNewMail newMails = sd.getData<Ans_NotifyNewMail>();
+                _keepMails(newMails != null ? newMails.mail : new List<MailInfo>());
                 break;
             case SToCEventCode.NTYC_NotifyPlayerMailsCount:
-                Wars_Values.p_data.UnreadMailCount = sd.getData<Ans_PlayerMails>().mail.Count;
+                Ans_PlayerMails unread = sd.getData<Ans_PlayerMails>();
+                data.UnreadMailCount = unread != null ? unread.mail.Count : 0;
                 break;
             case SToCEventCode.Ans_DelMail:
-                foreach (SimpleMailInfo mail in sd.getData<Ans_DelMail>().delMails)
+                Ans_DelMail deleted = sd.getData<Ans_DelMail>();
+                foreach (SimpleMailInfo mail in deleted != null ? deleted.delMails : new List<SimpleMailInfo>())
                 {
-                    Wars_Values.p_data.MailDic.Remove(mail.mailID);
+                    data.MailDic.Remove(mail.mailID);
                 }
                 _keepMails(new List<MailInfo>());
                 break;
             case SToCEventCode.Ans_GetMailAward:
-                foreach (SimpleMailInfo mail in sd.getData<Ans_GetMailAward>().awardMails)
+                Ans_GetMailAward claimed = sd.getData<Ans_GetMailAward>();
+                foreach (SimpleMailInfo mail in claimed != null ? claimed.awardMails : new List<SimpleMailInfo>())
                 {
                     MailInfo kept;
-                    if (Wars_Values.p_data.MailDic.TryGetValue(mail.mailID, out kept))
+                    if (data.MailDic.TryGetValue(mail.mailID, out kept))
                     {
                         kept.status = (int)MailBoxPanel.MailStatus.OldAndDrawed;
                     }
@@ -297,6 +307,10 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
     /// </summary>
     private void _keepPlayerWarsInfoChg(Ans_PlayerWarsInfoChg info)
     {
+        if (info == null)
+        {
+            return;
+        }
         PlayerData data = Wars_Values.p_data;
         switch ((NorneDor.GoodsType)info.goodsType)
         {
@@ -319,6 +333,10 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
 
     private void _keepProductBuyData(ProductBuyData buyData)
     {
+        if (buyData == null)
+        {
+            return;
+        }
         List<ProductBuyData> list = Wars_Values.p_data.productBuyDataList;
         list.RemoveAll(t => t.productID == buyData.productID);
         list.Add(buyData);
