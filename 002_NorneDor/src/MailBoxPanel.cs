@@ -365,8 +365,8 @@ public class MailBoxPanel : BaseUIClass
             return;
         }
 
-        // A result below 0 means no free item slot. The player is told, and nothing is sent.
-        if (Wars_Values.p_data.GetEmptySlotByType(NorneDor.GoodsType.ITEM) < 0)
+        // A result of 0 means no free item slot. The player is told, and nothing is sent.
+        if (Wars_Values.p_data.GetEmptySlotByType(NorneDor.GoodsType.ITEM) <= 0)
         {
             MessageBoxInfo info = new MessageBoxInfo();
             info.contentStrId = InventoryFullMsg;

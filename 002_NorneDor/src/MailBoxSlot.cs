@@ -217,14 +217,13 @@ public class MailBoxSlot : BaseUIClass
         if (_allInfo.status != (int)MailBoxPanel.MailStatus.OldAndDrawed && _allInfo.mailAwardInfo.Count <= 0)
         {
             _allInfo.status = (int)MailBoxPanel.MailStatus.OldAndDrawed;
-            // Local state is changed before the server request, so the list re-sorts at once
-            // without waiting for an answer.
+            // The request is sent before the list re-sorts, which may put another mail in this
+            // slot; the list re-sorts at once without waiting for an answer.
+            _requestReadMails();
             Wars_Values.p_data.UnreadMailCount--;
 			Wars_Values.p_data.SetAndSortDisplayMail();
 
             UIManager.ins.GetCompByName<MailBoxPanel>("MailBoxPanel").UpdateUI();
-
-            _requestReadMails();
         }
     }
 
