@@ -347,7 +347,7 @@ namespace Tests
             settings.MusicToggle = Node("Music", root).AddComponent<Toggle>();
             settings.AudioToggle = Node("Audio", root).AddComponent<Toggle>();
             settings.QualitySlider = Node("Quality", root).AddComponent<Slider>();
-            settings.QualitySlider.maxValue = 2;
+            settings.QualitySlider.maxValue = 5;
             settings.WaterFXSlider = Node("WaterFX", root).AddComponent<Slider>();
             settings.WaterFXSlider.maxValue = 1;
             settings.ShipOperateToggles = new Toggle[2];

@@ -5,6 +5,8 @@ namespace UnityEngine
     {
         static int _level;
 
+        public static int GetQualityLevel() { return _level; }
+
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { _level = index; }
     }
 }
