@@ -58,5 +58,32 @@ namespace Tests
             Assert.InRange(serverAfter - serverBefore, 4.9, 5.2);
             Assert.InRange((after - before).TotalSeconds, 4, 6);
         }
+
+        [Fact]
+        public void FuelSystemCountsTheRecoveryDownAndShowsAChangedAmount()
+        {
+            GameServerHost.Account account = GameWorld.LogIn("Stoker", 2);
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            // 50 fuel, one point due: the start asks for it, and the next is due in 355 seconds.
+            player.Fuel = 50;
+            player.LastRecoverFuelTime = GameServerHost.Now() - GameServerHost.FuelRecoverInterval - 5;
+            MenuScene menu = MenuScene.Build();
+            FuelSystem fuel = menu.MainMenu.FuelSystemComp;
+            Assert.True(Engine.PumpUntil(() => fuel.PlayerEnergyText.text == "51" && fuel.EnergyCounterText.text.StartsWith("05:")));
+            Assert.Equal(51, player.Fuel);
+            string before = fuel.EnergyCounterText.text;
+            Engine.PumpFor(3f);
+            Assert.True(string.CompareOrdinal(fuel.EnergyCounterText.text, before) < 0, before + " then " + fuel.EnergyCounterText.text);
+
+            // A wars-info change shows the new amount and is kept for the player.
+            GameWorld.Host.ChangeGoods(player, GoodsType.Fuel, 20);
+            Assert.True(Engine.PumpUntil(() => fuel.PlayerEnergyText.text == "71"));
+            Assert.Equal(71, Wars_Values.p_data.p_fuel);
+
+            // At the end of the count the next point is asked for (six minutes have passed on the server too).
+            player.LastRecoverFuelTime -= GameServerHost.FuelRecoverInterval;
+            Assert.True(Engine.PumpUntil(() => fuel.PlayerEnergyText.text == "72", 1f, 20));
+            Assert.Equal(72, player.Fuel);
+        }
     }
 }

@@ -109,6 +109,8 @@ public class SMSPanel : BaseUIClass
 
     void UpdateSMSPanelForMenu()
     {
+        // The lines are hidden (Reset) when their text is set, so their Text is looked up among
+        // inactive objects too.
         //如果聊天信息滚动条面板为激活状态，则不进行操作
         if (UIManager.ins.GetCompByName<ChatPanel>("ChatPanel") != null && UIManager.ins.GetCompByName<ChatPanel>("ChatPanel").gameObject.activeSelf)
         {
@@ -121,7 +123,7 @@ public class SMSPanel : BaseUIClass
         }
         if (Wars_Values.p_data.world_AnsChatForMenu != null)
         {
-            other1Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.world_AnsChatForMenu);
+            other1Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.world_AnsChatForMenu);
             other1Text.SetActive(true);
         }
         else
@@ -137,15 +139,15 @@ public class SMSPanel : BaseUIClass
         }
         else if (Wars_Values.p_data.other_AnsChatsForMenu.Count == 1)
         {
-            other2Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[0]);
+            other2Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[0]);
             other2Text.SetActive(true);
             if (other3Text.activeSelf) { other3Text.SetActive(false); }
         }
         else if (Wars_Values.p_data.other_AnsChatsForMenu.Count == 2)
         {
-            other2Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[0]);
+            other2Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[0]);
             other2Text.SetActive(true);
-            other3Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[1]);
+            other3Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[1]);
             other3Text.SetActive(true);
         }
         // Resizing is delayed 0.1 s so the new text can be laid out before its height is read.
@@ -164,26 +166,26 @@ public class SMSPanel : BaseUIClass
         }
         else if (Wars_Values.p_data.ansChatsForBattle.Count == 1)
         {
-            other1Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[0]);
+            other1Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[0]);
             other1Text.SetActive(true);
             if (other2Text.activeSelf) { other2Text.SetActive(false); }
             if (other3Text.activeSelf) { other3Text.SetActive(false); }
         }
         else if (Wars_Values.p_data.ansChatsForBattle.Count == 2)
         {
-            other1Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[0]);
+            other1Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[0]);
             other1Text.SetActive(true);
-            other2Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[1]);
+            other2Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[1]);
             other2Text.SetActive(true);
             if (other3Text.activeSelf) { other3Text.SetActive(false); }
         }
         else if (Wars_Values.p_data.ansChatsForBattle.Count == 3)
         {
-            other1Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[0]);
+            other1Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[0]);
             other1Text.SetActive(true);
-            other2Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[1]);
+            other2Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[1]);
             other2Text.SetActive(true);
-            other3Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[2]);
+            other3Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.ansChatsForBattle[2]);
             other3Text.SetActive(true);
         }
         this.Invoke("SetIsNeed", 0.1f);
