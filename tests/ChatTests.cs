@@ -51,7 +51,8 @@ namespace Tests
                 Ans_Chat line = bob.Received<Ans_Chat>(SToCEventCode.Chat).Find(c => c.channel == Private);
                 Assert.Equal("Ann", line.fromPlayerName);
                 Assert.Equal("Meet at dawn", line.msg);
-                Assert.True(Engine.PumpUntil(() => Rows(menu).Length == 1));
+                // The world rows go at the end of the frame the tab changed in; Ann's own line comes back to her.
+                Assert.True(Engine.PumpUntil(() => Rows(menu).Length == 1 && Rows(menu)[0].Message.text == "Meet at dawn"));
                 Assert.Equal("[To Bob]: ", Rows(menu)[0].PlayerName.text);
 
                 // An empty line is not sent.
