@@ -189,9 +189,8 @@ namespace Tests
 
             box.m_InputField.text = "Nelson";
             TitleLogin.Click(box.m_OkBtn.gameObject);
-            Assert.True(Await(() => Wars_Values.p_data.progress == (int)PlayerData.PROGRESS.CREATE_NAME));
+            Assert.True(Await(() => Wars_Values.p_data.progress == (int)PlayerData.PROGRESS.CREATE_NAME && Wars_Values.p_data.playerName == "Nelson"));
             Assert.Equal("Nelson", player.Name);
-            Assert.Equal("Nelson", Wars_Values.p_data.playerName);
             Assert.Equal("Nelson", menu.PlayerNameText.text);
             Assert.False(box.m_RootObj.activeSelf);
             // A named player without a ship goes on to choose a nation.
@@ -360,6 +359,8 @@ namespace Tests
             menu.BattleButtonObj = Node("BattleButton", menu.gameObject);
             menu.BattleButtonObj.AddComponent<Button>();
             Wire(menu, 2);
+            // One (empty) dock button per dock a player can own, as the scene holds them.
+            menu.ShipButtons = new List<ShipButton>(new ShipButton[PlayerData.MaxDockSlot]);
             Wire(Panel<UserInfoPanel>("UserInfoPanel", root, false), 1);
             Wire(Panel<ChangeNamePanel>("ChangeNamePanel", root, false), 1);
             Wire(Panel<FirstNationPanel>("FirstNationPanel", root, false), 1);

@@ -73,9 +73,11 @@ namespace Tests
             Assert.Equal("Captain", info.PlayerName_Text.text);
         }
 
-        // What the player's wars info brings (level, experience, battles, gold enough to rename).
+        // What the player's wars info brings (level, experience, battles, gold enough to rename), set
+        // once the login's own wars info has arrived.
         static void WarsInfo()
         {
+            Assert.True(LoginTests.Await(() => Wars_Values.p_data.isGotDataFromServer));
             PlayerData data = Wars_Values.p_data;
             data.p_level = 3;
             data.p_exp = 450;

@@ -26,8 +26,12 @@ namespace GameServer
             RegisterLoading();
             RegisterAccount();
             RegisterMenu();
-            RegisterPlatform();
+            RegisterStore();
+            RegisterMail();
+            RegisterInventory();
+            RegisterChat();
             RegisterNaming();
+            RegisterPlatform();
         }
 
         public int Port { get; private set; }
