@@ -109,6 +109,7 @@ namespace Tests
             panel.ReformBtn = ButtonNode("ReformBtn", bottom, out panel.ReformText);
             panel.PartBtn = ButtonNode("PartBtn", bottom, out panel.PartText);
             panel.InventoryBtn = ButtonNode("InventoryBtn", bottom, out panel.InventoryText);
+            panel.OfficerBtn = ButtonNode("OfficerBtn", bottom, out Text _);
             panel.ChatBtn = ButtonNode("ChatBtn", bottom, out Text _);
             panel.BattleButtonObj = ButtonNode("BattleBtn", bottom, out panel.PVEText);
 

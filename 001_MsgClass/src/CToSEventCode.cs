@@ -58,6 +58,7 @@ public enum CToSEventCode
     GetAchieveAward = 2052,
     AchieveUpdate = 2053,
     GetActAward = 2061,
+    GetActInfo = 2062,
     Chat = 2071,
 
     // Ships

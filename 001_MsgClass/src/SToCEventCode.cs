@@ -19,6 +19,7 @@ public enum SToCEventCode
     GetPlayerShipInfoList = 2002,
     GetPlayerShipInfo = 2003,
     GetPlayerShipDetail = 2004,
+    GetPlayerTechInfo = 2005,
     UpdatePlayerName = 2006,
     UpdatePlayerProgress = 2007,
     HaveChangeMoney = 2008,
@@ -44,9 +45,11 @@ public enum SToCEventCode
     s_modify_officer = 2032,
     s_trans_rank = 2033,
 
-    // Tasks, chat
+    // Tasks, activities, chat
     AchieveList = 2051,
     GetAchieveAward = 2052,
+    GetActAward = 2061,
+    GetActInfo = 2062,
     Chat = 2071,
 
     // Ships

@@ -5,7 +5,8 @@ using System.Collections.Generic;
 /// The activity window of the right bar: the monthly sign-in grid of the player's sign-in activity
 /// (PlayerData.curMonSignActID) and one offer row (OtherRewardItem) for each reward of the other
 /// activities in PlayerData.m_ActivityInfoList. It also holds what its rows share: the confirm
-/// dialog of paid offers and the currency and bundle icons.
+/// dialog of paid offers and the currency and bundle icons. Each row is a copy of the resource
+/// prefab Prefabs/Activity/OtherRewardItem.
 /// </summary>
 public class ActivityPanel : BaseUIClass
 {
@@ -30,20 +31,37 @@ public class ActivityPanel : BaseUIClass
     void Awake()
     {
         _ins = this;
+        EventClass.AddListener(SToCEventCode.GetActInfo, _receiveActInfo);
     }
 
     void OnDestroy()
     {
+        EventClass.RemoveListener(SToCEventCode.GetActInfo, _receiveActInfo);
         if (_ins == this)
         {
             _ins = null;
         }
     }
 
+    /// <summary>
+    /// Showing asks the server for the player's progress in every activity (actID 0); the answer,
+    /// kept in PlayerData by ServerEventMgr, shows again.
+    /// </summary>
     public override void SetVisible(bool isVisible)
     {
         gameObject.SetActive(isVisible);
         if (isVisible)
+        {
+            InitShow();
+            MsgClass.Req_getActInfo req = new MsgClass.Req_getActInfo();
+            req.actID = 0;
+            NetManager.Send(req, CToSEventCode.GetActInfo);
+        }
+    }
+
+    void _receiveActInfo(SessionData sd)
+    {
+        if (gameObject.activeSelf)
         {
             InitShow();
         }

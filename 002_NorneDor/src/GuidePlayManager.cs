@@ -19,6 +19,27 @@ public class GuidePlayManager : MonoBehaviour
     private int _nowParagraph = -1;
 
     /// <summary>
+    /// Hands the mask and the finger to the highlight the steps use, as long as this manager lives.
+    /// </summary>
+    void Awake()
+    {
+        if (BackgroundObj != null)
+        {
+            Singleton<HighLightEffectWidget>.Instance.Background = BackgroundObj;
+        }
+        if (PressFinger != null)
+        {
+            Singleton<HighLightEffectWidget>.Instance.PressFinger = PressFinger;
+        }
+    }
+
+    void OnDestroy()
+    {
+        Singleton<HighLightEffectWidget>.Instance.Background = null;
+        Singleton<HighLightEffectWidget>.Instance.PressFinger = null;
+    }
+
+    /// <summary>
     /// Starts the guide of level lv; a level with no guide starts nothing.
     /// </summary>
     public virtual void StartGuide(int lv)

@@ -155,6 +155,7 @@ public class MainMenuPanel : BaseUIClass
     /// 仓库按钮
     /// </summary>
     public GameObject InventoryBtn;
+    public GameObject OfficerBtn;
 
     public Text PVEText;
 
@@ -682,6 +683,7 @@ public class MainMenuPanel : BaseUIClass
         UGUIListener.Get(ReformBtn).onClick = _onOpenReform;
         UGUIListener.Get(PartBtn).onClick = _onOpenPart;
         UGUIListener.Get(InventoryBtn).onClick = _onOpenInventory;
+        UGUIListener.Get(OfficerBtn).onClick = _onOpenOfficerClick;
 		UGUIListener.Get(UserInfoClickObj).onClick = OnUserInfoClickEvent;
 
         NetManager.AddSignalRecoverCallback(_requestBasicInfoFromServer);
@@ -702,6 +704,7 @@ public class MainMenuPanel : BaseUIClass
         UGUIListener.Get(ReformBtn).onClick = null;
         UGUIListener.Get(PartBtn).onClick = null;
         UGUIListener.Get(InventoryBtn).onClick = null;
+        UGUIListener.Get(OfficerBtn).onClick = null;
         UGUIListener.Get(UserInfoClickObj).onClick = null;
 
         NetManager.RemoveSignalRecoverCallback(_requestBasicInfoFromServer);
@@ -1201,7 +1204,9 @@ public class MainMenuPanel : BaseUIClass
 
     void _onOpenOfficerClick(GameObject obj)
     {
-
+        SetVisible(false);
+        UIManager.ins.GetCompByName<OfficerInventoryPanel>("OfficerInventoryPanel").SetType(OfficerInventoryPanel.OpenInventoryType.Normal);
+        UIManager.ins.SetUIVisible<OfficerInventoryPanel>("OfficerInventoryPanel", true);
     }
 
     /// <summary>

@@ -219,7 +219,8 @@ public class OfficerPromotionPanel : BaseUIClass
         List<WarsOfficerInfo> officerListTmp = new List<WarsOfficerInfo>();
         for (int i = 0; i < transCfgList.Count; i++)
         {
-
+            // What is still needed of this requirement; the table row itself stays as it is.
+            int need = transCfgList[i].Number;
             switch (transCfgList[i].Type)
             {
                 case GoodsType.ITEM:
@@ -235,26 +236,26 @@ public class OfficerPromotionPanel : BaseUIClass
                                 // example page 2 position 3 gives 27.
                                 transItem.slotID = j * 12 + k;
                                 transItem.goodsID = transCfgList[i].GoodsID;
-                                // Takes at most what this stack holds; Number keeps what is still
+                                // Takes at most what this stack holds; need keeps what is still
                                 // needed. For example needing 5 from a stack of 3 uses 3 and
                                 // leaves 2.
-                                transItem.count = UnityEngine.Mathf.Min(Wars_Values.p_data.ItemList[j][k].Count, transCfgList[i].Number);
+                                transItem.count = UnityEngine.Mathf.Min(Wars_Values.p_data.ItemList[j][k].Count, need);
                                 itemList.Add(transItem);
-                                transCfgList[i].Number = Wars_Values.p_data.ItemList[j][k].Count - transCfgList[i].Number < 0 ? UnityEngine.Mathf.Abs((Wars_Values.p_data.ItemList[j][k].Count - transCfgList[i].Number)) : 0;
-                                if (transCfgList[i].Number == 0)
+                                need = Wars_Values.p_data.ItemList[j][k].Count - need < 0 ? UnityEngine.Mathf.Abs((Wars_Values.p_data.ItemList[j][k].Count - need)) : 0;
+                                if (need == 0)
                                 {
                                     break;
                                 }
                             }
                         }
 
-                        if (transCfgList[i].Number == 0)
+                        if (need == 0)
                         {
                             break;
                         }
                     }
 
-                    if (transCfgList[i].Number > 0)
+                    if (need > 0)
                     {
                         return false;
                     }
@@ -271,7 +272,7 @@ public class OfficerPromotionPanel : BaseUIClass
                         }
                     }
 
-                    if (officerListTmp.Count < transCfgList[i].Number)
+                    if (officerListTmp.Count < need)
                     {
                         return false;
                     }
@@ -290,8 +291,8 @@ public class OfficerPromotionPanel : BaseUIClass
                             transItem.count = 1;
                             itemList.Add(transItem);
                             // Each officer covers one unit of the need.
-                            transCfgList[i].Number = 1 - transCfgList[i].Number < 0 ? UnityEngine.Mathf.Abs((1 - transCfgList[i].Number)) : 0;
-                            if (transCfgList[i].Number == 0)
+                            need = 1 - need < 0 ? UnityEngine.Mathf.Abs((1 - need)) : 0;
+                            if (need == 0)
                             {
                                 break;
                             }
@@ -325,7 +326,7 @@ public class OfficerPromotionPanel : BaseUIClass
             }
 
             // Once a requirement reaches zero, later requirements are not checked.
-            if (transCfgList[i].Number == 0)
+            if (need == 0)
             {
                 break;
             }

@@ -9,7 +9,8 @@ using UnityEngine;
 /// re-raises into EventClass itself (Wars_SceneManage: the player battle info and the respawn
 /// error) are left to it. Also sends the chat, activity, achievement and ship-detail requests and
 /// keeps the received chat lines, and keeps the player's wars info in Wars_Values.p_data before
-/// its listeners hear of it (the login asks for it before the menu that listens exists).
+/// its listeners hear of it (the login asks for it before the menu that listens exists), as it
+/// keeps the ship, officer, task and activity answers (_keepShipsOfficersTasks).
 /// </summary>
 public class ServerEventMgr : Singleton<ServerEventMgr>
 {
@@ -62,6 +63,9 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
         SToCEventCode.SHIP_WRECK_RLT,
         SToCEventCode.BattleOver,
         SToCEventCode.AchieveList,
+        SToCEventCode.GetPlayerTechInfo,
+        SToCEventCode.GetActInfo,
+        SToCEventCode.GetActAward,
     };
 
     private static readonly SToCEventCode[] _errorCodes = new SToCEventCode[]
@@ -204,6 +208,10 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
         {
             _keepPlayerWarsInfo(sd.getData<Ans_GetPlayerWarsInfo>());
         }
+        else
+        {
+            _keepShipsOfficersTasks(sd);
+        }
         EventClass.TriggerEvent((SToCEventCode)sd.cmd, sd);
     }
 
@@ -239,6 +247,154 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
         data.CompletedMissionList.AddRange(info.completedMissionIDs);
         data.p_level = info.level;
         data.isGotDataFromServer = true;
+    }
+
+    /// <summary>
+    /// Keeps what the ship, officer, task and activity answers hold in Wars_Values: the tech of the
+    /// unlocked ship classes (UnLockTechDic, and the part bonuses they give, shipsPartPropertyDic),
+    /// a ship's guns and record from its detail (then ready), the emptied dock of a sold ship (the
+    /// selected one, which the sell requests name), the officers (OfficerDic, the owned slots, and
+    /// each ship's places from the officers' dock and place), the achievements (AchieveDic) and the
+    /// activities (PlayerActInfoList, m_ActivityInfoList and the monthly sign-in's id).
+    /// </summary>
+    private void _keepShipsOfficersTasks(SessionData sd)
+    {
+        PlayerData data = Wars_Values.p_data;
+        switch ((SToCEventCode)sd.cmd)
+        {
+            case SToCEventCode.GetPlayerTechInfo:
+                Ans_GetPlayerTechInfo tech = sd.getData<Ans_GetPlayerTechInfo>();
+                for (int i = 0; tech != null && i < tech.techInfos.Count; i++)
+                {
+                    PlayerTechInfo info = tech.techInfos[i];
+                    data.UnLockTechDic[info.shipClass] = new PlayerData.TechInfo { ShipClass = info.shipClass, Exp = info.exp, Weapon = info.weapon, Protect = info.protect, Performance = info.performance, Camouflage = info.camouflage, Search = info.search };
+                    data.shipsPartPropertyDic[info.shipClass] = Singleton<CommonFunc>.Instance.TechInfoToPartProperty(info);
+                }
+                break;
+            case SToCEventCode.GetPlayerShipDetail:
+                Ans_GetPlayerShipDetail detail = sd.getData<Ans_GetPlayerShipDetail>();
+                if (detail == null || detail.dock < 0 || detail.dock >= data.p_ships.Length)
+                {
+                    break;
+                }
+                PlayerData.PLAYERSHIP ship = data.p_ships[detail.dock];
+                for (int i = 0; i < ship.guns.Length; i++)
+                {
+                    ship.guns[i].gunID = -1;
+                    ship.guns[i].aBullets = ship.guns[i].bBullets = 0;
+                }
+                foreach (PlayerShipGunInfo gun in detail.shipGunInfos)
+                {
+                    ship.guns[gun.setsID].gunID = gun.gunNum;
+                    ship.guns[gun.setsID].aBullets = gun.bulletA;
+                    ship.guns[gun.setsID].bBullets = gun.bulletB;
+                }
+                if (detail.statusInfo != null)
+                {
+                    ship.serviceTime = detail.statusInfo.serviceTime;
+                    ship.win = detail.statusInfo.win;
+                    ship.loss = detail.statusInfo.loss;
+                    ship.duce = detail.statusInfo.equal;
+                    ship.shipSunk = detail.statusInfo.shipSunk;
+                    ship.beSunked = detail.statusInfo.beSunked;
+                    ship.lastWinTime = detail.statusInfo.lastWinTime > 0 ? GamePlayUtility.UnixTimeStampToLocalDateTimeWithOffset(detail.statusInfo.lastWinTime).Date.ToString("yyyy/MM/dd") : string.Empty;
+                }
+                ship.ready = true;
+                break;
+            case SToCEventCode.Res_SellShip:
+                if (data.GetDockSelected() >= 0)
+                {
+                    data.p_ships[data.GetDockSelected()].Clear();
+                }
+                break;
+            case SToCEventCode.s_get_player_officer_info:
+                Ans_GetPlayerOfficerInfo officers = sd.getData<Ans_GetPlayerOfficerInfo>();
+                if (officers != null)
+                {
+                    data.OfficerDic.Clear();
+                    data.p_officerSlotsOwned = officers.officerSlotNum;
+                    _keepOfficers(officers.officerInfo);
+                }
+                break;
+            case SToCEventCode.Ans_ModifyOfficer:
+                Ans_ModifyOfficer modify = sd.getData<Ans_ModifyOfficer>();
+                if (modify != null && modify.modifyType == (int)OfficerInventoryPanel.OfficerModifyType.Dismiss)
+                {
+                    data.OfficerDic.Remove(modify.dataID);
+                }
+                _keepOfficers(modify != null ? modify.officerInfo : new List<PlayerOfficerInfo>());
+                break;
+            case SToCEventCode.s_trans_rank:
+                Ans_TransRank trans = sd.getData<Ans_TransRank>();
+                _keepOfficers(trans != null ? trans.officerInfo : new List<PlayerOfficerInfo>());
+                break;
+            case SToCEventCode.AchieveList:
+                Ans_AchieveList achieves = sd.getData<Ans_AchieveList>();
+                Wars_Values.AchieveDic.Clear();
+                for (int i = 0; achieves != null && i < achieves.rows.Count; i++)
+                {
+                    Wars_Values.AchieveDic[achieves.rows[i].id] = achieves.rows[i];
+                }
+                break;
+            case SToCEventCode.GetActInfo:
+                Ans_getPlayerActInfo acts = sd.getData<Ans_getPlayerActInfo>();
+                if (acts != null)
+                {
+                    data.PlayerActInfoList = new List<PlayerActInfo>(acts.actInfo);
+                    data.m_ActivityInfoList.Clear();
+                    data.m_ActivityInfoList.AddRange(Activity.BuildList(data.PlayerActInfoList));
+                    Activity monSign = data.m_ActivityInfoList.Find(t => t.ActivityType == Activity.MonthSignType);
+                    data.curMonSignActID = monSign != null ? monSign.ActivityID : -1;
+                }
+                break;
+            case SToCEventCode.GetActAward:
+                Ans_playerActInfoChg chg = sd.getData<Ans_playerActInfoChg>();
+                if (chg == null || chg.actInfo == null)
+                {
+                    break;
+                }
+                data.PlayerActInfoList.RemoveAll(t => t.actID == chg.actInfo.actID);
+                data.PlayerActInfoList.Add(chg.actInfo);
+                Activity act = data.m_ActivityInfoList.Find(t => t.ActivityID == chg.actInfo.actID);
+                if (act != null)
+                {
+                    act.ApplyState(chg.actInfo);
+                }
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Keeps the officers given (new or changed) in OfficerDic and puts every officer on a ship in
+    /// his ship's place.
+    /// </summary>
+    private void _keepOfficers(List<PlayerOfficerInfo> infos)
+    {
+        PlayerData data = Wars_Values.p_data;
+        foreach (PlayerOfficerInfo info in infos)
+        {
+            NorneDor.WarsOfficerInfo officer;
+            if (!data.OfficerDic.TryGetValue(info.dataID, out officer))
+            {
+                officer = new NorneDor.WarsOfficerInfo();
+                data.OfficerDic.Add(info.dataID, officer);
+            }
+            officer.SetItem(info.officerID, info.dataID, info.level, info.exp, info.skilful, info.dock, info.setsID, info.createTime, info.lastShipClass);
+        }
+        for (int i = 0; i < data.p_ships.Length; i++)
+        {
+            for (int j = 0; j < data.p_ships[i].officers.Length; j++)
+            {
+                data.p_ships[i].officers[j].Clear();
+            }
+        }
+        foreach (NorneDor.WarsOfficerInfo officer in data.OfficerDic.Values)
+        {
+            if (officer.Dock >= 0 && officer.Dock < data.p_ships.Length && officer.SetID >= 0 && officer.SetID < PlayerData.MaxOfficerSlots)
+            {
+                data.p_ships[officer.Dock].officers[officer.SetID].SetItem(officer.ID, officer.ServerID, officer.Lv, officer.Exp, officer.Skillful, officer.Dock, officer.SetID, officer.PublishDate, officer.LastShipClass);
+            }
+        }
     }
 
     private void _receiveError(SessionData sd)

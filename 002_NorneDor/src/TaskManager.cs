@@ -15,6 +15,7 @@ public class TaskManager : MonoBehaviour
 		m_TaskList = Wars_Values.p_data.m_TaskList;
 		_ins = this;
 		AddNetWorkEvent();
+		AddDelegate();
 	}
 
 	public GameObject RedPrompt;
@@ -57,6 +58,7 @@ public class TaskManager : MonoBehaviour
 	void OnDestroy()
 	{
 		RemoveNetWorkEvent();
+		RemoveDelegate();
 	}
 
 	/// <summary>

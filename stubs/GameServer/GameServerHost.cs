@@ -26,6 +26,10 @@ namespace GameServer
             RegisterLoading();
             RegisterAccount();
             RegisterMenu();
+            RegisterOfficers();
+            RegisterShips();
+            RegisterTasks();
+            RegisterActivities();
         }
 
         public int Port { get; private set; }

@@ -107,10 +107,19 @@ namespace GameServer
         /// <summary>The inventory: goods by slot.</summary>
         public List<PlayerGoodsInfo> Goods = new List<PlayerGoodsInfo>();
         public List<MailInfo> Mails = new List<MailInfo>();
+        /// <summary>The officers; dataID is an officer's own id, dock and setsID -1 while ashore.</summary>
+        public List<PlayerOfficerInfo> Officers = new List<PlayerOfficerInfo>();
+        /// <summary>The nation levels by nation id; a nation missing here is at level 1, as the client starts it.</summary>
+        public Dictionary<int, int> NationLevels = new Dictionary<int, int>();
+        /// <summary>The achievements by id (WarsAchieveCfg), made on first use (GameServerHost.Achievements).</summary>
+        public SortedDictionary<int, AchieveRow> Achievements = new SortedDictionary<int, AchieveRow>();
+        /// <summary>The progress in each activity by activity id (WarsActivityCfg), made on first use.</summary>
+        public SortedDictionary<int, PlayerActInfo> Activities = new SortedDictionary<int, PlayerActInfo>();
 
         readonly ShippedData _data;
         int _progress;
         int _lastMailID;
+        int _lastOfficerID;
 
         public PlayerState(ShippedData data, int playerID, int now)
         {
@@ -254,6 +263,33 @@ namespace GameServer
             };
             Mails.Add(mail);
             return mail;
+        }
+
+        /// <summary>Adds an officer of WarsOfficerCfg row officerID at level, ashore, and returns it.</summary>
+        public PlayerOfficerInfo AddOfficer(int officerID, int level, int now)
+        {
+            var officer = new PlayerOfficerInfo
+            {
+                dataID = ++_lastOfficerID,
+                officerID = officerID,
+                level = level,
+                dock = -1,
+                setsID = -1,
+                skilful = StartingSkilful,
+                lastShipClass = -1,
+                createTime = now
+            };
+            Officers.Add(officer);
+            return officer;
+        }
+
+        /// <summary>The skill of an officer new to his ship class (the client's WarsOfficerInfo default).</summary>
+        public const int StartingSkilful = 10;
+
+        /// <summary>The player's level in nation (1 until raised).</summary>
+        public int NationLevel(int nation)
+        {
+            return NationLevels.TryGetValue(nation, out int level) ? level : 1;
         }
 
         /// <summary>The mails not yet read and claimed.</summary>

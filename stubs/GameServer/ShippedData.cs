@@ -25,6 +25,14 @@ namespace GameServer
             public int[] DefaultArmorBelt;
             public int ArmorWeightDeck;
             public int ArmorWeightBelt;
+            /// <summary>Hull type by name (DD, CL, CA, BB...), year, the build price in silver, the unlock prices (-1 none) and the sell price's armour rates.</summary>
+            public string Type;
+            public int Year;
+            public int Cost;
+            public int UnlockCostGold;
+            public int UnlockCostSilver;
+            public int ArmorSellDeck;
+            public int ArmorSellBelt;
         }
 
         /// <summary>One gun, as its Wars_GlobalGunData holds it.</summary>
@@ -68,7 +76,14 @@ namespace GameServer
                     DefaultArmorDeck = Ints(hull.GetProperty("defaultArmorDeck")),
                     DefaultArmorBelt = Ints(hull.GetProperty("defaultArmorBelt")),
                     ArmorWeightDeck = hull.GetProperty("armorWeightDeck").GetInt32(),
-                    ArmorWeightBelt = hull.GetProperty("armorWeightBelt").GetInt32()
+                    ArmorWeightBelt = hull.GetProperty("armorWeightBelt").GetInt32(),
+                    Type = f.GetProperty("type").GetString(),
+                    Year = f.GetProperty("year").GetInt32(),
+                    Cost = f.GetProperty("cost").GetInt32(),
+                    UnlockCostGold = f.GetProperty("unlockCostGold").GetInt32(),
+                    UnlockCostSilver = f.GetProperty("unlockCostSilver").GetInt32(),
+                    ArmorSellDeck = hull.GetProperty("armorSellDeck").GetInt32(),
+                    ArmorSellBelt = hull.GetProperty("armorSellBelt").GetInt32()
                 });
             }
             foreach (JsonElement name in paths.GetProperty("gunData").EnumerateArray())

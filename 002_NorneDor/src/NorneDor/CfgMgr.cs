@@ -57,6 +57,7 @@ namespace NorneDor
             LoadMultiple<WarsMissionStageCfg>(CfgType.WarsMissionStage, "WarsMissionStageCfg");
             LoadMultiple<WarsPartCfg>(CfgType.WarsPart, "WarsPartCfg");
             LoadMultiple<WarsAppearanceCfg>(CfgType.WarsAppearance, "WarsAppearanceCfg");
+            LoadMultiple<WarsActivityCfg>(CfgType.WarsActivity, "WarsActivityCfg");
 
             // Text tables that fill the Wars_Values dictionaries: strings (ID, Text), ship class
             // names (ShipClass, Name, Desc, Path) and the names of computer-controlled ships (ID,
