@@ -75,7 +75,10 @@ public class ShipOfficerPanel : BaseUIClass
         // 此列表只存在於限定軍艦
         if (Wars_Values.p_data.GetDockSelected() >= 0) {
             for (var i = 0; i < 5; ++i) {
-                if (dataMsg.dataID == Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].officers[i].ServerID) {
+                // An officer taken off (from a place of this ship) has already left it when the
+                // answer is heard, so a disembark refreshes too.
+                if (dataMsg.dataID == Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].officers[i].ServerID
+                    || dataMsg.modifyType == (int)OfficerInventoryPanel.OfficerModifyType.Disembark) {
                     _updateUI();
                     break;
                 }
