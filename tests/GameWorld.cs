@@ -120,9 +120,10 @@ namespace Tests
 
         /// <summary>
         /// Logs a new player with that name and progress in through the title screen and pumps
-        /// until the game has loaded the scene the login sends it to: see the header.
+        /// until the game has loaded the scene the login sends it to: see the header. setUp may
+        /// change the player on the stand-in (level, money, ships...) before the login.
         /// </summary>
-        public static GameServerHost.Account LogIn(string playerName = "Captain", int progress = 2)
+        public static GameServerHost.Account LogIn(string playerName = "Captain", int progress = 2, Action<PlayerState> setUp = null)
         {
             if (SceneManager.GetActiveScene().name != TitleScene || TitleLogin.Panel == null) Load();
             if (!Engine.PumpUntil(() => TitleLogin.Ready))
@@ -131,6 +132,7 @@ namespace Tests
             PlayerState player = Host.GetPlayer(account.PlayerID);
             player.Name = playerName;
             player.Progress = progress;
+            setUp?.Invoke(player);
 
             TitleLogin.EnterGame(account.LoginName, LogInPassword);
             if (!Engine.PumpUntil(() => TitleLogin.ServerListShown || MessageBox.ins.m_OkBtn.gameObject.activeInHierarchy))

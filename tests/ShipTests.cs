@@ -1,0 +1,91 @@
+// Issue 8, ships: the tech tree and unlocking (TechTreePanel, ShipUnlockPanel), building a ship,
+// the ship details and selling (DetailShipInfoPanel), parts (ShipPartPanel), coatings and flags
+// (CoatingPanel, MidCoatingPanel, CoatingSlectItem) and the weapon views (LookWeaponPanel,
+// RefitWeaponPanel), on the Menu scene (MenuScene, ShipsScene) against the game-server stand-in.
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ShipTests : IClassFixture<GameWorld>
+    {
+        /// <summary>Ship classes of the shipped data: the US destroyer every player starts with and the Japanese one.</summary>
+        const int UsDestroyer = 0, JapaneseDestroyer = 2;
+
+        [Fact]
+        public void UnlockingAClassForGoldThenBuildingANamedShipIntoAFreeDockAndRefusingABadName()
+        {
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p => { p.Level = 3; p.Gold = 1000; });
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            MenuScene menu = MenuScene.Build();
+            ShipsScene ships = ShipsScene.Build(menu);
+            PlayerData data = Wars_Values.p_data;
+            Assert.True(Engine.PumpUntil(() => data.isGotShipInfoFromServer && data.UnLockTechDic.ContainsKey(UsDestroyer)));
+
+            // The tech tree (open at level 3): the starting class is unlocked, the Japanese destroyer not.
+            MenuScene.Tap(menu.MainMenu.SciencetreeBtn);
+            Assert.True(ships.TechTree.gameObject.activeSelf);
+            GameObject entry = TreeEntry(ships, "Japanese Destroyer");
+            Assert.True(entry.transform.Find("Lock").gameObject.activeSelf);
+            Assert.False(TreeEntry(ships, "US Destroyer").transform.Find("Lock").gameObject.activeSelf);
+
+            // Its unlock window offers it for its gold price; confirming takes the price.
+            MenuScene.Tap(entry);
+            ShipUnlockPanel unlock = ships.ShipUnlock;
+            Assert.True(unlock.gameObject.activeSelf);
+            Engine.PumpFor(0.1f);
+            Assert.True(unlock.m_UnlockBtn.activeSelf);
+            Assert.False(unlock.m_BuyBtn.activeSelf);
+            MenuScene.Tap(unlock.m_UnlockBtn);
+            Assert.Equal("110", unlock.m_UnlockWinPriceG.text);
+            Assert.Equal("890", unlock.m_UnlockWinSurplusG.text);
+            MenuScene.Tap(unlock.m_UnlockWinConfirmBtn);
+            Assert.True(Engine.PumpUntil(() => unlock.m_BuyBtn.activeSelf));
+            Assert.True(data.UnLockTechDic.ContainsKey(JapaneseDestroyer));
+            Assert.True(player.Tech.ContainsKey(JapaneseDestroyer));
+            Assert.Equal(1000 - 110, player.Gold);
+            Assert.False(unlock.m_UnlockWinObj.activeSelf);
+            Assert.Equal(Wars_Values.stringsDic[140], MessageBox.ins.m_ContentText.text);
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+
+            // Building one: its silver cost, a name typed in, and it is in the first free dock.
+            MenuScene.Tap(unlock.m_BuyBtn);
+            Assert.Equal("5500", unlock.m_BuyWinPrice.text);
+            MenuScene.Tap(unlock.m_BuyWinBuyBtn);
+            Assert.True(MessageBox.ins.m_InputField.gameObject.activeSelf);
+            MessageBox.ins.m_InputField.text = "Kestrel";
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+            Assert.True(Engine.PumpUntil(() => data.p_ships[1].shipClass == JapaneseDestroyer));
+            Assert.Equal("Kestrel", data.p_ships[1].shipName);
+            Assert.Equal("Kestrel", player.Ship(1).Name);
+            Assert.Equal(JapaneseDestroyer, player.Ship(1).ShipClass);
+            Assert.Equal(PlayerState.StartingNormalMoney - 5500, player.NormalMoney);
+            Assert.True(Engine.PumpUntil(() => MessageBox.ins.m_ContentText.text == Wars_Values.stringsDic[110]));
+            Assert.Equal("Kestrel", menu.MainMenu.ShipButtons[1].NameText.text);
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+
+            // A name with a bad word: refused before sending, the name box stays for another.
+            MenuScene.Tap(unlock.m_BuyBtn);
+            MenuScene.Tap(unlock.m_BuyWinBuyBtn);
+            MessageBox.ins.m_InputField.text = "admin boat";
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+            Assert.True(MessageBox.ins.m_InputField.gameObject.activeInHierarchy);
+            Assert.Equal("", MessageBox.ins.m_InputField.text);
+            Assert.Contains(MonoSingleton<ErrorMessage>.Instance.MessageList, t => t.text == Wars_Values.stringsDic[ShipUnlockPanel.IllegalNameMsg]);
+            Engine.PumpFor(0.5f);
+            Assert.Null(player.Ship(2));
+            Assert.Equal(-1, data.p_ships[2].shipClass);
+        }
+
+        // The tech tree's entry showing that class name.
+        static GameObject TreeEntry(ShipsScene ships, string name)
+        {
+            return ships.TechTree.ShipItemPrototype.transform.parent.GetComponentsInChildren<Text>(true)
+                .First(t => t.name == "Name" && t.text == name && t.transform.parent.gameObject != ships.TechTree.ShipItemPrototype)
+                .transform.parent.gameObject;
+        }
+    }
+}
