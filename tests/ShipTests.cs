@@ -80,6 +80,58 @@ namespace Tests
             Assert.Equal(-1, data.p_ships[2].shipClass);
         }
 
+        [Fact]
+        public void ShipDetailsShowTheStatsOfItsDataGunsAndPartsAndSellingPaysItsPrice()
+        {
+            ShipState hayate = null;
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p =>
+            {
+                p.Level = 4;
+                hayate = p.AddShip(JapaneseDestroyer, "Hayate", 1, GameServerHost.Now());
+                // Extra Plating (durability +5%) and Surface Radar (sight +10%), the first part of
+                // the protection and search rows (WarsPartCfg).
+                MsgClass.PlayerTechInfo tech = p.Unlock(JapaneseDestroyer);
+                tech.protect = 1;
+                tech.search = 1;
+            });
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            MenuScene menu = MenuScene.Build();
+            ShipsScene ships = ShipsScene.Build(menu);
+            PlayerData data = Wars_Values.p_data;
+            Assert.True(Engine.PumpUntil(() => data.isGotShipInfoFromServer && data.shipsPartPropertyDic.ContainsKey(JapaneseDestroyer)));
+
+            // Choosing the dock asks for the ship's detail: its guns and record.
+            MenuScene.Tap(menu.MainMenu.ShipButtons[1].gameObject);
+            Assert.True(Engine.PumpUntil(() => data.p_ships[1].ready));
+            Assert.Equal(hayate.Guns, data.p_ships[1].guns.Take(hayate.Guns.Length).Select(g => g.gunID));
+
+            UIManager.ins.SetUIVisible<DetailShipInfoPanel>("DetailShipInfoPanel", true);
+            DetailShipInfoPanel detail = ships.ShipDetail;
+            Wars_ObjectData shipData = Wars_Values.ShipInfo(JapaneseDestroyer);
+            string km = Wars_Values.stringsDic[DetailShipInfoPanel.ThousandMeterMsg];
+            Assert.Equal("Japanese Destroyer", detail.ShipName.text);
+            Assert.Equal((shipData.maxHp + (int)(shipData.maxHp * 0.05)).ToString(), detail.InfoValueText[4].text);
+            Assert.Equal(player.Displacement(hayate) + Wars_Values.stringsDic[DetailShipInfoPanel.TonMsg], detail.InfoValueText[5].text);
+            Assert.Equal(Wars_Values.GunInfo(hayate.Guns[0]).damage.ToString(), detail.InfoValueText[7].text);
+            Assert.Equal((shipData.sightRange * 1.1f).ToString("f1") + km, detail.InfoValueText[9].text);
+            // Torpedoes and depth charges: the three weapon rows, torpedo damage first.
+            Assert.True(detail.InfoTitleText[14].transform.parent.gameObject.activeSelf);
+            Assert.Equal(Wars_Values.GunInfo(hayate.Guns[2]).damage.ToString(), detail.InfoValueText[12].text);
+            Assert.Equal(Wars_Values.GunInfo(hayate.Guns[3]).damage.ToString(), detail.InfoValueText[14].text);
+
+            // Selling: the price asked is the ship's with its armour, and it is paid.
+            int price = GameWorld.Host.SellPrice(hayate);
+            MenuScene.Tap(detail.SellBtn);
+            Assert.Contains(Wars_Values.stringsDic[DetailShipInfoPanel.SellPrice] + price + Wars_Values.stringsDic[DetailShipInfoPanel.SilverCoinMsg], MessageBox.ins.m_ContentText.text);
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+            Assert.True(Engine.PumpUntil(() => data.p_ships[1].shipClass == -1));
+            Assert.Null(player.Ship(1));
+            Assert.Equal(PlayerState.StartingNormalMoney + price, player.NormalMoney);
+            Assert.False(detail.gameObject.activeSelf);
+            Assert.True(menu.MainMenu.gameObject.activeSelf);
+            Assert.True(menu.MainMenu.ShipButtons[1].EmptyObj.activeSelf);
+        }
+
         // The tech tree's entry showing that class name.
         static GameObject TreeEntry(ShipsScene ships, string name)
         {
