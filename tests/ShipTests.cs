@@ -132,6 +132,52 @@ namespace Tests
             Assert.True(menu.MainMenu.ShipButtons[1].EmptyObj.activeSelf);
         }
 
+        [Fact]
+        public void APartBelowTheNationLevelIsBoughtForItsRaisedGoldPriceAndWithoutAGoldPriceWaitsForTheLevel()
+        {
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p => { p.Level = 6; p.Gold = 1000; });
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            MenuScene menu = MenuScene.Build();
+            ShipsScene ships = ShipsScene.Build(menu);
+            PlayerData data = Wars_Values.p_data;
+            Assert.True(Engine.PumpUntil(() => data.isGotShipInfoFromServer && data.UnLockTechDic.ContainsKey(UsDestroyer)));
+
+            MenuScene.Tap(menu.MainMenu.PartBtn);
+            ShipPartPanel parts = ships.ShipParts;
+            Assert.True(parts.gameObject.activeSelf);
+            int speed = System.Array.IndexOf(ShipsScene.PartProperties, (int)Enum_WarsProperty.Speed);
+            Assert.Equal("0", parts.m_PropertyValueList[speed].text);
+
+            // The boiler (performance row, set 0: speed +5) needs nation level 10; at level 1 it
+            // costs its gold price raised by ExtraRate for each of the 9 missing levels.
+            Transform boiler = parts.m_AllParts[2 * 4 + 0];
+            Assert.Equal("High Pressure Boiler", boiler.Find("ClickBK/Name").GetComponent<Text>().text);
+            Assert.True(boiler.Find("ClickBK/Lock").gameObject.activeSelf);
+            MenuScene.Tap(boiler.Find("ClickBK").gameObject);
+            Assert.True(parts.m_InstallPartBox.activeSelf);
+            int price = (int)(100 * (1f + 9 * 0.5f));
+            Assert.Equal(price.ToString(), parts.m_InstallPartMoneyValue.text);
+            MenuScene.Tap(parts.m_InstallPartConfirm);
+            Assert.True(Engine.PumpUntil(() => boiler.Find("ClickBK/Installed").gameObject.activeSelf));
+            Assert.Equal(1000 - price, player.Gold);
+            Assert.Equal(1, player.Tech[UsDestroyer].performance);
+            Assert.Equal("+5%", parts.m_PropertyValueList[speed].text);
+            Assert.Equal(5f, data.shipsPartPropertyDic[UsDestroyer][(int)Enum_WarsProperty.Speed]);
+            Assert.False(parts.m_InstallPartBox.activeSelf);
+
+            // Extra Plating (protection row) has no gold price: below its nation level only its
+            // information shows, with the level it waits for, and nothing is asked.
+            Transform plating = parts.m_AllParts[3 * 4 + 0];
+            MenuScene.Tap(plating.Find("ClickBK").gameObject);
+            Assert.False(parts.m_InstallPartBox.activeSelf);
+            Assert.True(parts.m_PartInfoBox.activeSelf);
+            Assert.True(parts.m_PartInfoLevelTips.activeSelf);
+            Assert.Equal("1912", parts.m_PartInfoNationLevel.text);
+            Engine.PumpFor(0.5f);
+            Assert.Equal(0, player.Tech[UsDestroyer].protect);
+            Assert.Equal(1000 - price, player.Gold);
+        }
+
         // The tech tree's entry showing that class name.
         static GameObject TreeEntry(ShipsScene ships, string name)
         {
