@@ -178,6 +178,81 @@ namespace Tests
             Assert.Equal(1000 - price, player.Gold);
         }
 
+        [Fact]
+        public void CoatingsAndFlagsShowOwnedLockedAndTimeLimitedABoughtOneIsWornAndARunOutOneIsCheckedAway()
+        {
+            MsgClass.PlayerAppearanceInfo flag = null;
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p =>
+            {
+                p.Gold = 1000;
+                // The Victory Flag (WarsAppearanceCfg 3, a flag for 7 days), three days left.
+                flag = new MsgClass.PlayerAppearanceInfo { appearanceID = 3, shipClass = UsDestroyer, expireTime = GameServerHost.Now() + 3 * 24 * 3600 };
+                p.Appearances.Add(flag);
+            });
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            MenuScene menu = MenuScene.Build();
+            ShipsScene ships = ShipsScene.Build(menu);
+            PlayerData data = Wars_Values.p_data;
+            Assert.True(Engine.PumpUntil(() => data.isGotShipInfoFromServer && CoatingPanel.AllCoatingDateList.ContainsKey(UsDestroyer)));
+
+            // The coatings: the default Navy Grey worn, Dazzle Camouflage for 100 gold.
+            MenuScene.Tap(menu.MainMenu.ReformBtn);
+            CoatingPanel coating = ships.Coating;
+            Assert.True(Engine.PumpUntil(() => coating.Body.activeSelf));
+            Assert.False(menu.MainMenu.gameObject.activeSelf);
+            CoatingSlectItem grey = Item(coating, "Navy Grey");
+            CoatingSlectItem dazzle = Item(coating, "Dazzle Camouflage");
+            Assert.Equal(CoatingPanel.State.RealUseing, grey.State);
+            Assert.True(grey.IsDefault);
+            Assert.Equal(CoatingPanel.State.Lock, dazzle.State);
+            Assert.Equal(CoatingSlectItem.MoneyType.Gold, dazzle.UsedMoneyType);
+            Assert.Contains(">100<", dazzle.MoneyNum.text);
+            // The flags: the Victory Flag owned for a time.
+            MenuScene.Tap(coating.FlagTabBtn);
+            CoatingSlectItem victory = Item(coating, "Victory Flag");
+            Assert.Equal(CoatingPanel.State.TimeLimitUnLock, victory.State);
+            Assert.Equal(flag.expireTime, victory.Expiretime);
+
+            // Buying Dazzle Camouflage from its details, then putting it on.
+            MenuScene.Tap(coating.CoatingTabBtn);
+            dazzle = Item(coating, "Dazzle Camouflage");
+            MenuScene.Tap(dazzle.gameObject);
+            Assert.True(coating.MidPanel.gameObject.activeSelf);
+            MenuScene.Tap(coating.MidPanel.DownBtn.gameObject);
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+            Assert.True(Engine.PumpUntil(() => dazzle.State == CoatingPanel.State.Unlock));
+            Assert.Equal(1000 - 100, player.Gold);
+            Assert.Contains(player.Appearances, a => a.appearanceID == 2 && a.shipClass == UsDestroyer && a.expireTime == -1);
+            MenuScene.Tap(coating.MidPanel.DownBtn.gameObject);
+            Assert.True(Engine.PumpUntil(() => data.p_ships[0].camouflage == 2));
+            Assert.Equal(2, player.Ship(0).Camouflage);
+            Assert.Equal(CoatingPanel.State.RealUseing, dazzle.State);
+            Assert.NotEqual(CoatingPanel.State.RealUseing, Item(coating, "Navy Grey").State);
+
+            // Back on the main menu the ship shows it.
+            MenuScene.Tap(coating.ReturnBtn);
+            Assert.True(menu.MainMenu.gameObject.activeSelf);
+            Assert.Equal(2, menu.MainMenu.NowShipLocalValue.camouflage);
+
+            // The flag's time runs out: listed again, its clock is up at once and the expiry
+            // check the item sends takes it away.
+            flag.expireTime = GameServerHost.Now() - 1;
+            MenuScene.Tap(menu.MainMenu.ReformBtn);
+            Assert.True(Engine.PumpUntil(() => coating.Body.activeSelf));
+            MenuScene.Tap(coating.FlagTabBtn);
+            victory = Item(coating, "Victory Flag");
+            Assert.True(Engine.PumpUntil(() => victory.State == CoatingPanel.State.Lock));
+            Assert.DoesNotContain(player.Appearances, a => a.appearanceID == 3);
+            Assert.Null(CoatingPanel.AllCoatingDateList[UsDestroyer][3].AppearenceInfoServer);
+        }
+
+        // The shown list item of the appearance with that name.
+        static CoatingSlectItem Item(CoatingPanel coating, string name)
+        {
+            return coating.ItemPrototype.transform.parent.GetComponentsInChildren<CoatingSlectItem>(false)
+                .First(i => i.CoatingInfo != null && i.CoatingInfo.AppearanceCfgInfo.Name == name);
+        }
+
         // The tech tree's entry showing that class name.
         static GameObject TreeEntry(ShipsScene ships, string name)
         {

@@ -124,7 +124,7 @@ public class CoatingSlectItem : MonoBehaviour
             {
                 State = CoatingPanel.State.TimeLimitUnLock;
                 // Rounds the timestamp to the nearest second: 1700.6 becomes 1701.
-                Expiretime = (int)(Iteminfo.AppearenceInfoServer.expireTime + 0.5f);
+                Expiretime = (int)(Iteminfo.AppearenceInfoServer.expireTime + 0.5);
                 _clock = new TimeSystem.AlarmClock();
                 _clock.TickType = TimeSystem.AlarmClock.AlarmTickType.BySec;
                 // The countdown is the expiry minus the current server time, so an expired item
