@@ -246,6 +246,45 @@ namespace Tests
             Assert.Null(CoatingPanel.AllCoatingDateList[UsDestroyer][3].AppearenceInfoServer);
         }
 
+        [Fact]
+        public void TheWeaponViewLabelsTheShipsMountsByKindAndALabelOpensTheRefitViewWithItsGun()
+        {
+            GameWorld.LogIn("Captain", 2, p => p.Level = 2);
+            MenuScene menu = MenuScene.Build();
+            ShipsScene ships = ShipsScene.Build(menu);
+            PlayerData data = Wars_Values.p_data;
+            Assert.True(Engine.PumpUntil(() => data.isGotShipInfoFromServer && data.p_ships[0].ready && menu.MainMenu.NowShipLocalValue != null));
+
+            // The US destroyer: two main gun mounts and a torpedo mount (launchers' kind).
+            MenuScene.Tap(menu.MainMenu.WeaponBtn);
+            LookWeaponPanel look = ships.LookWeapon;
+            Assert.True(look.gameObject.activeSelf);
+            Assert.True(Engine.PumpUntil(() => look.m_LabelParentObj.activeSelf, 1f / 30f));
+            Assert.Equal(2, look.m_AllLabelParent[0].transform.childCount);
+            Assert.Equal(0, look.m_AllLabelParent[1].transform.childCount);
+            Assert.Equal(1, look.m_AllLabelParent[2].transform.childCount);
+            Assert.True(look.m_AllLabelParent[0].activeSelf);
+            Assert.Same(look.m_AllLabelParent[0].transform.GetChild(0).gameObject, look.GetAMainGunObj());
+
+            // The second main gun's label: the camera goes to it and the refit view shows its gun.
+            MenuScene.Tap(look.m_AllLabelParent[0].transform.GetChild(1).gameObject);
+            Assert.False(look.gameObject.activeSelf);
+            RefitWeaponPanel refit = ships.RefitWeapon;
+            Assert.True(Engine.PumpUntil(() => refit.gameObject.activeSelf, 1f / 30f));
+            Wars_GlobalGunData gun = Wars_Values.GunInfo(data.p_ships[0].guns[1].gunID);
+            Assert.Equal(gun.gunName, refit.m_GunName.text);
+            Assert.Equal(gun.damage.ToString(), refit.m_GunDamage.text);
+            Assert.Equal(gun.Range.ToString(), refit.m_GunRange.text);
+            Assert.NotNull(refit.GetAMainGunObj());
+            Assert.Equal(2, refit.m_GunItemPrototype.transform.parent.GetComponentsInChildren<Text>(false).Count(t => t.name == "Name"));
+
+            // Back to the weapon view.
+            MenuScene.Tap(refit.m_ReturnBtn);
+            Assert.False(refit.gameObject.activeSelf);
+            Assert.True(look.gameObject.activeSelf);
+            Assert.True(Engine.PumpUntil(() => look.m_LabelParentObj.activeSelf, 1f / 30f));
+        }
+
         // The shown list item of the appearance with that name.
         static CoatingSlectItem Item(CoatingPanel coating, string name)
         {

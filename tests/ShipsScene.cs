@@ -81,6 +81,9 @@ namespace Tests
             s.ShipParts = BuildShipParts(ui);
             s.Coating = BuildCoating(ui);
             s.LookWeapon = BuildLookWeapon(ui);
+            // The first main gun's label, a public field the panel sets itself: not a scene object.
+            UnityEngine.Object.DestroyImmediate(s.LookWeapon.m_AMainGunObj);
+            s.LookWeapon.m_AMainGunObj = null;
             s.RefitWeapon = Panel<RefitWeaponPanel>("RefitWeaponPanel", ui, false, (p, root) =>
             {
                 p.m_GunItemPrototype = MenuScene.Node("GunItem", root);
