@@ -8,7 +8,7 @@
 //
 // Panels that show and hide their own object start hidden; OfficerInventoryPanel, CoatingPanel
 // and LvLimitPanel stay active (their bodies hidden) as they listen from the start. Plain UI
-// fields (Text, GameObject, RawImage, Image, RectTransform, Button) get a child object of the
+// fields (Text, GameObject, RawImage, Image, (Rect)Transform, Button) get a child object of the
 // field's name (Fill); lists, prototypes and the objects a panel looks up by path are made by
 // hand. The lobby guide of level 3 (the level the tech tree opens at) has two steps: the tech
 // tree button of the main menu, then the tech tree's return button.
@@ -91,7 +91,7 @@ namespace Tests
             });
             s.Tasks = Panel<TasksPanel>("TasksPanel", ui, false, (p, root) =>
             {
-                p.TaskItemPrototype = MenuScene.Node("TaskItem", root);
+                p.TaskItemPrototype = MenuScene.Node("TaskItem", MenuScene.Node("List", root));
                 foreach (string name in new[] { "Name", "Descr", "Progress" }) MenuScene.Label(name, p.TaskItemPrototype);
                 MenuScene.Node("GetBtn", p.TaskItemPrototype);
                 MenuScene.Node("Rewarded", p.TaskItemPrototype);
@@ -318,7 +318,7 @@ namespace Tests
 
         /// <summary>
         /// Gives every public field of c of a plain UI kind that is still unset a new child of
-        /// parent named as the field: Text, GameObject, RawImage, Image, Button, RectTransform.
+        /// parent named as the field: Text, GameObject, RawImage, Image, Button, (Rect)Transform.
         /// </summary>
         public static void Fill(Component c, GameObject parent)
         {
@@ -332,7 +332,7 @@ namespace Tests
                 else if (type == typeof(RawImage)) field.SetValue(c, MenuScene.Node(field.Name, parent).AddComponent<RawImage>());
                 else if (type == typeof(Image)) field.SetValue(c, MenuScene.Node(field.Name, parent).AddComponent<Image>());
                 else if (type == typeof(Button)) field.SetValue(c, MenuScene.Node(field.Name, parent).AddComponent<Button>());
-                else if (type == typeof(RectTransform)) field.SetValue(c, (RectTransform)MenuScene.Node(field.Name, parent).transform);
+                else if (type == typeof(RectTransform) || type == typeof(Transform)) field.SetValue(c, MenuScene.Node(field.Name, parent).transform);
             }
         }
 
