@@ -36,7 +36,9 @@
 //   - Reset also forgets the stand-in's accounts, keys and players (GameServerHost.ResetAccounts)
 //     and the PlayerPrefs keys the title screen writes (LoginPrefs), makes Wars_Values.p_data
 //     anew (as at program start), forgets CoatingPanel's appearances and the main menu's marks on
-//     the next appearance answer (IsOpenFormMainUI, IsReceieve), drops NetManager.loginInfo and the answers still queued in
+//     the next appearance answer (IsOpenFormMainUI, IsReceieve), the achievements kept from the
+//     server (Wars_Values.AchieveDic) and the lobby guide's highlight (HighLightEffectWidget),
+//     drops NetManager.loginInfo and the answers still queued in
 //     NetManager, and sets back what a heartbeat left in HeartBeatProcessor (the measured delay,
 //     the token received). The fixture also resets
 //     when its class ends (Dispose), so a logged-in connection does not reach later classes; a
@@ -188,6 +190,9 @@ namespace Tests
             CoatingPanel.AllCoatingDateList.Clear();
             CoatingPanel.IsOpenFormMainUI = false;
             CoatingPanel.IsReceieve = false;
+            // The achievements kept from the server and the lobby guide's highlight (a plain singleton).
+            Wars_Values.AchieveDic.Clear();
+            typeof(Singleton<HighLightEffectWidget>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             NetManager.loginInfo = null;
             // Answers received before the disconnect and not yet handed out belong to the ended game.
             while (NetManager.IsReceiveData()) NetManager.GetDataAndCallBack();
