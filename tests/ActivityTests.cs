@@ -68,6 +68,35 @@ namespace Tests
             Assert.Equal(PlayerState.StartingNormalMoney + 2000, player.NormalMoney);
         }
 
+        [Fact]
+        public void APaidOfferIsBoughtOnceForItsGoldPrice()
+        {
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p => p.Gold = 250);
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            MenuScene menu = MenuScene.Build();
+            ShipsScene ships = ShipsScene.Build(menu);
+            Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.isGotDataFromServer));
+            UIManager.ins.SetUIVisible<ActivityPanel>("ActivityPanel", true);
+            Assert.True(Engine.PumpUntil(() => ships.Activity.OtherRewardItem_Parent.GetComponentsInChildren<OtherRewardItem>().Length == 2));
+            OtherRewardItem offer = ships.Activity.OtherRewardItem_Parent.GetComponentsInChildren<OtherRewardItem>()[0];
+            Assert.False(offer.But_IsRewarded.activeSelf);
+
+            // Its price (100 gold, the first number of its RewardID) is confirmed, then paid; the
+            // package (two ammo crates and a promotion letter) comes and the row shows it bought.
+            MenuScene.Tap(offer.But_Pay);
+            ActivityConfirmBuyPanel confirm = ships.Activity.activityConfirmBuyPanel;
+            Assert.True(confirm.gameObject.activeSelf);
+            Assert.Equal("100", confirm.Price.text);
+            MenuScene.Tap(confirm.ConfirmBtn);
+            Assert.True(Engine.PumpUntil(() => offer.But_IsRewarded.activeSelf));
+            Assert.False(offer.But_Pay.activeSelf);
+            Assert.Equal(250 - 100, player.Gold);
+            Assert.Equal(1, player.Activities[2].finishTask);
+            Assert.Contains(player.Goods, g => g.goodsID == 107 && g.goodsNum == 1);
+            // The other offer stays to be bought.
+            Assert.True(ships.Activity.OtherRewardItem_Parent.GetComponentsInChildren<OtherRewardItem>()[1].But_Pay.activeSelf);
+        }
+
         // The live day cells of the grid, in order.
         static List<MonSignRewardItem> Days(MonthSignCtrl sign)
         {

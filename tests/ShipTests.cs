@@ -81,6 +81,39 @@ namespace Tests
         }
 
         [Fact]
+        public void APremiumClassOffersNoUnlockAndTooLittleGoldIsRefusedBeforeSending()
+        {
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p => p.Level = 3);
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            MenuScene menu = MenuScene.Build();
+            ShipsScene ships = ShipsScene.Build(menu);
+            Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.isGotShipInfoFromServer));
+            MenuScene.Tap(menu.MainMenu.SciencetreeBtn);
+            ShipUnlockPanel unlock = ships.ShipUnlock;
+
+            // The Japanese heavy cruiser is a premium ship: its window only says where it comes from.
+            MenuScene.Tap(TreeEntry(ships, "Japanese Heavy Cruiser"));
+            Engine.PumpFor(0.1f);
+            MenuScene.Tap(unlock.m_UnlockBtn);
+            Assert.False(unlock.m_UnlockWinConfirmBtn.activeSelf);
+            Assert.True(unlock.m_UnlockBtn_Gray.activeSelf);
+            Assert.Equal(Wars_Values.typesShipPathDic[3], unlock.m_Prompt.text);
+
+            // The Japanese destroyer costs 110 gold; with the starting 100 the confirm is refused.
+            MenuScene.Tap(unlock.m_UnlockWinClose);
+            MenuScene.Tap(unlock.m_ReturnBtn);
+            MenuScene.Tap(TreeEntry(ships, "Japanese Destroyer"));
+            MenuScene.Tap(unlock.m_UnlockBtn);
+            Assert.Equal("-10", unlock.m_UnlockWinSurplusG.text);
+            MenuScene.Tap(unlock.m_UnlockWinConfirmBtn);
+            Assert.Equal(Wars_Values.stringsDic[711], MessageBox.ins.m_ContentText.text);
+            Engine.PumpFor(0.5f);
+            Assert.False(player.Tech.ContainsKey(JapaneseDestroyer));
+            Assert.Equal(PlayerState.StartingGold, player.Gold);
+            Assert.True(unlock.m_UnlockWinObj.activeSelf);
+        }
+
+        [Fact]
         public void ShipDetailsShowTheStatsOfItsDataGunsAndPartsAndSellingPaysItsPrice()
         {
             ShipState hayate = null;

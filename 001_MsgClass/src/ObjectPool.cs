@@ -12,6 +12,9 @@ public  class ObjectPool
 			return;
         o.Clear();
 		var type = o.GetType();
+		// The socket's receive thread takes sessions while the main thread returns them.
+		lock (pool)
+		{
 		if (!pool.ContainsKey(type))
 		{
 			AddType(type);
@@ -21,6 +24,7 @@ public  class ObjectPool
 
 		if (!queue.Contains(o))
 			queue.Add(o);
+		}
 	}
 
 	static private List<object> AddType(Type type)
@@ -34,6 +38,8 @@ public  class ObjectPool
 	{
 		if (type == null)
 			type = typeof(T);
+		lock (pool)
+		{
 		if (!pool.ContainsKey(type))
 			AddType(type);
 		
@@ -44,6 +50,7 @@ public  class ObjectPool
 			T o = (T)queue[0];
 			queue.RemoveAt(0);
 			return o;
+		}
 		}
 
 		return (T)GetClassInstance(type);
