@@ -179,10 +179,29 @@ namespace Tests
             }
             AssetBundleHandler.runLoadImportant = false;
             Wars_Values.content = null;
+            if (Application.quitRequested)
+            {
+                // A quit (OnApplicationQuit) cleared NetManager's listeners, of which the heartbeat's,
+                // made once per program, are registered again, and left the game's singletons
+                // refusing to be made again.
+                HeartBeatProcessor beat = UnityEngine.Object.FindObjectOfType<HeartBeatProcessor>();
+                foreach (string step in new[] { "OnDestroy", "Start" })
+                    typeof(HeartBeatProcessor).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(beat, null);
+                foreach (Type type in typeof(MonoSingleton<>).Assembly.GetTypes())
+                    if (type.BaseType != null && type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition() == typeof(MonoSingleton<>))
+                        type.BaseType.GetField("_isQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            }
             Application.quitRequested = false;
             Application.lastOpenedUrl = null;
+            ChangeNamePanel.curPlayerName = null;
             Host.ResetLoading();
             Host.ResetAccounts();
+            // The platform: its users and the orders on the stand-in, the analytics calls recorded,
+            // the store's one-shot payment and the SDK's account.
+            Host.ResetPlatform();
+            TalkingDataGA.calls.Clear();
+            UnityEngine.Purchasing.UnityPurchasing.payNextPurchase = false;
+            Wars_Values.playerSDKInfo = null;
             foreach (string key in LoginPrefs) PlayerPrefs.DeleteKey(key);
             PlayerPrefs.Save();
             Wars_Values.p_data = new PlayerData();
