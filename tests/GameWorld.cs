@@ -36,7 +36,9 @@
 //   - Reset also forgets the stand-in's accounts, keys and players (GameServerHost.ResetAccounts)
 //     and the PlayerPrefs keys the title screen writes (LoginPrefs), makes Wars_Values.p_data
 //     anew (as at program start), forgets CoatingPanel's appearances and the main menu's marks on
-//     the next appearance answer (IsOpenFormMainUI, IsReceieve), drops NetManager.loginInfo and the answers still queued in
+//     the next appearance answer (IsOpenFormMainUI, IsReceieve), the achievements kept from the
+//     server (Wars_Values.AchieveDic) and the lobby guide's highlight (HighLightEffectWidget),
+//     drops NetManager.loginInfo and the answers still queued in
 //     NetManager, and sets back what a heartbeat left in HeartBeatProcessor (the measured delay,
 //     the token received). The fixture also resets
 //     when its class ends (Dispose), so a logged-in connection does not reach later classes; a
@@ -120,9 +122,10 @@ namespace Tests
 
         /// <summary>
         /// Logs a new player with that name and progress in through the title screen and pumps
-        /// until the game has loaded the scene the login sends it to: see the header.
+        /// until the game has loaded the scene the login sends it to: see the header. setUp may
+        /// change the player on the stand-in (level, money, ships...) before the login.
         /// </summary>
-        public static GameServerHost.Account LogIn(string playerName = "Captain", int progress = 2)
+        public static GameServerHost.Account LogIn(string playerName = "Captain", int progress = 2, Action<PlayerState> setUp = null)
         {
             if (SceneManager.GetActiveScene().name != TitleScene || TitleLogin.Panel == null) Load();
             if (!Engine.PumpUntil(() => TitleLogin.Ready))
@@ -131,6 +134,7 @@ namespace Tests
             PlayerState player = Host.GetPlayer(account.PlayerID);
             player.Name = playerName;
             player.Progress = progress;
+            setUp?.Invoke(player);
 
             TitleLogin.EnterGame(account.LoginName, LogInPassword);
             if (!Engine.PumpUntil(() => TitleLogin.ServerListShown || MessageBox.ins.m_OkBtn.gameObject.activeInHierarchy))
@@ -205,6 +209,9 @@ namespace Tests
             CoatingPanel.AllCoatingDateList.Clear();
             CoatingPanel.IsOpenFormMainUI = false;
             CoatingPanel.IsReceieve = false;
+            // The achievements kept from the server and the lobby guide's highlight (a plain singleton).
+            Wars_Values.AchieveDic.Clear();
+            typeof(Singleton<HighLightEffectWidget>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             NetManager.loginInfo = null;
             // The store fetches its buy data on its first opening in a game.
             GameStorePanel.IsNeedRefreshData = true;

@@ -31,6 +31,10 @@ namespace GameServer
             RegisterInventory();
             RegisterChat();
             RegisterNaming();
+            RegisterOfficers();
+            RegisterShips();
+            RegisterTasks();
+            RegisterActivities();
             RegisterPlatform();
         }
 
