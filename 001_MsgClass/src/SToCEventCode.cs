@@ -44,6 +44,16 @@ public enum SToCEventCode
     s_modify_officer = 2032,
     s_trans_rank = 2033,
 
+    // Team: the answers under the requests' numbers; TeamInfo is the whole team, pushed to every
+    // member whenever it changes
+    TeamInfo = 2040,
+    TeamMemberChangeStatus = 2041,
+    GatherAllTeamMember = 2042,
+    ChangeBattle = 2043,
+    KickTeamMember = 2044,
+    InviteJoinTeam = 2045,
+    ChangeShip = 2046,
+
     // Tasks, chat
     AchieveList = 2051,
     GetAchieveAward = 2052,
@@ -57,7 +67,9 @@ public enum SToCEventCode
     SellShipS = 2204,
     SellShipSuccess = 2204,
 
-    // Battle
+    // Battle: StartBattle is pushed when the battle a player entered begins
+    StartBattle = 2400,
+    EnterBattle = 2401,
     REQ_LEAVE_BATTLE_RLT = 2402,
     REQ_PLAYER_BATTLE_INFO = 2404,
     Answer_PlayerBattleInfo = 2404,

@@ -637,6 +637,7 @@ public class BattleStartPanel : BaseUIClass
         EventClass.OnTeamShipChanged += _receiveTeamShipChanged;
         EventClass.AddListener(SToCEventCode.PlayerWarsInfoChg, _receivePlayerWarsInfoChg);
         EventClass.AddListener(SToCEventCode.SweepMission, _receiveSweepMission);
+        EventClass.AddListener(SToCEventCode.GatherAllTeamMember, _receiveGatherAllTeamMember);
         EventClass.AddErrorListener(SToCEventCode.SweepMission, _receiveSweepMissionError);
     }
 
@@ -645,6 +646,7 @@ public class BattleStartPanel : BaseUIClass
         EventClass.OnTeamShipChanged -= _receiveTeamShipChanged;
         EventClass.RemoveListener(SToCEventCode.PlayerWarsInfoChg, _receivePlayerWarsInfoChg);
         EventClass.RemoveListener(SToCEventCode.SweepMission, _receiveSweepMission);
+        EventClass.RemoveListener(SToCEventCode.GatherAllTeamMember, _receiveGatherAllTeamMember);
         EventClass.RemoveErrorListener(SToCEventCode.SweepMission, _receiveSweepMissionError);
     }
 

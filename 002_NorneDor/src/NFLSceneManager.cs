@@ -11,7 +11,7 @@ public class NFLSceneManager : MonoBehaviour
     public static Wars_ShipLocalValue player;
     public static Wars_ShipLocalValue observer;
 
-    static float[] _randomTable;
+    protected static float[] _randomTable;
 
 	public static NFLSceneManager _instance;
 

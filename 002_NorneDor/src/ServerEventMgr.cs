@@ -55,6 +55,7 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
         SToCEventCode.Ans_DelMail,
         SToCEventCode.Ans_NotifyNewMail,
         SToCEventCode.Ans_GetMailAward,
+        SToCEventCode.GatherAllTeamMember,
         SToCEventCode.SweepMission,
         SToCEventCode.REQ_LEAVE_BATTLE_RLT,
         SToCEventCode.effect_capturePointInfoUpdate,
@@ -91,6 +92,7 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
             NetManager.AddErrorListener(code, _receiveError);
         }
         NetManager.AddListener(SToCEventCode.Chat, _receiveChat);
+        ReceiveDataHandler.Init();
     }
 
     public void Destroy()
@@ -109,6 +111,7 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
             NetManager.RemoveErrorListener(code, _receiveError);
         }
         NetManager.RemoveListener(SToCEventCode.Chat, _receiveChat);
+        ReceiveDataHandler.Destroy();
     }
 
     /// <summary>

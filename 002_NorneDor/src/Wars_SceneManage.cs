@@ -98,7 +98,6 @@ public class Wars_SceneManage : NFLSceneManager
 
     #region 场景设置数据
     public Single waveHeight;							///< 海面上下浮动的系数
-    private Single[] _randomTable;
     public Camera foamCam;								///< 海浪动态贴图的相机
     public RenderTexture m_foamMap;						///< 海浪动态贴图
     public Transform[] TestWave;
@@ -1747,13 +1746,16 @@ public class Wars_SceneManage : NFLSceneManager
             #region 需要发送同步位置信息的船
             // The first time a ship arrives that belongs to neither the player nor the player's
             // fleet, or any time in OCCUPY mode, syncing turns on and every known ship is added to
-            // syncShips. After that, the isOwner check above adds new owned ships. syncShips must
-            // exist before this point, because Add runs before the null check.
+            // syncShips. After that, the isOwner check above adds new owned ships.
             if (!_needSync)
             {
                 if ((player != null && ship.playerID != player.playerID && ship.ownerSeatID != player.seatID) ||
                     Wars_Values.CombatData.battleType == (Int32)DataType.BattleType.OCCUPY)
                 {
+                    if (syncShips == null)
+                    {
+                        syncShips = new List<Wars_ShipLocalValue>(0);
+                    }
                     if (!_needSync)
                     {
                         foreach (var item in playerObj.Values)
@@ -1762,10 +1764,6 @@ public class Wars_SceneManage : NFLSceneManager
                         }
                     }
                     this._needSync = true;
-                    if (syncShips == null)
-                    {
-                        syncShips = new List<Wars_ShipLocalValue>(0);
-                    }
                 }
             }
             #endregion

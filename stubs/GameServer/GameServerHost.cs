@@ -26,6 +26,7 @@ namespace GameServer
             RegisterLoading();
             RegisterAccount();
             RegisterMenu();
+            RegisterBattle();
         }
 
         public int Port { get; private set; }

@@ -107,6 +107,11 @@ namespace GameServer
         /// <summary>The inventory: goods by slot.</summary>
         public List<PlayerGoodsInfo> Goods = new List<PlayerGoodsInfo>();
         public List<MailInfo> Mails = new List<MailInfo>();
+        /// <summary>The player's team (shared by its members) and the dock chosen for its battles; null without a team.</summary>
+        public TeamInfo Team;
+        public int TeamDock;
+        /// <summary>The battle the player is in or waits for (GameServerHost.Battle.cs), or null.</summary>
+        public BattleState Battle;
 
         readonly ShippedData _data;
         int _progress;

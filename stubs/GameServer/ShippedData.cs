@@ -25,6 +25,18 @@ namespace GameServer
             public int[] DefaultArmorBelt;
             public int ArmorWeightDeck;
             public int ArmorWeightBelt;
+            /// <summary>The hull's hit points and the hit points of each armour level of a part.</summary>
+            public int MaxHp;
+            public int ArmorHP;
+        }
+
+        /// <summary>One computer-controlled ship of the missions (Wars_MissionData.AI, by UseAINumber).</summary>
+        public class AIShip
+        {
+            public int[] ShipClass;
+            /// <summary>NPCName id of its captain and RandomShipNameCfg id of its name.</summary>
+            public int AIName;
+            public int AIShipName;
         }
 
         /// <summary>One gun, as its Wars_GlobalGunData holds it.</summary>
@@ -42,6 +54,7 @@ namespace GameServer
 
         public List<ShipClass> Ships { get; } = new List<ShipClass>();
         public List<Gun> Guns { get; } = new List<Gun>();
+        public List<AIShip> AIShips { get; } = new List<AIShip>();
 
         /// <summary>The data the build copied beside this program.</summary>
         public static ShippedData Load()
@@ -68,7 +81,9 @@ namespace GameServer
                     DefaultArmorDeck = Ints(hull.GetProperty("defaultArmorDeck")),
                     DefaultArmorBelt = Ints(hull.GetProperty("defaultArmorBelt")),
                     ArmorWeightDeck = hull.GetProperty("armorWeightDeck").GetInt32(),
-                    ArmorWeightBelt = hull.GetProperty("armorWeightBelt").GetInt32()
+                    ArmorWeightBelt = hull.GetProperty("armorWeightBelt").GetInt32(),
+                    MaxHp = f.GetProperty("maxHp").GetInt32(),
+                    ArmorHP = hull.GetProperty("ArmorHP").GetInt32()
                 });
             }
             foreach (JsonElement name in paths.GetProperty("gunData").EnumerateArray())
@@ -82,6 +97,19 @@ namespace GameServer
                     WeightPerBind = f.GetProperty("weightPerBind").GetInt32(),
                     DefaultBulletCount = Ints(f.GetProperty("defaultBulletCount"))
                 });
+            }
+            JsonElement mission = Fields(Path.Combine(folder, "logic", "MissionData.prefab"));
+            if (mission.TryGetProperty("AI", out JsonElement ais))
+            {
+                foreach (JsonElement ai in ais.EnumerateArray())
+                {
+                    AIShips.Add(new AIShip
+                    {
+                        ShipClass = Ints(ai.GetProperty("shipClass")),
+                        AIName = ai.GetProperty("aiName").GetInt32(),
+                        AIShipName = ai.GetProperty("aiShipName").GetInt32()
+                    });
+                }
             }
         }
 
