@@ -50,6 +50,7 @@ namespace Tests
             menu.UIRoot.AddComponent<RectTransform>();
             menu.UIManager = menu.UIRoot.AddComponent<UIManager>();
             BuildMainMenuPanel(menu);
+            BattleMenu.Build(menu);
             menu.UIRoot.SetActive(true);
             return menu;
         }
@@ -69,6 +70,9 @@ namespace Tests
             pivot.SetActive(true);
             menu.ShipView = view;
         }
+
+        /// <summary>The battle panels (BattleScene.cs).</summary>
+        public BattleMenu Battle;
 
         /// <summary>The ship-view pivot (MainMenuPanel.ShipViewCamera).</summary>
         public ShipViewCamera ShipView;
