@@ -25,6 +25,14 @@ namespace GameServer
             public int[] DefaultArmorBelt;
             public int ArmorWeightDeck;
             public int ArmorWeightBelt;
+            /// <summary>Hull type by name (DD, CL, CA, BB...), year, the build price in silver, the unlock prices (-1 none) and the sell price's armour rates.</summary>
+            public string Type;
+            public int Year;
+            public int Cost;
+            public int UnlockCostGold;
+            public int UnlockCostSilver;
+            public int ArmorSellDeck;
+            public int ArmorSellBelt;
             /// <summary>The hull's hit points and the hit points of each armour level of a part.</summary>
             public int MaxHp;
             public int ArmorHP;
@@ -82,6 +90,13 @@ namespace GameServer
                     DefaultArmorBelt = Ints(hull.GetProperty("defaultArmorBelt")),
                     ArmorWeightDeck = hull.GetProperty("armorWeightDeck").GetInt32(),
                     ArmorWeightBelt = hull.GetProperty("armorWeightBelt").GetInt32(),
+                    Type = f.GetProperty("type").GetString(),
+                    Year = f.GetProperty("year").GetInt32(),
+                    Cost = f.GetProperty("cost").GetInt32(),
+                    UnlockCostGold = f.GetProperty("unlockCostGold").GetInt32(),
+                    UnlockCostSilver = f.GetProperty("unlockCostSilver").GetInt32(),
+                    ArmorSellDeck = hull.GetProperty("armorSellDeck").GetInt32(),
+                    ArmorSellBelt = hull.GetProperty("armorSellBelt").GetInt32(),
                     MaxHp = f.GetProperty("maxHp").GetInt32(),
                     ArmorHP = hull.GetProperty("ArmorHP").GetInt32()
                 });
