@@ -566,7 +566,18 @@ namespace Tests
                 OpenBattleStart(menu, true);
                 PickMission(menu, missionID);
                 Tap(menu.Battle.Start.m_StartBattleBtn);
+                ConfirmBox();
             });
+        }
+
+        /// <summary>
+        /// Presses OK on the message box when one asks (the inventory the menu has not asked for
+        /// counts as full, so a mission with drops warns before it starts).
+        /// </summary>
+        public static void ConfirmBox()
+        {
+            if (MessageBox.ins.m_RootObj.activeSelf && MessageBox.ins.m_OkBtn.gameObject.activeInHierarchy)
+                Tap(MessageBox.ins.m_OkBtn.gameObject);
         }
 
         /// <summary>Taps the mission's button on the battle start panel (its tab first).</summary>

@@ -207,13 +207,15 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (destroyed) return;
-            foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
+            // The object's own components hear of it first, while its children are still there
+            // to be found; then the children go.
             bool wasActive = activeInHierarchy;
             foreach (Component c in components.ToArray())
             {
                 if (c is MonoBehaviour mb) mb.OnDestroyed(wasActive);
                 c.destroyed = true;
             }
+            foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
             transform.DetachFromParent();
             destroyed = true;
             FramePump.Unregister(this);
