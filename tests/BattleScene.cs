@@ -537,10 +537,10 @@ namespace Tests
         /// Logs a player in with the menu built and the selected dock's detail known (so the battle
         /// checks see its guns); the player steers with operateType in battle.
         /// </summary>
-        public static MenuScene OpenMenu(string playerName = "Captain", ShipOperateType operateType = ShipOperateType.Button)
+        public static MenuScene OpenMenu(string playerName = "Captain", ShipOperateType operateType = ShipOperateType.Button, Action<PlayerState> setUp = null)
         {
             PlayerPrefs.SetInt("NFLShipOperateType", (int)operateType);
-            GameWorld.LogIn(playerName, 2);
+            GameWorld.LogIn(playerName, 2, setUp);
             MenuScene menu = MenuScene.Build();
             if (!Engine.PumpUntil(() => Wars_Values.p_data.isGotShipInfoFromServer && Wars_Values.p_data.GetDockSelected() >= 0
                 && Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].ready))

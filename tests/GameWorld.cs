@@ -42,6 +42,9 @@
 //     when its class ends (Dispose), so a logged-in connection does not reach later classes; a
 //     class that calls Load or Start itself calls Reset in its own Dispose (the title screen
 //     reacts to network answers and connection events that other classes' tests cause).
+//   - Reset also forgets the battle: ReceiveDataHandler's start data and results, CombatData,
+//     the random table a battle scene made its own, the stand-in's battles and teams
+//     (GameServerHost.ResetBattles), DragUI's and BattleCamera's statics.
 //   - Static state of a later area that a fresh program would not have is that area's to reset:
 //     add it to Reset.
 //   - PlayerPrefs and the sandbox (persistentDataPath/NFL) stay on disk between loads, as on a
@@ -184,6 +187,17 @@ namespace Tests
             foreach (string key in LoginPrefs) PlayerPrefs.DeleteKey(key);
             PlayerPrefs.Save();
             Wars_Values.p_data = new PlayerData();
+            // The battle: its data kept between scenes, the combat data, the random table the
+            // battle scene made its own, the stand-in's battles and teams, and the controls' and
+            // camera's statics.
+            ReceiveDataHandler.battleStartInfoDic.Clear();
+            ReceiveDataHandler.currentBattleID = 0;
+            ReceiveDataHandler.battleResultQueue.Clear();
+            Wars_Values.CombatData = new CombatInfo();
+            typeof(NFLSceneManager).GetField("_randomTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            DragUI.m_IsFromClickChange = false;
+            BattleCamera.CameraFocusPoint = Vector3.zero;
+            Host.ResetBattles();
             // The main menu's request for every dock's appearances marks the next answer as its own.
             CoatingPanel.AllCoatingDateList.Clear();
             CoatingPanel.IsOpenFormMainUI = false;
