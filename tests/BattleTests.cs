@@ -77,6 +77,63 @@ namespace Tests
             Assert.True(start.gameObject.activeSelf);
         }
 
+        // The team as the other player is told of it next that passes check.
+        static TeamInfo TeamTold(OtherPlayer other, Func<TeamInfo, bool> check)
+        {
+            while (true)
+            {
+                TeamInfo team = other.WaitFor<Ans_GetPlayerTeamInfo>(SToCEventCode.TeamInfo).teamInfo;
+                if (check(team)) return team;
+            }
+        }
+
+        static TeamMemberInfo Member(TeamInfo team, int playerID)
+        {
+            return team == null ? null : team.members.Find(m => m.playerID == playerID);
+        }
+
+        [Fact]
+        public void TeamInvitesGatheringShipChangesAndKicksReachEveryMember()
+        {
+            MenuScene menu = BattleScene.OpenMenu("Captain", ShipOperateType.Button, p => p.AddShip(2, "Seawind", 1, GameServerHost.Now()));
+            int me = Wars_Values.p_data.id;
+            using (var leader = new OtherPlayer("Leader"))
+            using (var third = new OtherPlayer("Third"))
+            {
+                // The leader invites the player, then a third player: every member hears the team.
+                leader.Send(CToSEventCode.InviteJoinTeam, new Req_InviteJoinTeam { playerID = me });
+                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo != null));
+                TeamInfo team = Wars_Values.p_data.teamInfo;
+                Assert.Equal(leader.Account.PlayerID, team.members.Find(m => m.memberID == 0).playerID);
+                Assert.Equal(Wars_Values.p_data.p_ships[0].shipClass, Member(team, me).shipClass);
+                leader.Send(CToSEventCode.InviteJoinTeam, new Req_InviteJoinTeam { playerID = third.Account.PlayerID });
+                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo.members.Count == 3));
+                Assert.Equal(3, third.WaitFor<Ans_GetPlayerTeamInfo>(SToCEventCode.TeamInfo).teamInfo.members.Count);
+
+                // The leader gathers for mission 1: the player's battle button answers the call
+                // (status 1, at the battle start) instead of opening the mode selection.
+                leader.Send(CToSEventCode.GatherAllTeamMember, new Req_GatherAllTeamMember { battleType = 1, nationID = 0, missionID = 1 });
+                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo.members.Find(m => m.memberID == 0).status == 1));
+                MenuScene.Tap(menu.MainMenu.BattleButtonObj);
+                Assert.False(menu.Battle.ModeSelect.gameObject.activeSelf);
+                Assert.Equal(1, Member(TeamTold(leader, t => Member(t, me).status != 0), me).status);
+
+                // The player picks the ship of the second dock: the leader sees the new class.
+                MenuScene.Tap(menu.MainMenu.ShipButtons[1].gameObject);
+                Assert.Equal(2, Member(TeamTold(leader, t => Member(t, me).shipClass == 2), me).shipClass);
+
+                // The leader kicks the third player, then the player: the team is gone for the player.
+                leader.Send(CToSEventCode.KickTeamMember, new Req_KickTeamMember { targetMemberID = Member(Wars_Values.p_data.teamInfo, third.Account.PlayerID).memberID });
+                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo.members.Count == 2));
+                Assert.Empty(TeamTold(third, t => t.members.Count == 0).members);
+                leader.Send(CToSEventCode.KickTeamMember, new Req_KickTeamMember { targetMemberID = Member(Wars_Values.p_data.teamInfo, me).memberID });
+                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo == null));
+                Assert.Single(TeamTold(leader, t => t.members.Count == 1).members);
+                MenuScene.Tap(menu.MainMenu.BattleButtonObj);
+                Assert.True(menu.Battle.ModeSelect.gameObject.activeSelf);
+            }
+        }
+
         [Fact]
         public void EnteringWaitsWithACountdownCancelLeavesAndTheStartTakesThePlayerToTheBattle()
         {
@@ -155,6 +212,7 @@ namespace Tests
             // BattleReady was answered with every ship; each was made and confirmed.
             BattleSeat mySeat = state.SeatOf(me);
             Assert.True(mySeat.Ready);
+            Assert.True(Engine.PumpUntil(() => mySeat.Received.Count == state.Seats.Count));
             Assert.Equal(state.Seats.Select(s => s.SeatID).OrderBy(id => id), mySeat.Received.OrderBy(id => id));
             Assert.Equal(state.Seats.Count, battle.SceneManage.playerObj.Count);
             Assert.Equal(3, state.Seats.Count);
@@ -192,6 +250,234 @@ namespace Tests
             }
             // The enemies are the player's lockable targets.
             Assert.Equal(2, TargetingSystem.GetEnimyPlayerTargetList(ship.playerTeam).Count);
+        }
+
+        [Fact]
+        public void AnEntryTheServerRefusesClosesTheWaitingBoxAndStaysInTheMenu()
+        {
+            MenuScene menu = BattleScene.OpenMenu();
+            // The silver is spent elsewhere after the menu knew it: the client's check passes.
+            Me().NormalMoney = 0;
+            BattleScene.OpenBattleStart(menu, false);
+            MenuScene.Tap(menu.Battle.Start.m_StartBattleBtn);
+            Assert.True(MessageBox.ins.m_RootObj.activeSelf);
+            Assert.True(Engine.PumpUntil(() => !MessageBox.ins.m_RootObj.activeSelf, 1f / 60f, 3));
+            Engine.PumpFor(1f);
+            Assert.False(MessageBox.ins.m_RootObj.activeSelf);
+            Assert.False(menu.Battle.Wait.gameObject.activeSelf);
+            Assert.True(menu.Battle.Start.gameObject.activeSelf);
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void SyncSendsThePlayersChangesAtMostEveryFifthOfASecondAndMovesTheShipAnotherPlayerSyncs()
+        {
+            using (var other = new OtherPlayer("Rival"))
+            {
+                BattleScene battle = BattleScene.EnterPvp(other);
+                Wars_ShipLocalValue mine = NFLSceneManager.player;
+                // Another player's ship turned the sync on: the scene made its list of ships to sync.
+                Assert.True(battle.SceneManage._needSync);
+                Assert.Contains(mine, battle.SceneManage.syncShips);
+
+                // Nothing changes: nothing is sent.
+                Engine.PumpFor(0.5f, 1f / 60f);
+                other.TakeAll<Ans_SyncPlayerInfo>(SToCEventCode.REQ_SYNC_PLAYER_INFO_RLT);
+                Engine.PumpFor(1f, 1f / 60f);
+                Assert.Empty(other.TakeAll<Ans_SyncPlayerInfo>(SToCEventCode.REQ_SYNC_PLAYER_INFO_RLT));
+
+                // The speed changes every frame for a second: the other player hears it at most
+                // once in every fifth of a second, and once more for the last change.
+                for (int frame = 0; frame < 60; frame++)
+                {
+                    battle.Speed.m_SpeedSlider.value = 0.1f + frame * 0.005f;
+                    FramePump.Tick(1f / 60f);
+                }
+                Engine.PumpFor(0.5f, 0.02f);
+                List<Ans_SyncPlayerInfo> heard = other.TakeAll<Ans_SyncPlayerInfo>(SToCEventCode.REQ_SYNC_PLAYER_INFO_RLT);
+                Assert.InRange(heard.Count, 4, 6);
+                Assert.All(heard, h => Assert.Equal(mine.seatID, h.syncSeatID));
+                for (int i = 1; i < heard.Count; i++) Assert.True(heard[i].syncInfo.controlInfo.speed < heard[i - 1].syncInfo.controlInfo.speed);
+
+                // The other player's ship, told where it is and how it is steered, goes there.
+                Wars_ShipLocalValue theirs = battle.SceneManage.playerObj[other.SeatID];
+                other.Send(CToSEventCode.HANDLE_SYNC_PLAYER_INFO, new Req_SyncPlayerInfo
+                {
+                    syncSeatID = other.SeatID,
+                    syncInfo = new SyncInfo
+                    {
+                        positionInfo = new PositionInfo { posX = 100f, posY = 0f, posZ = 300f, rotY = 90f },
+                        controlInfo = new ControlInfo { speed = 0.7f, turn = 0.3f, focus = 45f, shootDis = 500f }
+                    }
+                });
+                // The stand-in's physics is state only: a ship's manager steps while its body moves
+                // or sits at the origin, where the first side's first ship starts.
+                Assert.True(Engine.PumpUntil(() => theirs.transform.position.x == 100f));
+                Assert.Equal(300f, theirs.transform.position.z);
+                Assert.Equal(90f, theirs.transform.eulerAngles.y, 3);
+                Assert.Equal(0.7f, theirs.objectSpeed);
+                Assert.Equal(0.3f, theirs.turnAngle);
+            }
+        }
+
+        [Fact]
+        public void SpeedButtonsAndSliderSetTheShipsSpeedAndTurnWhichItsManagerFollowsAndACollisionIsAnswered()
+        {
+            BattleScene battle = BattleScene.EnterMission(1);
+            Wars_ShipLocalValue ship = NFLSceneManager.player;
+            Wars_ShipManager manager = ship.shipManager;
+            GameObject[] buttons = battle.SpeedButtons.m_SpeedBtns;
+            // In button mode the ship starts full ahead, the slider at its top.
+            Assert.True(battle.SpeedButtons.gameObject.activeSelf);
+            Assert.False(battle.SteeringCircle.gameObject.activeSelf);
+            Assert.Equal(1f, ship.objectSpeed);
+            Assert.Equal(0f, battle.Speed.m_SpeedSlider.value);
+
+            // The engine speeds up toward full ahead over the frames (the forward bar with it).
+            float power = manager.GetEnginePower();
+            Engine.PumpFor(1f, 0.02f);
+            Assert.True(manager.GetEnginePower() > power && manager.GetEnginePower() <= 1f);
+            Assert.Equal(manager.GetEnginePower() * 190.5f, battle.Speed.m_UpSpeedBarTrans.sizeDelta.y, 2);
+
+            // A held slow-down button takes 0.02 off at once and again every 0.1 s until left.
+            BattleScene.PointerEnter(buttons[7]);
+            Assert.Equal(0.98f, ship.objectSpeed, 4);
+            Engine.PumpFor(0.35f, 0.02f);
+            BattleScene.PointerExit(buttons[7]);
+            float slowed = ship.objectSpeed;
+            Assert.InRange(slowed, 0.899f, 0.921f);
+            Engine.PumpFor(0.3f, 0.02f);
+            Assert.Equal(slowed, ship.objectSpeed);
+            Assert.Equal((1f - slowed) * 0.6f, battle.Speed.m_SpeedSlider.value, 4);
+
+            // The turn buttons step the rudder by halves; the ship's helm eases after it.
+            BattleScene.Press(buttons[2]);
+            Assert.Equal(0.5f, ship.turnAngle);
+            BattleScene.Press(buttons[5]);
+            Assert.Equal(1f, ship.turnAngle);
+            BattleScene.Press(buttons[0]);
+            Assert.Equal(0.5f, ship.turnAngle);
+            Engine.PumpFor(1f, 0.02f);
+            float helm = ship.trueTurn;
+            Assert.InRange(helm, 0.001f, 0.5f);
+            Engine.PumpFor(1f, 0.02f);
+            Assert.InRange(ship.trueTurn, helm + 0.001f, 0.5f);
+            // The rudder needle follows the helm by steps of 0.01 (37 degrees a whole turn).
+            Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(-ship.trueTurn * 37f, battle.Turning.Indicator.transform.eulerAngles.z)), 0f, 0.38f);
+            Assert.True(battle.Turning.Indicator.transform.eulerAngles.z > 180f);
+
+            // The slider below its stop point means astern: the engine slows toward it.
+            battle.Speed.m_SpeedSlider.value = 0.8f;
+            Assert.Equal(-0.5f, ship.objectSpeed, 4);
+            power = manager.GetEnginePower();
+            Engine.PumpFor(1f, 0.02f);
+            Assert.True(manager.GetEnginePower() < power);
+
+            // A collision with an enemy is reported and answered: both lose hit points, once for
+            // the pair in 20 s of server time.
+            Wars_ShipLocalValue enemy = TargetingSystem.GetEnimyPlayerTargetList(ship.playerTeam)[0];
+            int shipHp = ship.hp, enemyHp = enemy.hp;
+            Wars_SceneManage.ShipCollisionDetected(ship, enemy, 0, 1);
+            Assert.True(Engine.PumpUntil(() => ship.hp < shipHp));
+            Assert.True(Engine.PumpUntil(() => enemy.hp < enemyHp));
+            int hitShip = ship.hp, hitEnemy = enemy.hp;
+            Assert.Equal((int)(ship.shipData.maxHp * GameServerHost.CollideDamage), shipHp - hitShip);
+            Wars_SceneManage.ShipCollisionDetected(enemy, ship, 0, 0);
+            Engine.PumpFor(0.5f);
+            Assert.Equal(hitShip, ship.hp);
+            Engine.PumpFor(20f);
+            Wars_SceneManage.ShipCollisionDetected(enemy, ship, 0, 0);
+            Assert.True(Engine.PumpUntil(() => ship.hp < hitShip));
+            Assert.True(enemy.hp < hitEnemy);
+        }
+
+        [Fact]
+        public void TheSteeringCircleSetsSpeedAndTurnAndTheSliderMovesItsKnob()
+        {
+            BattleScene battle = BattleScene.EnterMission(1, ShipOperateType.RockingBar);
+            Wars_ShipLocalValue ship = NFLSceneManager.player;
+            DragUI circle = battle.SteeringCircle;
+            Assert.True(circle.gameObject.activeSelf);
+            Assert.False(battle.SpeedButtons.gameObject.activeSelf);
+
+            // Half way up the circle: half ahead, straight on; dragged on past its rim to the
+            // right: full ahead, turning right by the knob's angle from straight up.
+            float r = BattleScene.CircleRadius;
+            BattleScene.Drag(circle.gameObject, new Vector2(0f, r / 2f), new Vector2(r / 2f, r / 2f));
+            FramePump.Tick(1f / 60f);
+            Vector2 knob = circle.m_DragUIRectTrans.anchoredPosition;
+            Assert.Equal(r, knob.magnitude, 2);
+            Assert.Equal(1f, ship.objectSpeed, 3);
+            Assert.Equal(Mathf.Sin(Mathf.Acos(Vector2.Dot(Vector2.up, knob.normalized))), ship.turnAngle, 3);
+            Assert.True(ship.turnAngle > 0.4f);
+            Assert.Equal(0f, battle.Speed.m_SpeedSlider.value, 4);
+
+            // The slider below its stop point puts the knob straight down: astern.
+            battle.Speed.m_SpeedSlider.value = 0.8f;
+            FramePump.Tick(1f / 60f);
+            Assert.Equal(new Vector2(0f, -r / 2f), circle.m_DragUIRectTrans.anchoredPosition);
+            Assert.Equal(-0.5f, ship.objectSpeed, 3);
+            float power = ship.shipManager.GetEnginePower();
+            Engine.PumpFor(1f, 0.02f);
+            Assert.True(ship.shipManager.GetEnginePower() < power);
+        }
+
+        [Fact]
+        public void TheCameraFollowsZoomFaceAngleAndAimDistanceWithinTheirLimits()
+        {
+            BattleScene battle = BattleScene.EnterMission(1);
+            BattleCamera camera = battle.Camera;
+            Camera cam = camera.cam;
+            Wars_ShipLocalValue ship = NFLSceneManager.player;
+
+            BattleCamera.SetZoomValue(1.7f);
+            FramePump.Tick(1f / 60f);
+            Assert.Equal(1f, camera.zoomValue);
+            Assert.Equal(camera.MinFieldOfView, cam.fieldOfView);
+            BattleCamera.SetZoomValue(-0.5f);
+            FramePump.Tick(1f / 60f);
+            Assert.Equal(0f, camera.zoomValue);
+            Assert.Equal(camera.MaxFieldOfView, cam.fieldOfView);
+            BattleCamera.SetZoomValue(0.5f);
+            FramePump.Tick(1f / 60f);
+            Assert.Equal((camera.MaxFieldOfView + camera.MinFieldOfView) / 2f, cam.fieldOfView, 3);
+
+            // The face angle wraps into 0..360; the camera and the player's aim turn with it.
+            BattleCamera.SetCameraFaceAngle(370f);
+            Assert.Equal(10f, BattleCamera.GetCameraFaceAngle(), 3);
+            FramePump.Tick(1f / 60f);
+            Assert.Equal(10f, cam.transform.eulerAngles.y, 2);
+            Assert.Equal(10f, ship.faceAngle, 3);
+            BattleCamera.SetCameraFaceAngle(-30f);
+            FramePump.Tick(1f / 60f);
+            Assert.Equal(330f, ship.faceAngle, 3);
+            Assert.Equal(330f, cam.transform.eulerAngles.y, 2);
+
+            // The aim distance stays on the ruler (1 to 50 km); the camera looks down less the
+            // farther it aims, and the player's shot distance follows.
+            camera.DistanceToCameraAngle(2f);
+            FramePump.Tick(1f / 60f);
+            Assert.Equal(camera.MaxAimDistance, camera.AimDistance);
+            Assert.Equal(camera.MaxAimDistance, ship.shootAngle);
+            float farPitch = cam.transform.eulerAngles.x;
+            camera.DistanceToCameraAngle(0f);
+            FramePump.Tick(1f / 60f);
+            Assert.Equal(camera.MinAimDistance, camera.AimDistance);
+            Assert.Equal(camera.MinAimDistance, ship.shootAngle);
+            Assert.True(cam.transform.eulerAngles.x > farPitch);
+        }
+
+        [Fact]
+        public void TheBattleDrawsItsRandomNumbersFromTheMissionsTable()
+        {
+            BattleScene.EnterMission(1);
+            float[] table = Wars_Values.missionData.RandomTable;
+            int index = 3;
+            Assert.Equal(table[3], NFLSceneManager.GetRandomTable(ref index));
+            Assert.Equal(4, index);
+            // The table wraps at its own length.
+            index = table.Length + 1;
+            Assert.Equal(table[1], NFLSceneManager.GetRandomTable(ref index));
         }
     }
 }
