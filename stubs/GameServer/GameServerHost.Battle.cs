@@ -580,7 +580,7 @@ namespace GameServer
             var ans = new Ans_LeaveBattle { seatID = seat.SeatID, isForce = req.isForce };
             if (!battle.Started)
             {
-                foreach (BattleSeat s in battle.Seats.FindAll(s => s.Team == seat.Team))
+                foreach (BattleSeat s in battle.Seats.FindAll(t => t.Team == seat.Team))
                 {
                     battle.Seats.Remove(s);
                     s.Player.Battle = null;
