@@ -31,7 +31,7 @@ namespace Tests
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.isGotShipInfoFromServer));
 
                 // Bob's world line shows on Ann's chat strip and, the world tab open, in her chat window.
-                bob.Request(CToSEventCode.Chat, new Req_Chat { channel = World, msg = "Fair winds", param = ChatPanel.TypedMsgParam });
+                bob.Send(CToSEventCode.Chat, new Req_Chat { channel = World, msg = "Fair winds", param = ChatPanel.TypedMsgParam });
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.world_AnsChatForMenu != null));
                 Assert.True(menu.ChatStrip.other1Text.activeSelf);
                 Assert.Equal("World-Bob: Fair winds", menu.ChatStrip.other1Text.GetComponentInChildren<Text>().text);

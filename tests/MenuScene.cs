@@ -52,6 +52,7 @@ namespace Tests
             BuildMainMenuPanel(menu);
             BuildServices(menu);
             BuildFastBuyEnergyPanel(menu);
+            BattleMenu.Build(menu);
             menu.UIRoot.SetActive(true);
             return menu;
         }
@@ -71,6 +72,9 @@ namespace Tests
             pivot.SetActive(true);
             menu.ShipView = view;
         }
+
+        /// <summary>The battle panels (BattleScene.cs).</summary>
+        public BattleMenu Battle;
 
         /// <summary>The ship-view pivot (MainMenuPanel.ShipViewCamera).</summary>
         public ShipViewCamera ShipView;

@@ -120,7 +120,7 @@ public class SessionData : IClear
         this.reserve = 0;
         this.type = TYPE_RESPONSE;
     }
- public void initMsg(byte[] dataArr, int size, byte type, byte option, short reserve)
+ public void initMsg(byte[] dataArr, int size, byte type, byte option, short reserve, int cmd)
     {
         this.receiveData = dataArr == null ? EMPTY : dataArr;
         this.size = size;

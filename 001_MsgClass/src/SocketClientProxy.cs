@@ -168,6 +168,9 @@ public class SocketClientProxy : SocketClient
     public void Send(byte[] data, int cmd, string modulName, SessionCallBack callBack, object cbParam,
         SessionCallBack errorcallBack)
     {
+        // The answer is read on the receive thread: the request is listed before it can arrive.
+        lock (requestList)
+        {
         int seq = Send(data, SessionData.TYPE_REQUEST,
             SessionData.OPTION_PROTOBUF, SessionData.NORMAL, cmd);
 
@@ -180,6 +183,7 @@ public class SocketClientProxy : SocketClient
         {
             Debug.LogError("The key was used by the other event for send request!!");
         }
+        }
     }
 
     public void Send(byte[] data, byte type, byte option, short reserve, int cmd, string modulName,
@@ -191,6 +195,8 @@ public class SocketClientProxy : SocketClient
     protected override void DecodePacket(byte[] dataArr)
     {
         SessionData sd;
+        lock (requestList)
+        {
         if (!requestList.ContainsKey(seq))
         {
             sd = CreateSession(seq, cmd, null, null, null,null);
@@ -200,7 +206,8 @@ public class SocketClientProxy : SocketClient
             sd = requestList[seq];
             requestList.Remove(seq);
         }
-        sd.initMsg(dataArr, size, type, option, reserve);
+        }
+        sd.initMsg(dataArr, size, type, option, reserve, cmd);
         responeList.Add(sd);
         HandlerRespones();
     }

@@ -35,6 +35,7 @@ namespace GameServer
             RegisterShips();
             RegisterTasks();
             RegisterActivities();
+            RegisterBattle();
             RegisterPlatform();
         }
 

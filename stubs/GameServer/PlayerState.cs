@@ -122,6 +122,11 @@ namespace GameServer
         public SortedDictionary<int, AchieveRow> Achievements = new SortedDictionary<int, AchieveRow>();
         /// <summary>The progress in each activity by activity id (WarsActivityCfg), made on first use.</summary>
         public SortedDictionary<int, PlayerActInfo> Activities = new SortedDictionary<int, PlayerActInfo>();
+        /// <summary>The player's team (shared by its members) and the dock chosen for its battles; null without a team.</summary>
+        public TeamInfo Team;
+        public int TeamDock;
+        /// <summary>The battle the player is in or waits for (GameServerHost.Battle.cs), or null.</summary>
+        public BattleState Battle;
 
         readonly ShippedData _data;
         int _progress;
