@@ -7,7 +7,6 @@ namespace ExitGames.Client.Photon
 {
     public enum ConnectionProtocol : byte
     {
-        Udp = 0,
         Tcp = 1
     }
 

@@ -9,7 +9,6 @@ namespace UnityStandardAssets.Water
         public enum WaterMode
         {
             Simple = 0,
-            Reflective = 1,
             Refractive = 2
         }
 

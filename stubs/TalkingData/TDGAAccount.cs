@@ -58,13 +58,8 @@ public class TDGAAccount
 
 public enum AccountType
 {
-    ANONYMOUS = 0,
-    REGISTERED = 1
 }
 
 public enum Gender
 {
-    UNKNOW = 0,
-    MALE = 1,
-    FEMALE = 2
 }

@@ -29,8 +29,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) { AddCall(call); }
-
         public void Invoke()
         {
             foreach (Delegate call in CurrentCalls()) ((UnityAction)call)();

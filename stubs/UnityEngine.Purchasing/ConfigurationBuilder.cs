@@ -46,11 +46,6 @@ namespace UnityEngine.Purchasing
     {
         readonly Dictionary<string, string> _byStore = new Dictionary<string, string>();
 
-        public void Add(string id, params string[] stores)
-        {
-            foreach (string store in stores) _byStore[store] = id;
-        }
-
         internal bool TryGet(string store, out string id) { return _byStore.TryGetValue(store, out id); }
 
         public IEnumerator<KeyValuePair<string, string>> GetEnumerator() { return _byStore.GetEnumerator(); }

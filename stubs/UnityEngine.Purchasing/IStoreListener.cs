@@ -15,9 +15,7 @@ namespace UnityEngine.Purchasing
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        NoProductsAvailable = 1
     }
 
     public enum PurchaseProcessingResult
@@ -28,14 +26,10 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        ExistingPurchasePending = 1,
+        ProductUnavailable = 2,
+        UserCancelled = 4,
+        PaymentDeclined = 5
     }
 
     public class PurchaseEventArgs

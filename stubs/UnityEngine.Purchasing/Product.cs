@@ -1,15 +1,12 @@
-// Stand-in for Unity IAP's Product, ProductDefinition, ProductMetadata, ProductCollection and
-// ProductType: the products the store knows, with the receipt of a purchase once one is paid.
-// The stand-in store has no prices to tell, so the metadata is empty.
+// Stand-in for Unity IAP's Product, ProductDefinition, ProductCollection and ProductType: the
+// products the store knows, with the receipt of a purchase once one is paid.
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public class ProductDefinition
@@ -28,38 +25,18 @@ namespace UnityEngine.Purchasing
         public ProductType type { get; }
     }
 
-    public class ProductMetadata
-    {
-        public string localizedPriceString { get; internal set; } = string.Empty;
-
-        public string localizedTitle { get; internal set; } = string.Empty;
-
-        public string localizedDescription { get; internal set; } = string.Empty;
-
-        public string isoCurrencyCode { get; internal set; } = string.Empty;
-
-        public decimal localizedPrice { get; internal set; }
-    }
-
     public class Product
     {
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata();
         }
 
         public ProductDefinition definition { get; }
 
-        public ProductMetadata metadata { get; }
-
-        public bool availableToPurchase { get { return true; } }
-
         public string transactionID { get; internal set; }
 
         public string receipt { get; internal set; }
-
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
     }
 
     public class ProductCollection
@@ -71,10 +48,6 @@ namespace UnityEngine.Purchasing
             foreach (ProductDefinition d in definitions) _all.Add(new Product(d));
         }
 
-        public Product[] all { get { return _all.ToArray(); } }
-
         public Product WithID(string id) { return _all.Find(p => p.definition.id == id); }
-
-        public Product WithStoreSpecificID(string id) { return _all.Find(p => p.definition.storeSpecificId == id); }
     }
 }

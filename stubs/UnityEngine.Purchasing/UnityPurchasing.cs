@@ -9,24 +9,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public interface IStoreExtension
-    {
-    }
-
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
     }
 
     public interface IStoreController
     {
-        ProductCollection products { get; }
-
-        void InitiatePurchase(Product product);
-
         void InitiatePurchase(string productId);
-
-        void ConfirmPendingPurchase(Product product);
     }
 
     public static class UnityPurchasing
@@ -101,13 +90,6 @@ namespace UnityEngine.Purchasing
                     product.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"ThisIsFakeReceiptData\"}";
                     if (_listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending) _pending.Add(product);
                 });
-            }
-
-            public void ConfirmPendingPurchase(Product product) { _pending.Remove(product); }
-
-            public T GetExtension<T>() where T : IStoreExtension
-            {
-                throw new ArgumentException("The stand-in store has no extension " + typeof(T).Name);
             }
         }
     }

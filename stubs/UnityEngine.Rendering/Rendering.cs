@@ -3,13 +3,11 @@ namespace UnityEngine.Rendering
 {
     public enum AmbientMode
     {
-        Skybox = 0,
         Trilight = 1
     }
 
     public enum DefaultReflectionMode
     {
-        Skybox = 0,
         Custom = 1
     }
 }

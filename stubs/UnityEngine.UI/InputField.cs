@@ -10,7 +10,6 @@ namespace UnityEngine.UI
     {
         public enum ContentType
         {
-            Standard = 0,
             Custom = 9
         }
 

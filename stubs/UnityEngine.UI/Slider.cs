@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Slider: a value kept within minValue..maxValue; a change raises
+// Stand-in for UnityEngine.UI.Slider: a value kept within 0..maxValue; a change raises
 // onValueChanged.
 using System;
 using UnityEngine.Events;
@@ -12,21 +12,10 @@ namespace UnityEngine.UI
         {
         }
 
-        float _minValue;
         float _maxValue = 1f;
         float _value;
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-
-        public float minValue
-        {
-            get { return _minValue; }
-            set
-            {
-                _minValue = value;
-                this.value = _value;
-            }
-        }
 
         public float maxValue
         {
@@ -43,7 +32,7 @@ namespace UnityEngine.UI
             get { return _value; }
             set
             {
-                float clamped = Mathf.Clamp(value, _minValue, _maxValue);
+                float clamped = Mathf.Clamp(value, 0f, _maxValue);
                 if (_value == clamped) return;
                 _value = clamped;
                 onValueChanged.Invoke(clamped);

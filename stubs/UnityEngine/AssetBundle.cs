@@ -104,8 +104,6 @@ namespace UnityEngine
 
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 
-        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-
         public Object LoadAsset(string name, Type type)
         {
             if (string.IsNullOrEmpty(name)) throw new ArgumentException("The input asset name cannot be null or empty.");

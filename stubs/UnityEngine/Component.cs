@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component and Behaviour: a part held by a GameObject.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -19,35 +17,19 @@ namespace UnityEngine
             set { if (_gameObject != null) _gameObject.name = value; else base.name = value; }
         }
 
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag) { return _gameObject.CompareTag(tag); }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-
-        public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
-
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-
-        public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 
         internal override void DestroyNow()
         {

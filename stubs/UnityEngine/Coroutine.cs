@@ -30,14 +30,10 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             Root = root;
-            string typeName = root.GetType().Name;
-            MethodName = typeName.StartsWith("<") ? typeName.Substring(1, typeName.IndexOf('>') - 1) : typeName;
             _stack.Push(root);
         }
 
         internal IEnumerator Root { get; }
-
-        internal string MethodName { get; }
 
         internal bool Finished { get; private set; }
 
@@ -111,8 +107,6 @@ namespace UnityEngine
         internal bool done;
 
         public bool isDone { get { return done; } }
-
-        public float progress { get { return done ? 1f : progressValue; } }
 
         public bool allowSceneActivation { get; set; } = true;
     }

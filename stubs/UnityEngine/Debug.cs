@@ -14,15 +14,9 @@ namespace UnityEngine
 
         public static void Log(object message) { Write("Log", message); }
 
-        public static void Log(object message, Object context) { Write("Log", message); }
-
         public static void LogWarning(object message) { Write("Warning", message); }
 
-        public static void LogWarning(object message, Object context) { Write("Warning", message); }
-
         public static void LogError(object message) { Write("Error", message); }
-
-        public static void LogError(object message, Object context) { Write("Error", message); }
 
         public static void LogException(Exception exception) { Write("Exception", exception); }
 

@@ -101,8 +101,6 @@ namespace UnityEngine
             }
         }
 
-        internal bool HasMessage(string name) { return FindMethod(GetType(), name) != null; }
-
         internal void CallMessage(string name, object arg)
         {
             MethodInfo m = FindMethod(GetType(), name);
@@ -152,12 +150,6 @@ namespace UnityEngine
                 if (c.Root == routine) StopCoroutine(c);
         }
 
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in coroutines.ToArray())
-                if (c.MethodName == methodName) StopCoroutine(c);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines) c.Stop();
@@ -174,11 +166,7 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { method = methodName, due = Time.time + time, repeat = repeatRate });
         }
 
-        public void CancelInvoke() { invokes.Clear(); }
-
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
 
         // Runs the Invoke calls that are due.
         internal void RunInvokes()
