@@ -46,7 +46,8 @@
 //     reacts to network answers and connection events that other classes' tests cause).
 //   - Reset also forgets the battle: ReceiveDataHandler's start data and results, CombatData,
 //     the random table a battle scene made its own, the stand-in's battles and teams
-//     (GameServerHost.ResetBattles), DragUI's and BattleCamera's statics.
+//     (GameServerHost.ResetBattles), DragUI's and BattleCamera's statics, and the battle
+//     settings a battle scene or the tutorial leaves in the statics.
 //   - Static state of a later area that a fresh program would not have is that area's to reset:
 //     add it to Reset.
 //   - PlayerPrefs and the sandbox (persistentDataPath/NFL) stay on disk between loads, as on a
@@ -219,6 +220,15 @@ namespace Tests
             DragUI.m_IsFromClickChange = false;
             BattleCamera.CameraFocusPoint = Vector3.zero;
             Host.ResetBattles();
+            // The battle settings a battle scene puts in the statics (Wars_SceneManage's
+            // LoadBattleSettings) and the tutorial's (TutorialPlayer: no ship performance buff),
+            // back to their values at program start.
+            Wars_Values.DistanceRate = 50f;
+            TargetingSystem.USE_PREAIM = TargetingSystem.FULL_SIGHT = TargetingSystem.SelfLock = true;
+            Wars_ShipManager.NOT_SLOW_DOWN_AT_LOW_HP = TargetMarker.DISPLAY_HP_BAR = true;
+            Wars_ShipLocalValue.WEAPON_RELOAD_RATE = 0f;
+            Wars_ShipLocalValue.BUFF_SHIP_PERFORMANCE = true;
+            Wars_Values.IsShowAutoAim = false;
             // The main menu's request for every dock's appearances marks the next answer as its own.
             CoatingPanel.AllCoatingDateList.Clear();
             CoatingPanel.IsOpenFormMainUI = false;

@@ -1118,7 +1118,7 @@ public class Wars_NavalGun : MonoBehaviour
         // replace with gunG.maxShootAngle.
         float angle = (UnityEngine.Mathf.Acos(Mathf.Sqrt((Physics.gravity.y * _shootforce * _shootforce * range * range * -firePos.y +
             Mathf.Pow(_shootforce, 4) * range * range + Mathf.Sqrt(Mathf.Pow(_shootforce, 4) * Mathf.Pow(range, 4) * (Mathf.Pow(_shootforce, 4) + 2 * Physics.gravity.y * -firePos.y * _shootforce * _shootforce - Physics.gravity.y * Physics.gravity.y * range * range))) /
-            (Mathf.Pow(_shootforce, 4) * range * range + Mathf.Pow(_shootforce, 4) * -firePos.y * -firePos.y)) / 2)) / (Mathf.PI / 180);
+            (Mathf.Pow(_shootforce, 4) * range * range + Mathf.Pow(_shootforce, 4) * -firePos.y * -firePos.y) / 2))) / (Mathf.PI / 180);
         return angle;
     }
 

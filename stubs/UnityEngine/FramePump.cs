@@ -1,7 +1,7 @@
 // Not a Unity type: the engine stand-in's frame loop. The start program and the tests call
-// FramePump.Tick to run one frame: time advances, then FixedUpdate, Start, Update, Invoke,
-// coroutines, LateUpdate, end-of-frame coroutines, pending Destroy calls and scene loads run, in
-// Unity's order.
+// FramePump.Tick to run one frame: time advances, then FixedUpdate (each step followed by the
+// trigger check, Physics), Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines,
+// pending Destroy calls and scene loads run, in Unity's order.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,6 +28,7 @@ namespace UnityEngine
             {
                 Time.fixedTime += Time.fixedDeltaTime;
                 ForEachActive(mb => mb.CallMessage("FixedUpdate", null));
+                Physics.CheckTriggers();
             }
             ForEachActive(mb =>
             {

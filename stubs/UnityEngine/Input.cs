@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode. No input device is attached to
-// the stand-in: there are no touches, no button is down and the mouse rests at (0, 0); a key is
-// down only in the frame after a test or the start program presses it (PressKey).
+// the stand-in: no button is down and the mouse rests at (0, 0); a key is down only in the frame
+// after a test or the start program presses it (PressKey), and the screen is touched only in the
+// frame after they put fingers on it (TouchScreen).
 using System;
 using System.Collections.Generic;
 
@@ -8,16 +9,20 @@ namespace UnityEngine
 {
     public static class Input
     {
-        static readonly Touch[] _touches = new Touch[0];
+        static Touch[] _touches = new Touch[0];
+        static int _touchFrame = -1;
 
-        public static int touchCount { get { return _touches.Length; } }
+        static Touch[] Current { get { return _touchFrame == Time.frameCount ? _touches : new Touch[0]; } }
 
-        public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
+        public static int touchCount { get { return Current.Length; } }
+
+        public static Touch[] touches { get { return (Touch[])Current.Clone(); } }
 
         public static Touch GetTouch(int index)
         {
-            if (index < 0 || index >= _touches.Length) throw new ArgumentException("Index out of bounds.");
-            return _touches[index];
+            Touch[] current = Current;
+            if (index < 0 || index >= current.Length) throw new ArgumentException("Index out of bounds.");
+            return current[index];
         }
 
         public static Vector3 mousePosition { get { return Vector3.zero; } }
@@ -37,18 +42,25 @@ namespace UnityEngine
             _keyDownFrames[key] = Time.frameCount + 1;
         }
 
+        // Fingers put on the screen now are its touches during the next frame the pump runs.
+        internal static void TouchScreen(params Touch[] touches)
+        {
+            _touches = touches;
+            _touchFrame = Time.frameCount + 1;
+        }
+
         public static bool GetMouseButtonDown(int button) { return false; }
     }
 
     public struct Touch
     {
-        public int fingerId { get; }
+        public int fingerId { get; set; }
 
-        public Vector2 position { get; }
+        public Vector2 position { get; set; }
 
-        public Vector2 deltaPosition { get; }
+        public Vector2 deltaPosition { get; set; }
 
-        public TouchPhase phase { get; }
+        public TouchPhase phase { get; set; }
     }
 
     public enum TouchPhase

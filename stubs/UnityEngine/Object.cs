@@ -195,7 +195,7 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(CopyValue(item, map, depth + 1));
                 return copy;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && !type.Namespace?.StartsWith("System") == true)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && !(type.Namespace ?? string.Empty).StartsWith("System"))
             {
                 object copy = CloneShallow(value);
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)

@@ -1,5 +1,8 @@
 // Stand-ins for UnityEngine.Physics, Ray, RaycastHit and LayerMask. No physics world is simulated:
-// gravity is held as state and a raycast hits nothing.
+// gravity is held as state and a raycast hits nothing. Triggers alone are checked: after each
+// fixed step (FramePump) a trigger collider and another collider, one of them on a Rigidbody (on
+// its object or a parent), whose bounds have come to overlap are each told OnTriggerEnter(the
+// other), on the collider's object and on its Rigidbody's, as Unity does.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,6 +17,38 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             return false;
+        }
+
+        static readonly HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
+
+        internal static void CheckTriggers()
+        {
+            var colliders = new List<Collider>();
+            foreach (GameObject go in FramePump.LiveObjects())
+                if (go && go.activeInHierarchy)
+                    foreach (Collider c in go.GetComponents<Collider>())
+                        if (c.enabled) colliders.Add(c);
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    Rigidbody bodyA = a.GetComponentInParent<Rigidbody>(), bodyB = b.GetComponentInParent<Rigidbody>();
+                    if (!a.isTrigger && !b.isTrigger || bodyA == null && bodyB == null || bodyA == bodyB) continue;
+                    if (!a.bounds.Intersects(b.bounds)) continue;
+                    now.Add((a, b));
+                    if (_touching.Contains((a, b))) continue;
+                    Enter(a, bodyA, b);
+                    Enter(b, bodyB, a);
+                }
+            _touching.Clear();
+            _touching.UnionWith(now);
+        }
+
+        static void Enter(Collider self, Rigidbody body, Collider other)
+        {
+            self.gameObject.SendMessage("OnTriggerEnter", other);
+            if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage("OnTriggerEnter", other);
         }
     }
 
