@@ -24,10 +24,11 @@
 //     (markers, pre-aim), "CtrlUI" (WeaponControl: fire, shoot mode, auto aim and ammo buttons,
 //     each with its mask, the reload bar, GunAimer, and the weapon switch "WeaponIcon"
 //     BattleWeaponIcon), the telescope "Zoomer" (TelescopeControl, with ZoomButtonMask),
-//     "KillMessage" (its hit line), "Dialog" (TutorialDialog, hidden), "PerspectivePrompt"
-//     (TutorialPerspectivePrompt, hidden), "OfficerPanel" (OfficerPanelCtrl, hidden; a tap on it
-//     is the officer's click), "SkipBtn", "ResultTips" (BattleResultTips), the highlight
-//     background, the fingers and the zone arrows;
+//     "TutorialArmorSystem" (deck and belt images), "KillMessage" (its hit line), "Dialog"
+//     (TutorialDialog, hidden), "PerspectivePrompt" (TutorialPerspectivePrompt, hidden),
+//     "OfficerPanel" (OfficerPanelCtrl, hidden; a tap on it is the officer's click), "SkipBtn",
+//     "ResultTips" (BattleResultTips), the highlight background, the fingers and the zone
+//     arrows;
 //   - "TutorialPlayer": TutorialPlayer with InitObjs ("Init": StepHelper starting SkipButCtrl) and
 //     one event root per step, each holding a StepHelper that starts the step's cinemas (its
 //     Start runs the first time the event becomes active):
@@ -239,6 +240,12 @@ namespace Tests
             scene.Telescope.m_BattleCam = scene.Camera;
             scene.ZoomMask = Node("ZoomButtonMask", zoomer);
 
+            GameObject armor = Node("TutorialArmorSystem", ui);
+            TutorialArmorSystem armorSystem = armor.AddComponent<TutorialArmorSystem>();
+            armorSystem.Deck = RawImages("Deck", armor, 3);
+            armorSystem.BeltLeft = RawImages("BeltLeft", armor, 3);
+            armorSystem.BeltRight = RawImages("BeltRight", armor, 3);
+
             GameObject kills = Node("KillMessage", ui);
             scene.Kills = kills.AddComponent<KillMessage>();
             scene.Kills.MessageList = new List<KillMessageSlot>();
@@ -387,6 +394,13 @@ namespace Tests
             weaponIcon.m_AttackWeaponIconList = Sprites(5);
             root.SetActive(true);
             scene.WeaponCtrl = weapons;
+        }
+
+        static RawImage[] RawImages(string name, GameObject parent, int count)
+        {
+            var images = new RawImage[count];
+            for (int i = 0; i < count; i++) images[i] = Node(name + i, parent).AddComponent<RawImage>();
+            return images;
         }
 
         static Sprite[] Sprites(int count)
