@@ -59,8 +59,7 @@
 //      10 Fight      TextPlayer (10 s, then Next);
 //      11 End        AchievementComplete (the tutorial achievement; 3 s, then End: back to
 //                    "Menu") and Step6_Officer (its officer's click also leaves for "Menu").
-// Steps 8 and 9 follow each other only through the test (the code gives step 8 nothing to wait
-// for but its speed check); TutorialManager.CurrentStep moves the tutorial to any step.
+// TutorialManager.CurrentStep moves the tutorial to any step (a test starts at the step it needs).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

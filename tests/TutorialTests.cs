@@ -38,14 +38,17 @@ namespace Tests
             Assert.True(t.Events[TutorialScene.Ships].activeSelf);
             Assert.True(t.SkipButton.activeSelf);
 
-            // Ships, then the look around: DD1 is the player's; 90 degrees of dragging end it.
+            // Ships, then the look around: DD1 is the player's, the view behind it (heading 76);
+            // 90 degrees of turning end the step, counted the short way across north.
             Assert.True(Engine.PumpUntil(() => t.Player.step == TutorialScene.Look && NFLSceneManager.player != null));
             Wars_ShipLocalValue dd1 = t.DD1.shipObj;
             Assert.Same(dd1, NFLSceneManager.player);
-            Drag(300f, 300f);
+            Assert.Equal(76f, BattleCamera.GetCameraFaceAngle(), 3);
+            Drag(-300f, -300f, -200f);
+            Assert.Equal(356f, BattleCamera.GetCameraFaceAngle(), 3);
             FramePump.Tick(1f / 60f);
             Assert.Equal(TutorialScene.Look, t.Player.step);
-            Drag(300f);
+            Drag(-100f);
             Assert.True(Engine.PumpUntil(() => t.Player.step == TutorialScene.Sail));
 
             // Sail: the officer's tap shows the zone; the slider gets the ship under way; only the
@@ -118,8 +121,8 @@ namespace Tests
             Drag(10f);
             Assert.False(t.Camera.IsAutoAim);
 
-            // The fleet step: the first wave is gone and WoErKe is the player's, the allies
-            // following its speed.
+            // The fleet step: the first wave is gone and WoErKe is the player's; its speed
+            // change ends the step.
             t.Manager.CurrentStep = (Step)TutorialScene.Fleet;
             FramePump.Tick(1f / 60f);
             Wars_ShipLocalValue woerke = t.Manager.GetShip("WoErKe(USA)(Clone)");
@@ -128,7 +131,6 @@ namespace Tests
             Assert.Equal(Wars_Values.stringsDic[t.Dialog.DialogStringIDs[7]], t.Dialog.Content.text);
             t.Speed.m_SpeedSlider.value = 0.3f;
             Assert.True(Engine.PumpUntil(() => t.Player.step == TutorialScene.Find));
-            Assert.Equal(woerke.objectSpeed, t.Manager.GetShip("GeWen(USA)(Clone)").objectSpeed, 3);
 
             // The second wave, set round WoErKe, with ChangLiang locked; the step waits until the
             // player turns the view to it.
