@@ -254,7 +254,11 @@ public static class NetManager
         // Dropping references keeps pooled sets from holding SessionData or handlers alive.
         dataSet.Data = null;
         dataSet.CallBack = null;
-        _dataPool.Enqueue(dataSet);
+        // The receive thread takes sets from the pool while the main thread returns them.
+        lock (_dataPool)
+        {
+            _dataPool.Enqueue(dataSet);
+        }
     }
 
     public static void Connect(string host, int port)
@@ -473,12 +477,15 @@ public static class NetManager
     private static CallbackDataSet _getEmptyData()
     {
         // Allocates only when the pool is empty.
-        if (_dataPool.Count <= 0)
+        lock (_dataPool)
         {
-            return new CallbackDataSet();
-        }
+            if (_dataPool.Count <= 0)
+            {
+                return new CallbackDataSet();
+            }
 
-        return _dataPool.Dequeue();
+            return _dataPool.Dequeue();
+        }
     }
 
     private static bool CheckCallBackExist(string tipsStr, SessionCallBack callBack)
