@@ -65,6 +65,7 @@ namespace Tests
             battle.ModeSelect = BuildModeSelect(menu.UIRoot);
             battle.Start = BuildStart(menu.UIRoot);
             BuildWait(menu.UIRoot, battle);
+            BattleScene.BuildResult(menu);
         }
 
         static void BuildReturnPanel(GameObject parent)
@@ -251,7 +252,7 @@ namespace Tests
         }
     }
 
-    public sealed class BattleScene
+    public sealed partial class BattleScene
     {
         public const string SceneName = ReceiveDataHandler.BattleScene;
 
@@ -295,6 +296,7 @@ namespace Tests
             BuildIndicators(scene);
             BuildTargeting(scene);
             BuildWeapons(scene);
+            BuildOutcome(scene);
             scene.UIRoot.SetActive(true);
             return scene;
         }

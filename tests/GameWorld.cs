@@ -89,6 +89,8 @@ namespace Tests
                 if (_host == null)
                 {
                     var host = new GameServerHost();
+                    // The battles' clock is the engine's: a battle's time passes as frames are pumped.
+                    host.BattleClock = () => Time.realtimeSinceStartup;
                     host.Start(0);
                     host.StartWeb(0);
                     string app = AppContext.BaseDirectory;

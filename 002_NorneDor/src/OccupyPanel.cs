@@ -97,6 +97,7 @@ public class OccupyPanel : MonoBehaviour
     void _receiveCPInfoUpdate(SessionData sd)
     {
         DebugHandler.Log("OccupySlider._receiveCPInfoUpdate");
+        Wars_Values.p_data.occupyPvpInfo = sd.getData<Ans_CPInfoUpdate>();
         if (Wars_Values.p_data.occupyPvpInfo.holdTeam != -1)
         {
             UpdateShow(Wars_Values.p_data.occupyPvpInfo.holdTime);

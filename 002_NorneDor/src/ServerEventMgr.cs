@@ -11,7 +11,8 @@ using UnityEngine;
 /// keeps the received chat lines, and keeps in Wars_Values.p_data, before the listeners hear of
 /// them, the player's wars info (the login asks for it before the menu that listens exists) and
 /// its changes, the store purchase records, the inventory and the mails, as it keeps the ship,
-/// officer, task and activity answers (_keepShipsOfficersTasks).
+/// officer, task and activity answers (_keepShipsOfficersTasks); a battle's result waits in
+/// ReceiveDataHandler.battleResultQueue for the menu's result panel.
 /// </summary>
 public class ServerEventMgr : Singleton<ServerEventMgr>
 {
@@ -256,6 +257,9 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
                     data.MailDic.Remove(mail.mailID);
                 }
                 _keepMails(new List<MailInfo>());
+                break;
+            case SToCEventCode.BattleOver:
+                ReceiveDataHandler.battleResultQueue.Enqueue(sd.getData<Ans_BattleOver>());
                 break;
             case SToCEventCode.Ans_GetMailAward:
                 Ans_GetMailAward claimed = sd.getData<Ans_GetMailAward>();

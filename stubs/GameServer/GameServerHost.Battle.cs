@@ -44,6 +44,10 @@ namespace GameServer
         public HashSet<int> Received = new HashSet<int>();
         /// <summary>The player has left the battle.</summary>
         public bool Left;
+
+        // outcome
+        /// <summary>What the ship has done in the battle, settled at its end (GameServerHost.Outcome.cs).</summary>
+        public BattleInfo Stats = new BattleInfo();
     }
 
     /// <summary>One battle: waiting for its second side until Started.</summary>
@@ -61,6 +65,23 @@ namespace GameServer
         public int ConditionID;
         public bool Started;
         public List<BattleSeat> Seats = new List<BattleSeat>();
+
+        // outcome
+        /// <summary>
+        /// The battle clock (GameServerHost.BattleClock) at its start, at the current stage's start
+        /// and at the last tick; -1 before the first tick.
+        /// </summary>
+        public double StartTime = -1, StageStartTime, LastTick;
+        /// <summary>The first seat of the current stage (its computer ships); 1 for the first stage.</summary>
+        public int StageFirstSeat = 1;
+        /// <summary>The next stage has been offered and not yet confirmed.</summary>
+        public bool StageOffered;
+        /// <summary>The enemy ships each team has sunk (the team scores).</summary>
+        public int[] Scores = new int[2];
+        /// <summary>The capture point: the team holding it (-1 none), its progress (seconds) and timeFlag (0 still, 1 up, 2 down).</summary>
+        public int HoldTeam = -1, TimeFlag;
+        public float HoldTime;
+        public bool Over;
 
         public BattleSeat Seat(int seatID)
         {
@@ -512,6 +533,7 @@ namespace GameServer
                 ownerSeatID = seat.SeatID,
                 randomID = seat.SeatID * 10,
                 originTeamID = team,
+                battleData = new BattleData(),
                 syncInfo = new SyncInfo
                 {
                     positionInfo = new PositionInfo { posX = inLine * SpawnSpacing, posY = 0f, posZ = team == 0 ? 0f : SpawnDistance, rotY = team == 0 ? 0f : 180f },
@@ -716,9 +738,11 @@ namespace GameServer
                 return;
             }
             var ans = new Ans_Collide();
+            var wrecks = new List<BattleSeat>();
             foreach (BattleSeat seat in new[] { a, b })
             {
                 int change = (int)(Data.Ships[seat.Info.shipInfo.shipClass].MaxHp * CollideDamage);
+                if (seat.Info.shipHP[0] > 0 && seat.Info.shipHP[0] <= change) wrecks.Add(seat);
                 seat.Info.shipHP[0] = Math.Max(0, seat.Info.shipHP[0] - change);
                 ans.collideInfo.Add(new CollideInfo { seatID = seat.SeatID, changeHP = change });
             }
@@ -728,6 +752,7 @@ namespace GameServer
                 PlayerState player = PlayerRunning(battle, seat);
                 if (player != null && player != session.Player) TellPlayer(player, (int)SToCEventCode.PLAYER_DEVICE_SHIP_COLLIDITION_RLT, ans);
             }
+            foreach (BattleSeat wreck in wrecks) Wrecked(battle, wreck, wreck == a ? b : a);
         }
 
         /// <summary>The player who runs the seat's ship: its own, or its owner's for a computer ship.</summary>
