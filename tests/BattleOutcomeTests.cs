@@ -48,8 +48,8 @@ namespace Tests
                 // Out of its radius the point is lost, LoseTime for the whole bar.
                 NFLSceneManager.player.transform.position = new Vector3(0f, 0f, -2f * point.Radius);
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.occupyPvpInfo.timeFlag == 2));
-                Engine.PumpFor(point.LoseTime / 4f);
-                Assert.InRange(battle.Occupy.Slider_Image.fillAmount, 0.05f, half - 0.2f);
+                Engine.PumpFor(point.LoseTime / 3f);
+                Assert.InRange(battle.Occupy.Slider_Image.fillAmount, 0.05f, half - 0.25f);
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.occupyPvpInfo.holdTeam == -1));
                 Assert.Equal(string.Empty, battle.Occupy.m_TipsText.text);
 

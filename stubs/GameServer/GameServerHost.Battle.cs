@@ -17,7 +17,8 @@
 // 1, team 0 first; team 0 lines up from the origin along x facing north, team 1 SpawnDistance to
 // the north facing south. BattleReady answers the player with the battle info of every ship (its
 // own first); SyncPlayerInfo updates a ship and is relayed to the other players; Collide takes
-// CollideDamage of both ships' hit points and is answered to the players of both. LeaveBattle
+// CollideDamage of both ships' hit points and is answered to the players of both (a ship it takes
+// to no hit points is wrecked: Wrecked, GameServerHost.Outcome.cs). LeaveBattle
 // takes the player's side out of a battle that has not started, or the player out of a running
 // one (told to every player of it). Later work adds to the running battle in its own partial file
 // (GameServerHost.<Area>.cs): BattleOf, the seats (BattleState.Seats, each with the
