@@ -21,7 +21,8 @@
 //                    0.6 = stop), the controls (InitShipOperateType over ShipSpeedControl2's ten
 //                    buttons, the steering circle DragUI and the steering wheel ShipOperateType2,
 //                    in ShipOperateType order), TurningIndicator, FloatingSystem,
-//                    BattleRemainTime, PvpScorePanel, the OccupyPanel object (no component yet),
+//                    BattleRemainTime, PvpScorePanel, the OccupyPanel object (the panel and
+//                    the outcome's other views: BattleScene.Outcome.cs),
 //                    BattleSceneStart, BattleSettingPanel (hidden), TargetingSystem (marker parent
 //                    and marker prototype, pre-aim images) and WeaponControl (fire, shoot mode,
 //                    auto aim and ammo buttons, GunAimer with its aim prototypes).

@@ -242,7 +242,6 @@ namespace GameServer
                 session.Refuse((int)CToSEventCode.HANDLE_CONFIRM_NEXT_STAGE, seq, ErrorNotInBattle, "no stage offered");
                 return;
             }
-            session.Answer((int)CToSEventCode.HANDLE_CONFIRM_NEXT_STAGE, seq, null);
             battle.StageOffered = false;
             if (req.isNextStage == 0)
             {
