@@ -85,9 +85,10 @@ namespace Tests
                 MenuScene.Tap(battle.Statistics.m_OtherClickBK);
                 Assert.False(battle.Statistics.gameObject.activeSelf);
 
-                // The rival rams the player's ship until both sink: a point for each team.
+                // The rival rams the player's ship more often than it takes to sink both: a point
+                // for each team.
                 int mine = NFLSceneManager.player.seatID;
-                for (int i = 0; i < 1f / GameServerHost.CollideDamage; i++)
+                for (int i = 0; i < 2f / GameServerHost.CollideDamage; i++)
                     other.Send(CToSEventCode.HANDLE_SHIP_COLLISION, new Req_Collide { shooterSeatID = other.SeatID, targetSeatID = mine });
                 Assert.True(Engine.PumpUntil(() => battle.Scores.m_OtherTeamScoreText.text == "1"));
                 Assert.Equal("1", battle.Scores.m_SelfTeamScoreText.text);
