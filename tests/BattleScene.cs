@@ -251,7 +251,7 @@ namespace Tests
         }
     }
 
-    public sealed class BattleScene
+    public sealed partial class BattleScene
     {
         public const string SceneName = ReceiveDataHandler.BattleScene;
 
@@ -295,6 +295,7 @@ namespace Tests
             BuildIndicators(scene);
             BuildTargeting(scene);
             BuildWeapons(scene);
+            BuildFight(scene);
             scene.UIRoot.SetActive(true);
             return scene;
         }

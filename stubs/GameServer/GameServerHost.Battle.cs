@@ -44,6 +44,9 @@ namespace GameServer
         public HashSet<int> Received = new HashSet<int>();
         /// <summary>The player has left the battle.</summary>
         public bool Left;
+        // fighting
+        /// <summary>The server second up to which its fire and flooding have done their damage.</summary>
+        public int BurnedAt;
     }
 
     /// <summary>One battle: waiting for its second side until Started.</summary>
@@ -61,6 +64,10 @@ namespace GameServer
         public int ConditionID;
         public bool Started;
         public List<BattleSeat> Seats = new List<BattleSeat>();
+        // fighting
+        /// <summary>The last hit id given to a shot, and the shots fired whose hit is not confirmed yet, by hit id.</summary>
+        public int LastHitID;
+        public Dictionary<int, FiredShot> Shots = new Dictionary<int, FiredShot>();
 
         public BattleSeat Seat(int seatID)
         {

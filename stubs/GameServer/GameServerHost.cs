@@ -36,6 +36,7 @@ namespace GameServer
             RegisterTasks();
             RegisterActivities();
             RegisterBattle();
+            RegisterFight();
             RegisterPlatform();
         }
 

@@ -55,6 +55,10 @@ namespace GameServer
             public int Bind;
             public int WeightPerBind;
             public int[] DefaultBulletCount;
+            /// <summary>Wars_GunType (0 a gun with two ammo sets), the damage of a hit and the bullet type of each ammo set (0 HE, 1 AP, 2 torpedo, 3 depth charge).</summary>
+            public int GunType;
+            public int Damage;
+            public int[] BulletType;
         }
 
         readonly string _folder;
@@ -110,7 +114,10 @@ namespace GameServer
                     Weight = f.GetProperty("weight").GetInt32(),
                     Bind = f.GetProperty("bind").GetInt32(),
                     WeightPerBind = f.GetProperty("weightPerBind").GetInt32(),
-                    DefaultBulletCount = Ints(f.GetProperty("defaultBulletCount"))
+                    DefaultBulletCount = Ints(f.GetProperty("defaultBulletCount")),
+                    GunType = f.GetProperty("gunType").GetInt32(),
+                    Damage = f.GetProperty("damage").GetInt32(),
+                    BulletType = Ints(f.GetProperty("defaultBulletType"))
                 });
             }
             JsonElement mission = Fields(Path.Combine(folder, "logic", "MissionData.prefab"));
