@@ -39,5 +39,92 @@ namespace Tests
             Engine.PumpFor(1f, 0.02f);
             Assert.Null(TargetingSystem.GetLockedTarget());
         }
+
+        /// <summary>
+        /// The player in a PVP battle with other's ship brought (synced) distance metres off its
+        /// starboard beam, bow or stern on, locked and auto-aimed at until every main gun bears.
+        /// </summary>
+        static BattleScene Facing(OtherPlayer other, float distance, int battleType = (int)DataType.BattleType.PVP)
+        {
+            BattleScene battle = BattleScene.EnterPvp(other, battleType);
+            Wars_ShipLocalValue me = NFLSceneManager.player, enemy = battle.SceneManage.playerObj[other.SeatID];
+            Vector3 at = me.transform.position + me.transform.right * distance;
+            other.Send(CToSEventCode.HANDLE_SYNC_PLAYER_INFO, new Req_SyncPlayerInfo
+            {
+                syncSeatID = other.SeatID,
+                syncInfo = new SyncInfo { positionInfo = new PositionInfo { posX = at.x, posZ = at.z, rotY = 90f }, controlInfo = new ControlInfo() }
+            });
+            Assert.True(Engine.PumpUntil(() => Vector3.Distance(enemy.transform.position, at) < 0.01f));
+            BattleCamera.SetCameraFaceAngle(me.transform.eulerAngles.y + 90f);
+            Assert.True(Engine.PumpUntil(() => TargetingSystem.GetLockedTarget() == enemy, 0.02f));
+            MenuScene.Tap(battle.Weapons.AutoAim);
+            Assert.True(Engine.PumpUntil(() => battle.Weapons.FireImage.sprite == battle.Weapons.FireOnPic
+                && battle.Weapons._gunSets[0].All(g => !g.NotAtShootAngle), 0.02f));
+            return battle;
+        }
+
+        [Fact]
+        public void TheFireButtonFiresTheLoadedGunsWhichReloadForTheirTimeAndTorpedoesRepeatSlower()
+        {
+            using (var other = OtherPlayer.LogIn("Rival"))
+            {
+                BattleScene battle = Facing(other, 300f);
+                WeaponControl weapons = battle.Weapons;
+                Wars_ShipLocalValue me = NFLSceneManager.player;
+                List<Wars_NavalGun> guns = weapons._gunSets[0];
+                int barrels = guns.Sum(g => g.barrels), count = int.Parse(weapons.BulletCount.text);
+                other.TakeAll<Ans_PlayerFireGun>(SToCEventCode.REQ_PLAYER_FIRE_GUN_RLT);
+
+                // A salvo: every barrel of the main guns, each told to the other player; the
+                // rounds are counted off and every barrel starts its reload.
+                BattleScene.PointerEnter(weapons.FireButton);
+                BattleScene.PointerExit(weapons.FireButton);
+                Assert.True(Engine.PumpUntil(() => guns.All(g => g.reloaded == 0)));
+                float fired = Time.time;
+                List<Ans_PlayerFireGun> shots = Heard(other, barrels);
+                Assert.All(shots, s => Assert.Equal(me.seatID, s.shooterSeatID));
+                Assert.Equal(weapons._gunSetIDs[0].OrderBy(i => i), shots.Select(s => s.gunSetID).Distinct().OrderBy(i => i));
+                Assert.Equal((count - barrels).ToString(), weapons.BulletCount.text);
+
+                // Reloading, the button fires nothing and tells why.
+                BattleScene.PointerEnter(weapons.FireButton);
+                BattleScene.PointerExit(weapons.FireButton);
+                Engine.PumpFor(0.3f, 0.02f);
+                Assert.Empty(other.TakeAll<Ans_PlayerFireGun>(SToCEventCode.REQ_PLAYER_FIRE_GUN_RLT));
+                Assert.Contains(Wars_Values.stringsDic[4905], ShownErrors());
+                Assert.True(Engine.PumpUntil(() => guns.All(g => g.reloaded == g.barrels), 0.02f));
+                Assert.InRange(Time.time - fired, guns[0].GetMaxReloadTime() - 0.05f, guns[0].GetMaxReloadTime() + 0.05f);
+
+                // The torpedo set (chosen on the weapon switch, which ends the auto aim), aimed
+                // 45 degrees off the bow, fires one tube at a time while the button is held, one
+                // every 0.75 s.
+                MenuScene.Tap(battle.WeaponIcon.m_WeaponButton);
+                MenuScene.Tap(battle.WeaponIcon.m_WeaponBtnsParent.transform.Cast<Transform>().First(b => UIContext.Get<int>(b.gameObject) == 2).gameObject);
+                Assert.False(battle.Camera.IsAutoAim);
+                BattleCamera.SetCameraFaceAngle(me.transform.eulerAngles.y + 45f);
+                Assert.True(Engine.PumpUntil(() => weapons.AimerSystem.GetFireAvailable() && !weapons._gunSets[2][0].NotAtShootAngle, 0.02f));
+                BattleScene.PointerEnter(weapons.FireButton);
+                Engine.PumpFor(1.6f, 0.02f);
+                BattleScene.PointerExit(weapons.FireButton);
+                List<Ans_PlayerFireGun> torpedoes = Heard(other, 3);
+                Assert.All(torpedoes, t => Assert.Equal(weapons._gunSetIDs[2][0], t.gunSetID));
+                Assert.Equal(3, torpedoes.Select(t => t.barrelID).Distinct().Count());
+                Engine.PumpFor(0.5f, 0.02f);
+                Assert.Empty(other.TakeAll<Ans_PlayerFireGun>(SToCEventCode.REQ_PLAYER_FIRE_GUN_RLT));
+            }
+        }
+
+        // The next count shots other is told of.
+        static List<Ans_PlayerFireGun> Heard(OtherPlayer other, int count)
+        {
+            var shots = new List<Ans_PlayerFireGun>();
+            while (shots.Count < count) shots.Add(other.WaitFor<Ans_PlayerFireGun>(SToCEventCode.REQ_PLAYER_FIRE_GUN_RLT));
+            return shots;
+        }
+
+        static List<string> ShownErrors()
+        {
+            return MonoSingleton<ErrorMessage>.Instance.MessageList.Where(t => t.gameObject.activeSelf).Select(t => t.text).ToList();
+        }
     }
 }

@@ -1,7 +1,9 @@
 // Test helper: the battle scene's objects for the fighting (BattleScene.Build calls BuildFight
-// before the UI root wakes): the sound manager "SourceInit" and, under UIRoot, "KillMessage" (five
-// kill lines, the hit, fire and flooding notices and the kill prompt) and "ReviveTimePanel"
-// (hidden; its two digits and caption).
+// before the UI root wakes): the sound manager "SourceInit", the scene manager's (empty) list of
+// magazine explosions, the weapon switch "WeaponIcon" (BattleWeaponIcon: its button opens the row
+// of one button per gun set) on "CtrlUI" and, under UIRoot, "KillMessage" (five kill lines, the
+// hit, fire and flooding notices and the kill prompt) and "ReviveTimePanel" (hidden; its two
+// digits and caption).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,10 +15,25 @@ namespace Tests
     {
         public KillMessage Kills;
         public ReviveTimePanel Revive;
+        public BattleWeaponIcon WeaponIcon;
 
         static void BuildFight(BattleScene scene)
         {
             Single<SourceInit>("SourceInit");
+            scene.SceneManage.meParts = new List<ParticleSystem>();
+            GameObject icon = Node("WeaponIcon", scene.Weapons.gameObject);
+            scene.WeaponIcon = icon.AddComponent<BattleWeaponIcon>();
+            scene.WeaponIcon.m_WeaponButton = ButtonNode("WeaponButton", icon, out Text _);
+            scene.WeaponIcon.m_WeaponButton.AddComponent<Image>();
+            scene.WeaponIcon.m_WeaponBtnsParent = Node("WeaponButtons", icon);
+            scene.WeaponIcon.m_WeaponBtnPrefab = ButtonNode("WeaponBtn", icon, out Text _);
+            scene.WeaponIcon.m_WeaponBtnPrefab.AddComponent<Image>();
+            scene.WeaponIcon.m_WeaponBtnPrefab.SetActive(false);
+            scene.WeaponIcon.m_CurWeapon = Node("CurWeapon", icon).AddComponent<Image>();
+            scene.WeaponIcon.m_WeaponIconSprites = Sprites(5);
+            scene.WeaponIcon.m_WeaponIconOnSprites = Sprites(5);
+            scene.WeaponIcon.m_AttackWeaponIconList = Sprites(5);
+
             GameObject kills = Node("KillMessage", scene.UIRoot);
             scene.Kills = kills.AddComponent<KillMessage>();
             scene.Kills.GridRoot = Node("Grid", kills);
@@ -36,7 +53,14 @@ namespace Tests
             scene.Revive.DigitOnes = Node("Ones", revive).AddComponent<Image>();
             scene.Revive.ReviveTimeText = Label("Text", revive);
             scene.Revive.NumberList = new List<Sprite>();
-            for (int i = 0; i < 10; i++) scene.Revive.NumberList.Add(BattleMenu.NewSprite());
+            scene.Revive.NumberList.AddRange(Sprites(10));
+        }
+
+        static Sprite[] Sprites(int count)
+        {
+            var sprites = new Sprite[count];
+            for (int i = 0; i < count; i++) sprites[i] = BattleMenu.NewSprite();
+            return sprites;
         }
 
         static KillMessageSlot Slot(string name, GameObject parent)
@@ -46,7 +70,7 @@ namespace Tests
             KillMessageSlot slot = go.AddComponent<KillMessageSlot>();
             slot.Message = Label("Message", go);
             slot.Icon = Node("Icon", go).AddComponent<Image>();
-            slot.HitTypeIcons = new[] { BattleMenu.NewSprite(), BattleMenu.NewSprite(), BattleMenu.NewSprite() };
+            slot.HitTypeIcons = Sprites(3);
             return slot;
         }
     }

@@ -23,7 +23,7 @@
 //                    in ShipOperateType order), TurningIndicator, FloatingSystem,
 //                    BattleRemainTime, PvpScorePanel, the OccupyPanel object (no component yet),
 //                    BattleSceneStart, BattleSettingPanel (hidden), TargetingSystem (marker parent
-//                    and marker prototype, pre-aim images) and WeaponControl (fire, shoot mode,
+//                    and marker prototype, pre-aim images) and "CtrlUI" WeaponControl (fire, shoot mode,
 //                    auto aim and ammo buttons, GunAimer with its aim prototypes).
 //                Later areas add their panels with a BuildXxx(BattleScene scene) under
 //                scene.UIRoot, called from Build before the UI root wakes (as MenuScene's rule).
@@ -471,7 +471,7 @@ namespace Tests
 
         static void BuildWeapons(BattleScene scene)
         {
-            GameObject root = Node("WeaponControl", scene.UIRoot);
+            GameObject root = Node("CtrlUI", scene.UIRoot);
             root.SetActive(false);
             WeaponControl weapons = root.AddComponent<WeaponControl>();
             weapons.FireButton = ButtonNode("FireButton", root, out Text _);
