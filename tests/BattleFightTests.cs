@@ -42,7 +42,7 @@ namespace Tests
 
         /// <summary>
         /// The player in a PVP battle with other's ship brought (synced) distance metres off its
-        /// starboard beam, bow or stern on, locked and auto-aimed at until every main gun bears.
+        /// starboard beam, broadside on, locked and auto-aimed at until every main gun bears.
         /// </summary>
         static BattleScene Facing(OtherPlayer other, float distance, int battleType = (int)DataType.BattleType.PVP)
         {
@@ -52,7 +52,7 @@ namespace Tests
             other.Send(CToSEventCode.HANDLE_SYNC_PLAYER_INFO, new Req_SyncPlayerInfo
             {
                 syncSeatID = other.SeatID,
-                syncInfo = new SyncInfo { positionInfo = new PositionInfo { posX = at.x, posZ = at.z, rotY = 90f }, controlInfo = new ControlInfo() }
+                syncInfo = new SyncInfo { positionInfo = new PositionInfo { posX = at.x, posZ = at.z }, controlInfo = new ControlInfo() }
             });
             Assert.True(Engine.PumpUntil(() => Vector3.Distance(enemy.transform.position, at) < 0.01f));
             BattleCamera.SetCameraFaceAngle(me.transform.eulerAngles.y + 90f);
@@ -112,6 +112,72 @@ namespace Tests
                 Engine.PumpFor(0.5f, 0.02f);
                 Assert.Empty(other.TakeAll<Ans_PlayerFireGun>(SToCEventCode.REQ_PLAYER_FIRE_GUN_RLT));
             }
+        }
+
+        [Fact]
+        public void ShellsHitTheTargetTheHitIsConfirmedItsHitPointsShowAndFireAndFloodingCountDown()
+        {
+            using (var other = OtherPlayer.LogIn("Rival"))
+            {
+                BattleScene battle = Facing(other, 300f);
+                Wars_ShipLocalValue me = NFLSceneManager.player, enemy = battle.SceneManage.playerObj[other.SeatID];
+                BattleState state = GameWorld.Host.BattleOf(GameWorld.Host.GetPlayer(Wars_Values.p_data.id));
+                int full = enemy.hp;
+
+                // Salvos until a shell strikes: the hit the shell reports is confirmed, every
+                // player hears the target's hit points, which its marker's bar shows.
+                BattleScene.PointerEnter(battle.Weapons.FireButton);
+                Assert.True(Engine.PumpUntil(() => enemy.hp < full, 0.02f));
+                BattleScene.PointerExit(battle.Weapons.FireButton);
+                Ans_ConfirmHit hit = other.WaitFor<Ans_ConfirmHit>(SToCEventCode.REQ_CONFIRM_HIT_RLT);
+                Assert.Equal(new[] { me.seatID, other.SeatID }, new[] { hit.shooterSeatID, hit.targetSeatID });
+                Assert.True(Engine.PumpUntil(() => enemy.hp == state.Seat(other.SeatID).Info.shipHP[0], 0.02f));
+                Engine.PumpFor(0.1f, 0.02f);
+                Assert.Equal((float)enemy.hp / enemy.MaxHP, TargetingSystem.GetTarGetMarker(enemy).HP.fillAmount, 4);
+                Assert.True(battle.Kills.HitMessage.gameObject.activeSelf);
+
+                // The other player's HE shell strikes the player's front deck: the armour panel
+                // shows the hit points left and the deck burns.
+                SyncClock();
+                Ans_ConfirmHit onMe = Hit(other, me, 0, 0);
+                Assert.True(Engine.PumpUntil(() => me.hp == onMe.shipHP[0]));
+                Assert.True(me.hp < me.MaxHP);
+                Assert.Equal(((float)me.hp / me.MaxHP * 100f).ToString("F0") + "%", battle.Armor.HPtext.text);
+                Assert.True(Engine.PumpUntil(() => battle.Armor.Fire_breaking_out.gameObject.activeSelf));
+                DebuffInfo fire = state.Seat(me.seatID).Info.debuffInfo.Find(d => d.debuffType == GameServerHost.DebuffFire);
+
+                // A torpedo floods the left belt's front.
+                Hit(other, me, 2, 3);
+                Assert.True(Engine.PumpUntil(() => battle.Armor.Flooding_Water.gameObject.activeSelf));
+                Assert.Equal(2, me.TorpHits);
+
+                // Both count down the seconds to their end (the server's) and go.
+                
+                Assert.True(Engine.PumpUntil(() => battle.Armor.Left_time_fire.text != ""));
+                Assert.Equal(fire.endTime - MonoSingleton<TimeSystem>.Instance.GetServerTime(), int.Parse(battle.Armor.Left_time_fire.text.TrimEnd('s')), 1.0);
+                Assert.True(Engine.PumpUntil(() => !battle.Armor.Fire_breaking_out.gameObject.activeSelf && !battle.Armor.Flooding_Water.gameObject.activeSelf));
+                Assert.InRange(MonoSingleton<TimeSystem>.Instance.GetServerTime(), fire.endTime, fire.endTime + 0.1);
+            }
+        }
+
+        // other fires a round of its gun set (a request answered with the shot's hit id) and
+        // reports it striking target's part; the answer to the report.
+        static Ans_ConfirmHit Hit(OtherPlayer other, Wars_ShipLocalValue target, int gunSetID, int hitPart)
+        {
+            other.TakeAll<Ans_PlayerFireGun>(SToCEventCode.REQ_PLAYER_FIRE_GUN_RLT);
+            other.TakeAll<Ans_ConfirmHit>(SToCEventCode.REQ_CONFIRM_HIT_RLT);
+            other.Send(CToSEventCode.HANDLE_PLAYER_FIRE_GUN, new Req_PlayerFireGun { shooterSeatID = other.SeatID, gunSetID = gunSetID, firePos = new FirePosition() });
+            int hitID = other.WaitFor<Ans_PlayerFireGun>(SToCEventCode.REQ_PLAYER_FIRE_GUN_RLT).hitID;
+            other.Send(CToSEventCode.HANDLE_CONFIRM_HIT, new Req_ConfirmHit { shooterSeatID = other.SeatID, targetSeatID = target.seatID, hitPart = hitPart, hitID = hitID });
+            return other.WaitFor<Ans_ConfirmHit>(SToCEventCode.REQ_CONFIRM_HIT_RLT);
+        }
+
+        // The frames run faster than the clock: the game's server clock is set again (as the fuel
+        // panel asks for it) so that the server's times count down from now.
+        static void SyncClock()
+        {
+            MonoSingleton<TimeSystem>.Instance.RequestServerTime();
+            Assert.True(Engine.PumpUntil(() => System.Math.Abs(MonoSingleton<TimeSystem>.Instance.GetServerTime() - GameServerHost.Now()) < 1.1));
         }
 
         // The next count shots other is told of.
