@@ -160,6 +160,38 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void SwitchingTheAmmoTellsTheServerAndTheNextSalvoFiresIt()
+        {
+            using (var other = OtherPlayer.LogIn("Rival"))
+            {
+                BattleScene battle = Facing(other, 300f);
+                WeaponControl weapons = battle.Weapons;
+                List<Wars_NavalGun> guns = weapons._gunSets[0];
+                BattleSeat mine = GameWorld.Host.BattleOf(GameWorld.Host.GetPlayer(Wars_Values.p_data.id)).Seat(NFLSceneManager.player.seatID);
+                int ap = guns.Sum(g => g.gunL.bullets[1]);
+
+                // The ammo button: AP for the main guns, which load it from the start; the server
+                // fires it from the next salvo on.
+                MenuScene.Tap(weapons.BulletTypeBtn.gameObject);
+                Assert.Equal(Wars_Values.stringsDic[5734], weapons.BulletType.text);
+                Assert.Equal(ap.ToString(), weapons.BulletCount.text);
+                Assert.All(guns, g => Assert.Equal(0, g.reloaded));
+                Assert.True(Engine.PumpUntil(() => weapons._gunSetIDs[0].All(id => mine.Info.fireGunInfos.Find(f => f.setsID == id).ammoSetUsing == 1)));
+                Assert.True(Engine.PumpUntil(() => guns.All(g => g.reloaded == g.barrels), 0.02f));
+                other.TakeAll<Ans_PlayerFireGun>(SToCEventCode.REQ_PLAYER_FIRE_GUN_RLT);
+                BattleScene.PointerEnter(weapons.FireButton);
+                BattleScene.PointerExit(weapons.FireButton);
+                int barrels = guns.Sum(g => g.barrels);
+                Assert.All(Heard(other, barrels), s => Assert.Equal(1, s.ammoSetUsing));
+                Assert.True(Engine.PumpUntil(() => guns.Sum(g => g.gunL.bullets[1]) == ap - barrels));
+
+                // The second set's own ammo button switches that set back.
+                MenuScene.Tap(battle.SecondSetAmmo.m_Btn);
+                Assert.True(Engine.PumpUntil(() => mine.Info.fireGunInfos.Find(f => f.setsID == 1).ammoSetUsing == 0));
+            }
+        }
+
         // other fires a round of its gun set (a request answered with the shot's hit id) and
         // reports it striking target's part; the answer to the report.
         static Ans_ConfirmHit Hit(OtherPlayer other, Wars_ShipLocalValue target, int gunSetID, int hitPart)

@@ -1,7 +1,7 @@
 // Test helper: the battle scene's objects for the fighting (BattleScene.Build calls BuildFight
 // before the UI root wakes): the sound manager "SourceInit", the scene manager's (empty) list of
 // magazine explosions, the weapon switch "WeaponIcon" (BattleWeaponIcon: its button opens the row
-// of one button per gun set) on "CtrlUI" and, under UIRoot, "KillMessage" (five kill lines, the
+// of one button per gun set) and the second gun set's ammo button "ChangeBulletType" on "CtrlUI" and, under UIRoot, "KillMessage" (five kill lines, the
 // hit, fire and flooding notices and the kill prompt) and "ReviveTimePanel" (hidden; its two
 // digits and caption).
 using System.Collections.Generic;
@@ -16,6 +16,7 @@ namespace Tests
         public KillMessage Kills;
         public ReviveTimePanel Revive;
         public BattleWeaponIcon WeaponIcon;
+        public ChangeBulletType SecondSetAmmo;
 
         static void BuildFight(BattleScene scene)
         {
@@ -33,6 +34,9 @@ namespace Tests
             scene.WeaponIcon.m_WeaponIconSprites = Sprites(5);
             scene.WeaponIcon.m_WeaponIconOnSprites = Sprites(5);
             scene.WeaponIcon.m_AttackWeaponIconList = Sprites(5);
+            GameObject ammo = ButtonNode("ChangeBulletType", scene.Weapons.gameObject, out Text _);
+            scene.SecondSetAmmo = ammo.AddComponent<ChangeBulletType>();
+            scene.SecondSetAmmo.m_Btn = ammo;
 
             GameObject kills = Node("KillMessage", scene.UIRoot);
             scene.Kills = kills.AddComponent<KillMessage>();

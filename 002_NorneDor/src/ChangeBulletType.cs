@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Button that builds an ammo-change request for gun set 1 and the local player's seat.
+/// Button that sends an ammo-change request for gun set 1 and the local player's seat.
 /// </summary>
 public class ChangeBulletType : MonoBehaviour
 {
@@ -21,5 +21,6 @@ public class ChangeBulletType : MonoBehaviour
         MsgClass.Req_ChangeAmmoSet req_msg = new MsgClass.Req_ChangeAmmoSet();
         req_msg.gunSetID.Add(1);
         req_msg.seatID = ReceiveDataHandler.GetPlayerSeatId();
+        NetManager.Send(req_msg, CToSEventCode.EC_Req_ChangeAmmoSet);
     }
 }
