@@ -42,7 +42,9 @@ namespace Tests
 
         /// <summary>
         /// The player in a PVP battle with other's ship brought (synced) distance metres off its
-        /// starboard beam, broadside on, locked and auto-aimed at until every main gun bears.
+        /// starboard beam, broadside on, aimed at (the view turned and the range set on the
+        /// ruler; where the battle has the auto aim, locked and aimed at by its button) until
+        /// every main gun bears.
         /// </summary>
         static BattleScene Facing(OtherPlayer other, float distance, int battleType = (int)DataType.BattleType.PVP)
         {
@@ -56,8 +58,13 @@ namespace Tests
             });
             Assert.True(Engine.PumpUntil(() => Vector3.Distance(enemy.transform.position, at) < 0.01f));
             BattleCamera.SetCameraFaceAngle(me.transform.eulerAngles.y + 90f);
-            Assert.True(Engine.PumpUntil(() => TargetingSystem.GetLockedTarget() == enemy, 0.02f));
-            MenuScene.Tap(battle.Weapons.AutoAim);
+            battle.Camera.DistanceToCameraAngle(distance / battle.Camera.MaxAimDistance);
+            if (battle.Weapons.AutoAim.activeSelf)
+            {
+                Assert.True(Engine.PumpUntil(() => enemy.isShipVisible && TargetingSystem.CheckInsideEffectiveRange(enemy.CameraDistance, enemy.Conceal), 0.02f));
+                MenuScene.Tap(battle.Weapons.AutoAim);
+                Assert.Same(enemy, TargetingSystem.GetLockedTarget());
+            }
             Assert.True(Engine.PumpUntil(() => battle.Weapons.FireImage.sprite == battle.Weapons.FireOnPic
                 && battle.Weapons._gunSets[0].All(g => !g.NotAtShootAngle), 0.02f));
             return battle;
@@ -153,10 +160,11 @@ namespace Tests
 
                 // Both count down the seconds to their end (the server's) and go.
                 
-                Assert.True(Engine.PumpUntil(() => battle.Armor.Left_time_fire.text != ""));
-                Assert.Equal(fire.endTime - MonoSingleton<TimeSystem>.Instance.GetServerTime(), int.Parse(battle.Armor.Left_time_fire.text.TrimEnd('s')), 1.0);
-                Assert.True(Engine.PumpUntil(() => !battle.Armor.Fire_breaking_out.gameObject.activeSelf && !battle.Armor.Flooding_Water.gameObject.activeSelf));
+                Assert.True(Engine.PumpUntil(() => battle.Armor.Left_time_fire.text == "5s"));
+                Assert.InRange(fire.endTime - MonoSingleton<TimeSystem>.Instance.GetServerTime(), 4.0, 6.0);
+                Assert.True(Engine.PumpUntil(() => !battle.Armor.Fire_breaking_out.gameObject.activeSelf));
                 Assert.InRange(MonoSingleton<TimeSystem>.Instance.GetServerTime(), fire.endTime, fire.endTime + 0.1);
+                Assert.True(Engine.PumpUntil(() => !battle.Armor.Flooding_Water.gameObject.activeSelf));
             }
         }
 
@@ -190,6 +198,60 @@ namespace Tests
                 MenuScene.Tap(battle.SecondSetAmmo.m_Btn);
                 Assert.True(Engine.PumpUntil(() => mine.Info.fireGunInfos.Find(f => f.setsID == 1).ammoSetUsing == 0));
             }
+        }
+
+        [Fact]
+        public void ASunkShipIsInTheKillFeedAndThePlayersOwnRespawnsAfterTheReviveCountdown()
+        {
+            int respawn = GameWorld.Host.RespawnSeconds;
+            GameWorld.Host.RespawnSeconds = 2;
+            try
+            {
+                using (var other = OtherPlayer.LogIn("Rival"))
+                {
+                    BattleScene battle = Facing(other, 300f, (int)DataType.BattleType.TEAM);
+                    Wars_ShipLocalValue me = NFLSceneManager.player, enemy = battle.SceneManage.playerObj[other.SeatID];
+                    BattleState state = GameWorld.Host.BattleOf(GameWorld.Host.GetPlayer(Wars_Values.p_data.id));
+                    Vector3 home = me.transform.position;
+
+                    // The enemy, down to its last hit point, sinks under the player's next hit:
+                    // the feed tells the player's kill and the kill prompt shows.
+                    state.Seat(other.SeatID).Info.shipHP[0] = 1;
+                    BattleScene.PointerEnter(battle.Weapons.FireButton);
+                    Assert.True(Engine.PumpUntil(() => enemy.sunk, 0.02f));
+                    BattleScene.PointerExit(battle.Weapons.FireButton);
+                    Assert.Equal(0, enemy.hp);
+                    Assert.Equal(GamePlayUtility.StringReplaceString(Wars_SceneManage.KillEnemyMsg, me.name), Kills(battle).Single());
+                    Assert.True(Engine.PumpUntil(() => battle.Kills.KillPromptObj.activeSelf));
+
+                    // Once the enemy is back, the player's ship sinks under its fire: the feed tells
+                    // it and the revive panel counts down the seconds to the respawn.
+                    Assert.True(Engine.PumpUntil(() => !enemy.sunk));
+                    SyncClock();
+                    state.Seat(me.seatID).Info.shipHP[0] = 1;
+                    Ans_ConfirmHit sinking = Hit(other, me, 0, 0);
+                    Assert.True(Engine.PumpUntil(() => me.sunk));
+                    Assert.Contains(GamePlayUtility.StringReplaceString(Wars_SceneManage.BeKilledMsg, me.name), Kills(battle));
+                    Assert.True(battle.Revive.gameObject.activeSelf);
+                    Assert.True(Engine.PumpUntil(() => battle.Revive.DigitOnes.sprite == battle.Revive.NumberList[1]));
+                    Assert.True(Engine.PumpUntil(() => !battle.Revive.gameObject.activeSelf));
+
+                    // The respawn puts the ship back in its place, whole.
+                    Assert.True(Engine.PumpUntil(() => !me.sunk));
+                    Assert.Equal(me.MaxHP, me.hp);
+                    Assert.Equal(home, me.transform.position);
+                    Assert.Equal("100%", battle.Armor.HPtext.text);
+                }
+            }
+            finally
+            {
+                GameWorld.Host.RespawnSeconds = respawn;
+            }
+        }
+
+        static List<string> Kills(BattleScene battle)
+        {
+            return battle.Kills.MessageList.Where(m => m.gameObject.activeSelf).Select(m => m.Message.text).ToList();
         }
 
         // other fires a round of its gun set (a request answered with the shot's hit id) and
