@@ -19,7 +19,7 @@ namespace Tests
             Wars_ShipLocalValue me = NFLSceneManager.player;
             List<Wars_ShipLocalValue> enemies = TargetingSystem.GetEnimyPlayerTargetList(me.playerTeam);
             Wars_ShipLocalValue north = enemies[0], east = enemies[1];
-            // Both enemies start 2 km off, beyond the sight range (12 x 50 m, less their concealment).
+            // Both enemies start 2 km off, beyond sight (12 x 50 m, less their concealment).
             BattleCamera.SetCameraFaceAngle(0f);
             Engine.PumpFor(1f, 0.02f);
             Assert.Null(TargetingSystem.GetLockedTarget());
@@ -159,7 +159,6 @@ namespace Tests
                 Assert.Equal(2, me.TorpHits);
 
                 // Both count down the seconds to their end (the server's) and go.
-                
                 Assert.True(Engine.PumpUntil(() => battle.Armor.Left_time_fire.text == "5s"));
                 Assert.InRange(fire.endTime - MonoSingleton<TimeSystem>.Instance.GetServerTime(), 4.0, 6.0);
                 Assert.True(Engine.PumpUntil(() => !battle.Armor.Fire_breaking_out.gameObject.activeSelf));
@@ -229,7 +228,7 @@ namespace Tests
                     Assert.True(Engine.PumpUntil(() => !enemy.sunk));
                     SyncClock();
                     state.Seat(me.seatID).Info.shipHP[0] = 1;
-                    Ans_ConfirmHit sinking = Hit(other, me, 0, 0);
+                    Hit(other, me, 0, 0);
                     Assert.True(Engine.PumpUntil(() => me.sunk));
                     Assert.Contains(GamePlayUtility.StringReplaceString(Wars_SceneManage.BeKilledMsg, me.name), Kills(battle));
                     Assert.True(battle.Revive.gameObject.activeSelf);
