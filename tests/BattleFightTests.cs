@@ -13,21 +13,26 @@ namespace Tests
     public class BattleFightTests : IClassFixture<GameWorld>
     {
         [Fact]
-        public void TheEnemyInSightAndViewIsLockedTurningTheViewSwitchesAndAShipOutOfSightIsNot()
+        public void TheEnemyInSightAndViewIsLockedTurningTheViewSwitchesAndAShipOutOfSightIsNotAndComputersFireOnlyInRange()
         {
             BattleScene.EnterMission(1);
             Wars_ShipLocalValue me = NFLSceneManager.player;
+            BattleState state = GameWorld.Host.BattleOf(GameWorld.Host.GetPlayer(Wars_Values.p_data.id));
             List<Wars_ShipLocalValue> enemies = TargetingSystem.GetEnimyPlayerTargetList(me.playerTeam);
             Wars_ShipLocalValue north = enemies[0], east = enemies[1];
-            // Both enemies start 2 km off, beyond sight (12 x 50 m, less their concealment).
+            // Both enemies start 2 km off, beyond sight (12 x 50 m, less their concealment) and
+            // beyond their guns' range: the computer (run by the player's game) holds its fire.
             BattleCamera.SetCameraFaceAngle(0f);
             Engine.PumpFor(1f, 0.02f);
             Assert.Null(TargetingSystem.GetLockedTarget());
+            Assert.Equal(0, state.LastHitID);
 
-            // Sailing in to 300 m north and east: the one the view looks at is locked.
+            // Sailing in to 300 m north and east: the one the view looks at is locked, and the
+            // computer opens fire.
             north.transform.position = me.transform.position + new Vector3(0f, 0f, 300f);
             east.transform.position = me.transform.position + new Vector3(300f, 0f, 0f);
             Assert.True(Engine.PumpUntil(() => TargetingSystem.GetLockedTarget() == north, 0.02f));
+            Assert.True(Engine.PumpUntil(() => state.LastHitID > 0));
             BattleCamera.SetCameraFaceAngle(90f);
             Assert.True(Engine.PumpUntil(() => TargetingSystem.GetLockedTarget() == east, 0.02f));
             BattleCamera.SetCameraFaceAngle(0f);
