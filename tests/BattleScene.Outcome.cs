@@ -3,9 +3,8 @@
 //   - the battle scene (BattleScene.Build calls BuildOutcome): the OccupyPanel component on the
 //     "OccupyPanel" object (progress image, tip, five slots a team each with their "FrontBg"),
 //     the team score labels starting at "0", the statistics button and panel (its row prototype
-//     BattleStatisticsItem, three condition lines), the battle result tips, the respawn count
-//     (ReviveTimePanel, hidden), the settings button (ExitBattle) and the settings panel's leave
-//     question (LeaveConfirmStrId);
+//     BattleStatisticsItem, three condition lines), the battle result tips, the settings button
+//     (ExitBattle) and the settings panel's leave question (LeaveConfirmStrId);
 //   - the menu (BattleMenu.Build calls BuildResult): BattleResultPanel (hidden) with its row
 //     prototype ResultMemberItem and the level-up panel (BattleLvUpPanel, hidden).
 using System.Collections.Generic;
@@ -79,14 +78,6 @@ namespace Tests
             scene.ResultTips.m_FailObj = Node("Fail", tips);
             scene.ResultTips.m_FailObj.SetActive(false);
 
-            GameObject revive = Node("ReviveTimePanel", scene.UIRoot);
-            revive.SetActive(false);
-            ReviveTimePanel reviveTime = revive.AddComponent<ReviveTimePanel>();
-            reviveTime.DigitTens = Node("Tens", revive).AddComponent<Image>();
-            reviveTime.DigitOnes = Node("Ones", revive).AddComponent<Image>();
-            reviveTime.ReviveTimeText = Label("Text", revive);
-            reviveTime.NumberList = Sprites(10);
-
             scene.ExitButton = ButtonNode("ExitBattle", scene.UIRoot, out Text _);
             scene.ExitButton.AddComponent<ExitBattle>();
             scene.Settings.m_LeaveConfirmStrId = LeaveConfirmStrId;
@@ -98,13 +89,6 @@ namespace Tests
             Image[] slots = Images(name, parent, TeamSlots);
             foreach (Image slot in slots) Node("FrontBg", slot.gameObject);
             return slots;
-        }
-
-        static List<Sprite> Sprites(int count)
-        {
-            var sprites = new List<Sprite>();
-            for (int i = 0; i < count; i++) sprites.Add(BattleMenu.NewSprite());
-            return sprites;
         }
 
         /// <summary>The menu's battle result panel with its level-up panel.</summary>
@@ -156,7 +140,7 @@ namespace Tests
             lvUpPanel.Single_Num = Digit("Single", lvUp);
             lvUpPanel.Mul_Num1 = Digit("Tens", lvUp);
             lvUpPanel.Mul_Num2 = Digit("Ones", lvUp);
-            lvUpPanel.DightSpriteList = Sprites(10);
+            lvUpPanel.DightSpriteList = new List<Sprite>(Sprites(10));
             panel.m_LvUpPanel = lvUpPanel;
         }
 

@@ -24,7 +24,7 @@
 //                    BattleRemainTime, PvpScorePanel, the OccupyPanel object (the panel and
 //                    the outcome's other views: BattleScene.Outcome.cs),
 //                    BattleSceneStart, BattleSettingPanel (hidden), TargetingSystem (marker parent
-//                    and marker prototype, pre-aim images) and WeaponControl (fire, shoot mode,
+//                    and marker prototype, pre-aim images) and "CtrlUI" WeaponControl (fire, shoot mode,
 //                    auto aim and ammo buttons, GunAimer with its aim prototypes).
 //                Later areas add their panels with a BuildXxx(BattleScene scene) under
 //                scene.UIRoot, called from Build before the UI root wakes (as MenuScene's rule).
@@ -297,6 +297,7 @@ namespace Tests
             BuildIndicators(scene);
             BuildTargeting(scene);
             BuildWeapons(scene);
+            BuildFight(scene);
             BuildOutcome(scene);
             scene.UIRoot.SetActive(true);
             return scene;
@@ -473,7 +474,7 @@ namespace Tests
 
         static void BuildWeapons(BattleScene scene)
         {
-            GameObject root = Node("WeaponControl", scene.UIRoot);
+            GameObject root = Node("CtrlUI", scene.UIRoot);
             root.SetActive(false);
             WeaponControl weapons = root.AddComponent<WeaponControl>();
             weapons.FireButton = ButtonNode("FireButton", root, out Text _);

@@ -18,7 +18,7 @@
 // the north facing south. BattleReady answers the player with the battle info of every ship (its
 // own first); SyncPlayerInfo updates a ship and is relayed to the other players; Collide takes
 // CollideDamage of both ships' hit points and is answered to the players of both (a ship it takes
-// to no hit points is wrecked: Wrecked, GameServerHost.Outcome.cs). LeaveBattle
+// to no hit points is wrecked: Wreck, GameServerHost.Fight.cs). LeaveBattle
 // takes the player's side out of a battle that has not started, or the player out of a running
 // one (told to every player of it). Later work adds to the running battle in its own partial file
 // (GameServerHost.<Area>.cs): BattleOf, the seats (BattleState.Seats, each with the
@@ -49,6 +49,9 @@ namespace GameServer
         // outcome
         /// <summary>What the ship has done in the battle, settled at its end (GameServerHost.Outcome.cs).</summary>
         public BattleInfo Stats = new BattleInfo();
+        // fighting
+        /// <summary>The server second up to which its fire and flooding have done their damage.</summary>
+        public int BurnedAt;
     }
 
     /// <summary>One battle: waiting for its second side until Started.</summary>
@@ -66,6 +69,10 @@ namespace GameServer
         public int ConditionID;
         public bool Started;
         public List<BattleSeat> Seats = new List<BattleSeat>();
+        // fighting
+        /// <summary>The last hit id given to a shot, and the shots fired whose hit is not confirmed yet, by hit id.</summary>
+        public int LastHitID;
+        public Dictionary<int, FiredShot> Shots = new Dictionary<int, FiredShot>();
 
         // outcome
         /// <summary>
@@ -753,7 +760,7 @@ namespace GameServer
                 PlayerState player = PlayerRunning(battle, seat);
                 if (player != null && player != session.Player) TellPlayer(player, (int)SToCEventCode.PLAYER_DEVICE_SHIP_COLLIDITION_RLT, ans);
             }
-            foreach (BattleSeat wreck in wrecks) Wrecked(battle, wreck, wreck == a ? b : a);
+            foreach (BattleSeat wreck in wrecks) Wreck(battle, wreck, wreck == a ? b : a);
         }
 
         /// <summary>The player who runs the seat's ship: its own, or its owner's for a computer ship.</summary>

@@ -31,10 +31,6 @@ namespace GameServer
 {
     public partial class GameServerHost
     {
-        // declared by GameServerHost.Fight.cs (remove on merge)
-        partial void Wrecked(BattleState battle, BattleSeat wreck, BattleSeat shooter);
-        // end of the declaration to remove
-
         public const int ErrorNotInPoint = -102413;
         public const int TickMillis = 50;
         /// <summary>The experience a won battle gives before the mission's AwardRate.</summary>

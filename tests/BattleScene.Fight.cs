@@ -1,0 +1,81 @@
+// Test helper: the battle scene's objects for the fighting (BattleScene.Build calls BuildFight
+// before the UI root wakes): the sound manager "SourceInit", the scene manager's (empty) list of
+// magazine explosions, the weapon switch "WeaponIcon" (BattleWeaponIcon: its button opens the row
+// of one button per gun set) and the second gun set's ammo button "ChangeBulletType" on "CtrlUI" and, under UIRoot, "KillMessage" (five kill lines, the
+// hit, fire and flooding notices and the kill prompt) and "ReviveTimePanel" (hidden; its two
+// digits and caption).
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using static Tests.MenuScene;
+
+namespace Tests
+{
+    public sealed partial class BattleScene
+    {
+        public KillMessage Kills;
+        public ReviveTimePanel Revive;
+        public BattleWeaponIcon WeaponIcon;
+        public ChangeBulletType SecondSetAmmo;
+
+        static void BuildFight(BattleScene scene)
+        {
+            Single<SourceInit>("SourceInit");
+            scene.SceneManage.meParts = new List<ParticleSystem>();
+            GameObject icon = Node("WeaponIcon", scene.Weapons.gameObject);
+            scene.WeaponIcon = icon.AddComponent<BattleWeaponIcon>();
+            scene.WeaponIcon.m_WeaponButton = ButtonNode("WeaponButton", icon, out Text _);
+            scene.WeaponIcon.m_WeaponButton.AddComponent<Image>();
+            scene.WeaponIcon.m_WeaponBtnsParent = Node("WeaponButtons", icon);
+            scene.WeaponIcon.m_WeaponBtnPrefab = ButtonNode("WeaponBtn", icon, out Text _);
+            scene.WeaponIcon.m_WeaponBtnPrefab.AddComponent<Image>();
+            scene.WeaponIcon.m_WeaponBtnPrefab.SetActive(false);
+            scene.WeaponIcon.m_CurWeapon = Node("CurWeapon", icon).AddComponent<Image>();
+            scene.WeaponIcon.m_WeaponIconSprites = Sprites(5);
+            scene.WeaponIcon.m_WeaponIconOnSprites = Sprites(5);
+            scene.WeaponIcon.m_AttackWeaponIconList = Sprites(5);
+            GameObject ammo = ButtonNode("ChangeBulletType", scene.Weapons.gameObject, out Text _);
+            scene.SecondSetAmmo = ammo.AddComponent<ChangeBulletType>();
+            scene.SecondSetAmmo.m_Btn = ammo;
+
+            GameObject kills = Node("KillMessage", scene.UIRoot);
+            scene.Kills = kills.AddComponent<KillMessage>();
+            scene.Kills.GridRoot = Node("Grid", kills);
+            scene.Kills.MessageList = new List<KillMessageSlot>();
+            for (int i = 0; i < 5; i++) scene.Kills.MessageList.Add(Slot("Kill" + i, kills));
+            scene.Kills.HitMessage = Slot("HitMessage", kills);
+            scene.Kills.OnFireMessage = Slot("OnFireMessage", kills);
+            scene.Kills.FloodingMessage = Slot("FloodingMessage", kills);
+            scene.Kills.KillPromptObj = Node("KillPrompt", kills);
+            scene.Kills.KillPromptObj.SetActive(false);
+            scene.Kills.KillPromptLength = 2f;
+
+            GameObject revive = Node("ReviveTimePanel", scene.UIRoot);
+            revive.SetActive(false);
+            scene.Revive = revive.AddComponent<ReviveTimePanel>();
+            scene.Revive.DigitTens = Node("Tens", revive).AddComponent<Image>();
+            scene.Revive.DigitOnes = Node("Ones", revive).AddComponent<Image>();
+            scene.Revive.ReviveTimeText = Label("Text", revive);
+            scene.Revive.NumberList = new List<Sprite>();
+            scene.Revive.NumberList.AddRange(Sprites(10));
+        }
+
+        static Sprite[] Sprites(int count)
+        {
+            var sprites = new Sprite[count];
+            for (int i = 0; i < count; i++) sprites[i] = BattleMenu.NewSprite();
+            return sprites;
+        }
+
+        static KillMessageSlot Slot(string name, GameObject parent)
+        {
+            GameObject go = Node(name, parent);
+            go.SetActive(false);
+            KillMessageSlot slot = go.AddComponent<KillMessageSlot>();
+            slot.Message = Label("Message", go);
+            slot.Icon = Node("Icon", go).AddComponent<Image>();
+            slot.HitTypeIcons = Sprites(3);
+            return slot;
+        }
+    }
+}
