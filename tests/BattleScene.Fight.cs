@@ -38,17 +38,7 @@ namespace Tests
             scene.SecondSetAmmo = ammo.AddComponent<ChangeBulletType>();
             scene.SecondSetAmmo.m_Btn = ammo;
 
-            GameObject kills = Node("KillMessage", scene.UIRoot);
-            scene.Kills = kills.AddComponent<KillMessage>();
-            scene.Kills.GridRoot = Node("Grid", kills);
-            scene.Kills.MessageList = new List<KillMessageSlot>();
-            for (int i = 0; i < 5; i++) scene.Kills.MessageList.Add(Slot("Kill" + i, kills));
-            scene.Kills.HitMessage = Slot("HitMessage", kills);
-            scene.Kills.OnFireMessage = Slot("OnFireMessage", kills);
-            scene.Kills.FloodingMessage = Slot("FloodingMessage", kills);
-            scene.Kills.KillPromptObj = Node("KillPrompt", kills);
-            scene.Kills.KillPromptObj.SetActive(false);
-            scene.Kills.KillPromptLength = 2f;
+            scene.Kills = KillFeed(scene.UIRoot, 5);
 
             GameObject revive = Node("ReviveTimePanel", scene.UIRoot);
             revive.SetActive(false);
@@ -65,6 +55,26 @@ namespace Tests
             var sprites = new Sprite[count];
             for (int i = 0; i < count; i++) sprites[i] = BattleMenu.NewSprite();
             return sprites;
+        }
+
+        /// <summary>
+        /// "KillMessage" under parent: lines kill lines, the hit, fire and flooding notices and the
+        /// kill prompt (hidden), each line with its icon and three hit-type icons.
+        /// </summary>
+        internal static KillMessage KillFeed(GameObject parent, int lines)
+        {
+            GameObject go = Node("KillMessage", parent);
+            KillMessage kills = go.AddComponent<KillMessage>();
+            kills.GridRoot = Node("Grid", go);
+            kills.MessageList = new List<KillMessageSlot>();
+            for (int i = 0; i < lines; i++) kills.MessageList.Add(Slot("Kill" + i, go));
+            kills.HitMessage = Slot("HitMessage", go);
+            kills.OnFireMessage = Slot("OnFireMessage", go);
+            kills.FloodingMessage = Slot("FloodingMessage", go);
+            kills.KillPromptObj = Node("KillPrompt", go);
+            kills.KillPromptObj.SetActive(false);
+            kills.KillPromptLength = 2f;
+            return kills;
         }
 
         static KillMessageSlot Slot(string name, GameObject parent)

@@ -245,15 +245,7 @@ namespace Tests
             armorSystem.BeltLeft = RawImages("BeltLeft", armor, 3);
             armorSystem.BeltRight = RawImages("BeltRight", armor, 3);
 
-            GameObject kills = Node("KillMessage", ui);
-            scene.Kills = kills.AddComponent<KillMessage>();
-            scene.Kills.MessageList = new List<KillMessageSlot>();
-            scene.Kills.GridRoot = Node("Grid", kills);
-            scene.Kills.HitMessage = Slot("HitMessage", kills);
-            scene.Kills.OnFireMessage = Slot("OnFireMessage", kills);
-            scene.Kills.FloodingMessage = Slot("FloodingMessage", kills);
-            scene.Kills.KillPromptObj = Node("KillPrompt", kills);
-            scene.Kills.KillPromptObj.SetActive(false);
+            scene.Kills = BattleScene.KillFeed(ui, 0);
 
             GameObject dialog = Node("Dialog", ui);
             dialog.SetActive(false);
@@ -293,17 +285,6 @@ namespace Tests
             Node("MoveFinger", ui).SetActive(false);
             Node("ZoneArrow", ui).AddComponent<Image>();
             Node("ZoneArrow2", ui).SetActive(false);
-        }
-
-        static KillMessageSlot Slot(string name, GameObject parent)
-        {
-            GameObject go = Node(name, parent);
-            go.SetActive(false);
-            KillMessageSlot slot = go.AddComponent<KillMessageSlot>();
-            slot.Message = Label("Message", go);
-            slot.Icon = Node("Icon", go).AddComponent<Image>();
-            slot.HitTypeIcons = new[] { BattleMenu.NewSprite(), BattleMenu.NewSprite(), BattleMenu.NewSprite() };
-            return slot;
         }
 
         static void BuildTargeting(TutorialScene scene)
