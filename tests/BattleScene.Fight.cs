@@ -1,7 +1,8 @@
 // Test helper: the battle scene's objects for the fighting (BattleScene.Build calls BuildFight
 // before the UI root wakes): the sound manager "SourceInit", the scene manager's (empty) list of
 // magazine explosions, the weapon switch "WeaponIcon" (BattleWeaponIcon: its button opens the row
-// of one button per gun set) and the second gun set's ammo button "ChangeBulletType" on "CtrlUI" and, under UIRoot, "KillMessage" (five kill lines, the
+// of one button per gun set; the tutorial scene builds it too) and the second gun set's ammo
+// button "ChangeBulletType" on "CtrlUI" and, under UIRoot, "KillMessage" (five kill lines, the
 // hit, fire and flooding notices and the kill prompt) and "ReviveTimePanel" (hidden; its two
 // digits and caption).
 using System.Collections.Generic;
@@ -22,18 +23,7 @@ namespace Tests
         {
             Single<SourceInit>("SourceInit");
             scene.SceneManage.meParts = new List<ParticleSystem>();
-            GameObject icon = Node("WeaponIcon", scene.Weapons.gameObject);
-            scene.WeaponIcon = icon.AddComponent<BattleWeaponIcon>();
-            scene.WeaponIcon.m_WeaponButton = ButtonNode("WeaponButton", icon, out Text _);
-            scene.WeaponIcon.m_WeaponButton.AddComponent<Image>();
-            scene.WeaponIcon.m_WeaponBtnsParent = Node("WeaponButtons", icon);
-            scene.WeaponIcon.m_WeaponBtnPrefab = ButtonNode("WeaponBtn", icon, out Text _);
-            scene.WeaponIcon.m_WeaponBtnPrefab.AddComponent<Image>();
-            scene.WeaponIcon.m_WeaponBtnPrefab.SetActive(false);
-            scene.WeaponIcon.m_CurWeapon = Node("CurWeapon", icon).AddComponent<Image>();
-            scene.WeaponIcon.m_WeaponIconSprites = Sprites(5);
-            scene.WeaponIcon.m_WeaponIconOnSprites = Sprites(5);
-            scene.WeaponIcon.m_AttackWeaponIconList = Sprites(5);
+            scene.WeaponIcon = WeaponIconNode(scene.Weapons);
             GameObject ammo = ButtonNode("ChangeBulletType", scene.Weapons.gameObject, out Text _);
             scene.SecondSetAmmo = ammo.AddComponent<ChangeBulletType>();
             scene.SecondSetAmmo.m_Btn = ammo;
@@ -50,7 +40,25 @@ namespace Tests
             scene.Revive.NumberList.AddRange(Sprites(10));
         }
 
-        static Sprite[] Sprites(int count)
+        /// <summary>The weapon switch "WeaponIcon" on the weapons: its button opens the row of one button per gun set.</summary>
+        internal static BattleWeaponIcon WeaponIconNode(WeaponControl weapons)
+        {
+            GameObject icon = Node("WeaponIcon", weapons.gameObject);
+            BattleWeaponIcon weaponIcon = icon.AddComponent<BattleWeaponIcon>();
+            weaponIcon.m_WeaponButton = ButtonNode("WeaponButton", icon, out Text _);
+            weaponIcon.m_WeaponButton.AddComponent<Image>();
+            weaponIcon.m_WeaponBtnsParent = Node("WeaponButtons", icon);
+            weaponIcon.m_WeaponBtnPrefab = ButtonNode("WeaponBtn", icon, out Text _);
+            weaponIcon.m_WeaponBtnPrefab.AddComponent<Image>();
+            weaponIcon.m_WeaponBtnPrefab.SetActive(false);
+            weaponIcon.m_CurWeapon = Node("CurWeapon", icon).AddComponent<Image>();
+            weaponIcon.m_WeaponIconSprites = Sprites(5);
+            weaponIcon.m_WeaponIconOnSprites = Sprites(5);
+            weaponIcon.m_AttackWeaponIconList = Sprites(5);
+            return weaponIcon;
+        }
+
+        internal static Sprite[] Sprites(int count)
         {
             var sprites = new Sprite[count];
             for (int i = 0; i < count; i++) sprites[i] = BattleMenu.NewSprite();

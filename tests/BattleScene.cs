@@ -295,8 +295,8 @@ namespace Tests
             BuildSpeed(scene);
             BuildControls(scene);
             BuildIndicators(scene);
-            BuildTargeting(scene);
-            BuildWeapons(scene);
+            scene.Targeting = TargetingNode(scene.UIRoot);
+            scene.Weapons = WeaponsNode(scene.UIRoot);
             BuildFight(scene);
             BuildOutcome(scene);
             scene.UIRoot.SetActive(true);
@@ -444,9 +444,10 @@ namespace Tests
             scene.Settings.m_ReturnBtn = ButtonNode("ReturnBtn", settings, out Text _);
         }
 
-        static void BuildTargeting(BattleScene scene)
+        /// <summary>"TargetingSystem" under uiRoot: the marker parent and prototype, hull icons, pre-aim images.</summary>
+        internal static TargetingSystem TargetingNode(GameObject uiRoot)
         {
-            GameObject root = Node("TargetingSystem", scene.UIRoot);
+            GameObject root = Node("TargetingSystem", uiRoot);
             root.SetActive(false);
             TargetingSystem targeting = root.AddComponent<TargetingSystem>();
             targeting.MarkerParent = Node("Markers", root).transform;
@@ -469,17 +470,21 @@ namespace Tests
             targeting.PreAim.gameObject.SetActive(false);
             targeting.PreAimLine.gameObject.SetActive(false);
             root.SetActive(true);
-            scene.Targeting = targeting;
+            return targeting;
         }
 
-        static void BuildWeapons(BattleScene scene)
+        /// <summary>
+        /// WeaponControl on "CtrlUI" under uiRoot (BattleWeaponIcon finds it by that name): fire, shoot
+        /// mode, auto aim and ammo buttons, the reload bar, GunAimer with its aim prototypes.
+        /// </summary>
+        internal static WeaponControl WeaponsNode(GameObject uiRoot)
         {
-            GameObject root = Node("CtrlUI", scene.UIRoot);
+            GameObject root = Node("CtrlUI", uiRoot);
             root.SetActive(false);
             WeaponControl weapons = root.AddComponent<WeaponControl>();
             weapons.FireButton = ButtonNode("FireButton", root, out Text _);
             weapons.FireImage = weapons.FireButton.AddComponent<Image>();
-            weapons.FireWeaponIcon = Node("WeaponIcon", weapons.FireButton).AddComponent<Image>();
+            weapons.FireWeaponIcon = Node("FireIcon", weapons.FireButton).AddComponent<Image>();
             weapons.ShootModeBtn = ButtonNode("ShootModeBtn", root, out Text _);
             weapons.ShootModeBtn.AddComponent<Image>();
             weapons.AutoAim = ButtonNode("AutoAim", root, out Text _);
@@ -509,7 +514,7 @@ namespace Tests
             gunAimer.TorpAimers = new List<TorpAimer>();
             weapons.AimerSystem = gunAimer;
             root.SetActive(true);
-            scene.Weapons = weapons;
+            return weapons;
         }
 
         static Image[] Images(string name, GameObject parent, int count)

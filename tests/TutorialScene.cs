@@ -230,7 +230,7 @@ namespace Tests
             indicator.LeftTurn = Node("Left", turning).AddComponent<Image>();
             indicator.RightTurn = Node("Right", turning).AddComponent<Image>();
 
-            BuildTargeting(scene);
+            scene.Targeting = BattleScene.TargetingNode(ui);
             BuildWeapons(scene);
 
             GameObject zoomer = ButtonNode("Zoomer", ui, out Text _);
@@ -254,7 +254,7 @@ namespace Tests
             scene.Dialog.Officer = Node("Officer", dialog).AddComponent<Image>();
             // Lines 7 (the fleet gets under way) and 8 (lock on to the enemy) are the steps' own.
             scene.Dialog.DialogStringIDs = new[] { 4015, 4003, 4004, 4005, 4006, 4007, 4008, 4003, 4005 };
-            scene.Dialog.OfficerSprites = Sprites(8);
+            scene.Dialog.OfficerSprites = BattleScene.Sprites(8);
 
             GameObject prompt = Node("PerspectivePrompt", ui);
             prompt.SetActive(false);
@@ -287,92 +287,15 @@ namespace Tests
             Node("ZoneArrow2", ui).SetActive(false);
         }
 
-        static void BuildTargeting(TutorialScene scene)
-        {
-            GameObject root = Node("TargetingSystem", scene.UIRoot);
-            root.SetActive(false);
-            TargetingSystem targeting = root.AddComponent<TargetingSystem>();
-            targeting.MarkerParent = Node("Markers", root).transform;
-            GameObject marker = Node("TargetMarker", root);
-            marker.SetActive(false);
-            TargetMarker prototype = marker.AddComponent<TargetMarker>();
-            prototype.MarkerObject = (RectTransform)Node("Marker", marker).transform;
-            prototype.Distance = Label("Distance", prototype.MarkerObject.gameObject);
-            prototype.PlayerName = Label("PlayerName", prototype.MarkerObject.gameObject);
-            prototype.HullType = Node("HullType", prototype.MarkerObject.gameObject).AddComponent<Image>();
-            prototype.Sign = Node("Sign", prototype.MarkerObject.gameObject).AddComponent<Image>();
-            prototype.Sunk = Node("Sunk", prototype.MarkerObject.gameObject).AddComponent<Image>();
-            prototype.HPBAR = Node("HPBar", prototype.MarkerObject.gameObject).AddComponent<Image>();
-            prototype.HP = Node("HP", prototype.HPBAR.gameObject).AddComponent<Image>();
-            targeting.markerObject = prototype;
-            targeting.TargetShipHullIcon = new Sprite[System.Enum.GetValues(typeof(HULLClASSIFICATION)).Length];
-            for (int i = 0; i < targeting.TargetShipHullIcon.Length; i++) targeting.TargetShipHullIcon[i] = BattleMenu.NewSprite();
-            targeting.PreAim = Node("PreAim", root).AddComponent<Image>();
-            targeting.PreAimLine = Node("PreAimLine", root).AddComponent<Image>();
-            targeting.PreAim.gameObject.SetActive(false);
-            targeting.PreAimLine.gameObject.SetActive(false);
-            root.SetActive(true);
-            scene.Targeting = targeting;
-        }
-
-        // WeaponControl on "CtrlUI" (BattleWeaponIcon finds it by that name); the tutorial's checks
-        // take it from their buttons' parent.
+        // The tutorial's checks take WeaponControl from their buttons' parent; each button has its mask.
         static void BuildWeapons(TutorialScene scene)
         {
-            GameObject root = Node("CtrlUI", scene.UIRoot);
-            root.SetActive(false);
-            WeaponControl weapons = root.AddComponent<WeaponControl>();
-            weapons.FireButton = ButtonNode("FireButton", root, out Text _);
-            weapons.FireImage = weapons.FireButton.AddComponent<Image>();
-            weapons.FireWeaponIcon = Node("FireIcon", weapons.FireButton).AddComponent<Image>();
+            WeaponControl weapons = BattleScene.WeaponsNode(scene.UIRoot);
+            GameObject root = weapons.gameObject;
             scene.FireMask = Node("FireButtonMask", root);
-            weapons.ShootModeBtn = ButtonNode("ShootModeBtn", root, out Text _);
-            weapons.ShootModeBtn.AddComponent<Image>();
             scene.ShootModeMask = Node("ShootModeMask", root);
-            weapons.AutoAim = ButtonNode("AutoAim", root, out Text _);
-            weapons.BulletTypeBtn = ButtonNode("BulletTypeBtn", root, out Text _).AddComponent<Image>();
             scene.BulletTypeMask = Node("BulletTypeButtonMask", root);
-            weapons.reloader = Node("Reloader", root).AddComponent<Image>();
-            weapons.BulletType = Label("BulletType", root);
-            weapons.BulletCount = Label("BulletCount", root);
-            weapons.HEAP = new[] { BattleMenu.NewSprite(), BattleMenu.NewSprite() };
-            weapons.ShootModeSingle = BattleMenu.NewSprite();
-            weapons.ShootModeSalvo = BattleMenu.NewSprite();
-            weapons.FireOffPic = BattleMenu.NewSprite();
-            weapons.FireOnPic = BattleMenu.NewSprite();
-
-            GameObject aimer = Node("GunAimer", root);
-            GunAimer gunAimer = aimer.AddComponent<GunAimer>();
-            GameObject aim = Node("GunAim", aimer);
-            aim.SetActive(false);
-            GunAimObject aimObject = aim.AddComponent<GunAimObject>();
-            aimObject.GunAim = aim.AddComponent<Image>();
-            aimObject.GunAimReload = Node("Reload", aim).AddComponent<Image>();
-            aimObject.GunReloadMask = Node("Mask", aim).AddComponent<Image>();
-            gunAimer.gunAimIcon = aimObject;
-            var torp = new GameObject("TorpAimer");
-            torp.transform.SetParent(aimer.transform, false);
-            torp.SetActive(false);
-            gunAimer.TorpAimer = torp.AddComponent<TorpAimer>();
-            gunAimer.TorpAimer.AimSprite = torp.AddComponent<SpriteRenderer>();
-            gunAimer.TorpAimers = new List<TorpAimer>();
-            weapons.AimerSystem = gunAimer;
-
-            // The weapon switch: its button opens the row of one button per gun set.
-            GameObject icon = Node("WeaponIcon", root);
-            BattleWeaponIcon weaponIcon = icon.AddComponent<BattleWeaponIcon>();
-            weaponIcon.m_WeaponButton = ButtonNode("WeaponButton", icon, out Text _);
-            weaponIcon.m_WeaponButton.AddComponent<Image>();
-            scene.WeaponMask = Node("WeaponButtonMask", icon);
-            weaponIcon.m_WeaponBtnsParent = Node("WeaponButtons", icon);
-            weaponIcon.m_WeaponBtnPrefab = ButtonNode("WeaponBtn", icon, out Text _);
-            weaponIcon.m_WeaponBtnPrefab.AddComponent<Image>();
-            weaponIcon.m_WeaponBtnPrefab.SetActive(false);
-            weaponIcon.m_CurWeapon = Node("CurWeapon", icon).AddComponent<Image>();
-            weaponIcon.m_WeaponIconSprites = Sprites(5);
-            weaponIcon.m_WeaponIconOnSprites = Sprites(5);
-            weaponIcon.m_AttackWeaponIconList = Sprites(5);
-            root.SetActive(true);
+            scene.WeaponMask = Node("WeaponButtonMask", BattleScene.WeaponIconNode(weapons).gameObject);
             scene.WeaponCtrl = weapons;
         }
 
@@ -383,12 +306,6 @@ namespace Tests
             return images;
         }
 
-        static Sprite[] Sprites(int count)
-        {
-            var sprites = new Sprite[count];
-            for (int i = 0; i < count; i++) sprites[i] = BattleMenu.NewSprite();
-            return sprites;
-        }
         #endregion
 
         #region steps
