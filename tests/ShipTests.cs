@@ -197,6 +197,7 @@ namespace Tests
             Assert.Equal("+5%", parts.m_PropertyValueList[speed].text);
             Assert.Equal(5f, data.shipsPartPropertyDic[UsDestroyer][(int)Enum_WarsProperty.Speed]);
             Assert.False(parts.m_InstallPartBox.activeSelf);
+            Assert.True(Engine.PumpUntil(() => !MessageBox.ins.m_RootObj.activeSelf));
 
             // Extra Plating (protection row) has no gold price: below its nation level only its
             // information shows, with the level it waits for, and nothing is asked.

@@ -58,7 +58,8 @@ namespace Tests
             Assert.Equal("60", menu.ConfirmBuy.m_NeedMoneyText.text);
             MenuScene.Tap(menu.ConfirmBuy.m_ConfirmBtn);
 
-            Assert.True(Engine.PumpUntil(() => !menu.ConfirmBuy.gameObject.activeSelf && menu.Store.m_GoldText.text == "40"));
+            // The server's UnlockScreen closes the panel and the waiting box: no time-out follows.
+            Assert.True(Engine.PumpUntil(() => !menu.ConfirmBuy.gameObject.activeSelf && menu.Store.m_GoldText.text == "40" && !MessageBox.ins.m_RootObj.activeSelf));
             Assert.Equal(PlayerState.StartingGold - 60, player.Gold);
             Assert.Equal(40, Wars_Values.p_data.p_moneyG);
             ItemInfo slot = Wars_Values.p_data.GetItemByID(0);

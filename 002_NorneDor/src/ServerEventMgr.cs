@@ -12,7 +12,8 @@ using UnityEngine;
 /// them, the player's wars info (the login asks for it before the menu that listens exists) and
 /// its changes, the store purchase records, the inventory and the mails, as it keeps the ship,
 /// officer, task and activity answers (_keepShipsOfficersTasks); a battle's result waits in
-/// ReceiveDataHandler.battleResultQueue for the menu's result panel.
+/// ReceiveDataHandler.battleResultQueue for the menu's result panel. An UnlockScreen closes the
+/// waiting box of the request it names (MessageBoxType numbers are the request numbers).
 /// </summary>
 public class ServerEventMgr : Singleton<ServerEventMgr>
 {
@@ -260,6 +261,9 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
                 break;
             case SToCEventCode.BattleOver:
                 ReceiveDataHandler.battleResultQueue.Enqueue(sd.getData<Ans_BattleOver>());
+                break;
+            case SToCEventCode.UnlockScreen:
+                MessageBox.GotoNext((MessageBoxType)sd.getData<Ans_UnlockScreen>().srcCmd);
                 break;
             case SToCEventCode.Ans_GetMailAward:
                 Ans_GetMailAward claimed = sd.getData<Ans_GetMailAward>();

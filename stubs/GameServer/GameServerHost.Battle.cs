@@ -630,7 +630,8 @@ namespace GameServer
         }
 
         // Sweeping a mission done before: its fuel and tickets for each run; each run's drops are the
-        // goods of the mission's drop package, put in the inventory.
+        // goods of the mission's drop package, put in the inventory. The answer is followed by the
+        // UnlockScreen of the request.
         void SweepMission(ClientSession session, int seq, byte[] body)
         {
             var req = ClientSession.Parse<Req_SweepMission>(body);
@@ -663,6 +664,7 @@ namespace GameServer
                 ans.sweepInfos.Add(info);
             }
             session.Answer((int)CToSEventCode.SweepMission, seq, ans);
+            session.Push((int)SToCEventCode.UnlockScreen, new Ans_UnlockScreen { srcCmd = (int)CToSEventCode.SweepMission });
         }
 
         static int CountGoods(PlayerState player, int goodsID)

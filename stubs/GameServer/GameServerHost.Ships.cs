@@ -9,7 +9,8 @@
 // level. Appearances are bought for the price of the kind the client names and last UseTime
 // seconds (-1 for good); a ship wears an owned one, or the default (-1) of either kind. Money
 // changes are pushed (PlayerWarsInfoChg), a changed class's tech (as the tech answer, 2005) and a
-// new ship (as the ship list answer, 2002) before the answer itself.
+// new ship (as the ship list answer, 2002) before the answer itself; a part's answer is followed
+// by the UnlockScreen of its request.
 using System;
 using System.Collections.Generic;
 using MsgClass;
@@ -86,6 +87,7 @@ namespace GameServer
                 }
                 PushTech(player, req.classType);
                 session.Answer((int)CToSEventCode.Req_UnLockParts, seq, null);
+                session.Push((int)SToCEventCode.UnlockScreen, new Ans_UnlockScreen { srcCmd = (int)CToSEventCode.Req_UnLockParts });
             });
             OnPlayer(CToSEventCode.ReqBuyAppearance, (session, seq, body) =>
             {
