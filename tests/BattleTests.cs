@@ -93,10 +93,12 @@ namespace Tests
         }
 
         [Fact]
-        public void TeamInvitesGatheringShipChangesAndKicksReachEveryMember()
+        public void TeamInvitesShipChangesKicksAndTheGatheredBattleReachEveryMember()
         {
             MenuScene menu = BattleScene.OpenMenu("Captain", ShipOperateType.Button, p => p.AddShip(2, "Seawind", 1, GameServerHost.Now()));
             int me = Wars_Values.p_data.id;
+            BattleStartPanel start = menu.Battle.Start;
+            Dictionary<int, WarsMissionCfg> missions = CfgMgr.Instance.GetUniqueDic<WarsMissionCfg>(CfgType.WarsMission);
             using (var leader = OtherPlayer.LogIn("Leader"))
             using (var third = OtherPlayer.LogIn("Third"))
             {
@@ -110,27 +112,44 @@ namespace Tests
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo.members.Count == 3));
                 Assert.Equal(3, third.WaitFor<Ans_GetPlayerTeamInfo>(SToCEventCode.TeamInfo).teamInfo.members.Count);
 
-                // The leader gathers for mission 1: the player's battle button answers the call
-                // (status 1, at the battle start) instead of opening the mode selection.
-                leader.Send(CToSEventCode.GatherAllTeamMember, new Req_GatherAllTeamMember { battleType = 1, nationID = 0, missionID = 1 });
-                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo.members.Find(m => m.memberID == 0).status == 1));
-                MenuScene.Tap(menu.MainMenu.BattleButtonObj);
-                Assert.False(menu.Battle.ModeSelect.gameObject.activeSelf);
-                Assert.Equal(1, Member(TeamTold(leader, t => Member(t, me).status != 0), me).status);
-
                 // The player picks the ship of the second dock: the leader sees the new class.
                 MenuScene.Tap(menu.MainMenu.ShipButtons[1].gameObject);
                 Assert.Equal(2, Member(TeamTold(leader, t => Member(t, me).shipClass == 2), me).shipClass);
 
-                // The leader kicks the third player, then the player: the team is gone for the player.
+                // The leader kicks the third player: the team is gone for that player.
                 leader.Send(CToSEventCode.KickTeamMember, new Req_KickTeamMember { targetMemberID = Member(Wars_Values.p_data.teamInfo, third.Account.PlayerID).memberID });
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo.members.Count == 2));
                 Assert.Empty(TeamTold(third, t => t.members.Count == 0).members);
+
+                // The leader gathers for mission 1: the player gets the gather tips, answers the call
+                // (status 1, at the battle start) and is taken to the battle start panel of mission 1,
+                // masked (only the leader changes the battle), with the prepare button.
+                leader.Send(CToSEventCode.GatherAllTeamMember, new Req_GatherAllTeamMember { battleType = 1, nationID = 0, missionID = 1 });
+                Assert.True(Engine.PumpUntil(() => start.gameObject.activeSelf));
+                Assert.Contains(Wars_Values.stringsDic[10041], ShownErrors());
+                Assert.False(menu.MainMenu.gameObject.activeSelf);
+                Assert.Equal(missions[1].Name, start.CurSelectBattleName);
+                Assert.True(start.m_BattleMaskObj.activeSelf);
+                Assert.Equal(1, Member(TeamTold(leader, t => Member(t, me).status != 0), me).status);
+                Assert.True(start.m_PrepareBtn.activeSelf);
+
+                // The leader changes to mission 3: the player's panel follows.
+                leader.Send(CToSEventCode.ChangeBattle, new Req_ChangeBattle { battleType = 1, nationID = 1, missionID = 3 });
+                Assert.True(Engine.PumpUntil(() => start.CurSelectBattleName == missions[3].Name));
+
+                // The player gets ready, the leader starts: both enter the battle.
+                MenuScene.Tap(start.m_PrepareBtn);
+                BattleScene.ConfirmBox();
+                Assert.Equal(3, Member(TeamTold(leader, t => Member(t, me).status == 3), me).status);
+                leader.Send(CToSEventCode.EnterBattle, new Req_EnterBattle { battleType = 1, dockID = 0, nationID = 1, missionID = 3 });
+                Assert.Equal(3, leader.WaitFor<Ans_StartBattle>(SToCEventCode.StartBattle).missionID);
+                Assert.True(Engine.PumpUntil(() => SceneManager.GetActiveScene().name == BattleScene.SceneName));
+                Assert.Same(GameWorld.Host.BattleOf(leader.State), GameWorld.Host.BattleOf(Me()));
+                Assert.Equal(3, Wars_Values.CombatData.MissionID);
+
+                // The leader kicks the player: the team is gone for the player.
                 leader.Send(CToSEventCode.KickTeamMember, new Req_KickTeamMember { targetMemberID = Member(Wars_Values.p_data.teamInfo, me).memberID });
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo == null));
-                Assert.Single(TeamTold(leader, t => t.members.Count == 1).members);
-                MenuScene.Tap(menu.MainMenu.BattleButtonObj);
-                Assert.True(menu.Battle.ModeSelect.gameObject.activeSelf);
             }
         }
 

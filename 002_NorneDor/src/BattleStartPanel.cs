@@ -146,6 +146,39 @@ public class BattleStartPanel : BaseUIClass
     }
 
     /// <summary>
+    /// The battle a gather or a change of battle names, as TeamLeaderSendGather sends it: battle
+    /// type 1 a mission with its nation, any other a PVP battle type of the player's server.
+    /// </summary>
+    public static BattleModeSelectPanel.BattleMapInfo GatheredBattle(int battleType, int nationID, int missionID)
+    {
+        BattleModeSelectPanel.BattleMapInfo mapInfo = new BattleModeSelectPanel.BattleMapInfo();
+        mapInfo.isFromGather = true;
+        if (battleType == (int)BattleModeSelectPanel.BattleType.Mission)
+        {
+            WarsMissionCfg cfg = Singleton<CfgMgr>.Instance.GetFromUniqueDic<WarsMissionCfg>(CfgType.WarsMission, missionID);
+            mapInfo.type = BattleModeSelectPanel.BattleType.Mission;
+            mapInfo.missionIdOrPvpBattleType = cfg.ID;
+            mapInfo.desc = cfg.Desc;
+            mapInfo.iconPath = cfg.IconPath;
+            mapInfo.name = cfg.Name;
+            mapInfo.nationID = nationID;
+            return mapInfo;
+        }
+        mapInfo.type = BattleModeSelectPanel.BattleType.PVP;
+        mapInfo.missionIdOrPvpBattleType = battleType;
+        foreach (WarsBattleCfg pvpCfg in Singleton<CfgMgr>.Instance.GetUniqueDic<WarsBattleCfg>(CfgType.WarsBattle).Values)
+        {
+            if (pvpCfg.GameType == 2 && pvpCfg.ServerID == Wars_Values.p_data.serverID && pvpCfg.BattleType == battleType)
+            {
+                mapInfo.desc = pvpCfg.Desc;
+                mapInfo.iconPath = pvpCfg.Icon;
+                mapInfo.name = pvpCfg.Name;
+            }
+        }
+        return mapInfo;
+    }
+
+    /// <summary>
     /// Showing always rebuilds through Init(false), so the default mission is picked unless the
     /// panel was opened from a gather. Hiding clears the dock choice, the tween state and the map
     /// info.
@@ -638,6 +671,7 @@ public class BattleStartPanel : BaseUIClass
         EventClass.AddListener(SToCEventCode.PlayerWarsInfoChg, _receivePlayerWarsInfoChg);
         EventClass.AddListener(SToCEventCode.SweepMission, _receiveSweepMission);
         EventClass.AddListener(SToCEventCode.GatherAllTeamMember, _receiveGatherAllTeamMember);
+        EventClass.AddListener(SToCEventCode.ChangeBattle, _receiveChangeBattle);
         EventClass.AddErrorListener(SToCEventCode.SweepMission, _receiveSweepMissionError);
     }
 
@@ -647,6 +681,7 @@ public class BattleStartPanel : BaseUIClass
         EventClass.RemoveListener(SToCEventCode.PlayerWarsInfoChg, _receivePlayerWarsInfoChg);
         EventClass.RemoveListener(SToCEventCode.SweepMission, _receiveSweepMission);
         EventClass.RemoveListener(SToCEventCode.GatherAllTeamMember, _receiveGatherAllTeamMember);
+        EventClass.RemoveListener(SToCEventCode.ChangeBattle, _receiveChangeBattle);
         EventClass.RemoveErrorListener(SToCEventCode.SweepMission, _receiveSweepMissionError);
     }
 
@@ -1590,6 +1625,20 @@ public class BattleStartPanel : BaseUIClass
         {
             m_GatherBtn.SetActive(false);
             m_StartBattleBtn.SetActive(true);
+        }
+    }
+
+    /// <summary>
+    /// The leader changed the gathered battle: a member's open panel shows the new one, rebuilt with
+    /// Init(true). The leader's own answer changes nothing.
+    /// </summary>
+    private void _receiveChangeBattle(SessionData sd)
+    {
+        Ans_ChangeBattle ans = sd.getData<Ans_ChangeBattle>();
+        if (gameObject.activeSelf && !m_IsLeader)
+        {
+            SetWhichBattle(GatheredBattle(ans.battleType, ans.nationID, ans.missionID));
+            Init(true);
         }
     }
 

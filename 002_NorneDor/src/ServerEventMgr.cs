@@ -13,7 +13,8 @@ using UnityEngine;
 /// its changes, the store purchase records, the inventory and the mails, as it keeps the ship,
 /// officer, task and activity answers (_keepShipsOfficersTasks); a battle's result waits in
 /// ReceiveDataHandler.battleResultQueue for the menu's result panel. An UnlockScreen closes the
-/// waiting box of the request it names (MessageBoxType numbers are the request numbers).
+/// waiting box of the request it names (MessageBoxType numbers are the request numbers); the
+/// leader's gather takes a member to the battle start panel (_answerGather).
 /// </summary>
 public class ServerEventMgr : Singleton<ServerEventMgr>
 {
@@ -60,6 +61,7 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
         SToCEventCode.Ans_NotifyNewMail,
         SToCEventCode.Ans_GetMailAward,
         SToCEventCode.GatherAllTeamMember,
+        SToCEventCode.ChangeBattle,
         SToCEventCode.SweepMission,
         SToCEventCode.REQ_LEAVE_BATTLE_RLT,
         SToCEventCode.effect_capturePointInfoUpdate,
@@ -262,6 +264,9 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
             case SToCEventCode.BattleOver:
                 ReceiveDataHandler.battleResultQueue.Enqueue(sd.getData<Ans_BattleOver>());
                 break;
+            case SToCEventCode.GatherAllTeamMember:
+                _answerGather(sd.getData<Ans_GatherAllTeamMember>());
+                break;
             case SToCEventCode.UnlockScreen:
                 MessageBox.GotoNext((MessageBoxType)sd.getData<Ans_UnlockScreen>().srcCmd);
                 break;
@@ -282,6 +287,25 @@ public class ServerEventMgr : Singleton<ServerEventMgr>
                 break;
         }
         EventClass.TriggerEvent((SToCEventCode)sd.cmd, sd);
+    }
+
+    /// <summary>
+    /// The leader's gather calls a member who is not the leader: the gather tips show, the member
+    /// answers the call (at the battle start, as the main menu's battle button does) and is taken
+    /// to the battle start panel of the gathered battle. The leader's own answer is the panel's.
+    /// </summary>
+    private void _answerGather(Ans_GatherAllTeamMember gather)
+    {
+        if (Wars_Values.p_data.teamInfo.members.Find(t => t.memberID == 0).playerID == Wars_Values.p_data.id || UIManager.ins == null)
+        {
+            return;
+        }
+        NFLMain.ins.ShowGatherTips();
+        NetManager.Send(new Req_TeamMemberChangeStatus { bit = 0, option = 1 }, CToSEventCode.TeamMemberChangeStatus);
+        UIManager.ins.SetUIVisible<MainMenuPanel>("MainMenuPanel", false);
+        UIManager.ins.SetUIVisible<BattleModeSelectPanel>("BattleModeSelectPanel", false);
+        UIManager.ins.GetCompByName<BattleStartPanel>("BattleStartPanel").SetWhichBattle(BattleStartPanel.GatheredBattle(gather.battleType, gather.nationID, gather.missionID));
+        UIManager.ins.SetUIVisible<BattleStartPanel>("BattleStartPanel", true);
     }
 
     /// <summary>
