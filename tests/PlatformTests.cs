@@ -111,29 +111,29 @@ namespace Tests
         }
 
         [Fact]
-        public void RealMoneyGoodIsOrderedThenBoughtUnpaidWithoutGoodsAndPaidOnlyWhenTheTestPays()
+        public void RealMoneyGoodIsOrderedThenDeclinedWithoutGoodsAndPaidOnlyWhenTheTestPays()
         {
             GameServerHost.Account account = GameWorld.LogIn("Captain", 2);
             PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
             MenuScene menu = OpenStoreWithSdk();
-            StoreListener(out List<string> results);
 
             MenuScene.Tap(Prop(menu, 5001).m_BuyBtnTrans.gameObject);
-            Assert.True(Engine.PumpUntil(() => results.Count == 1));
-            Assert.Equal("failed", results[0]);
+            Assert.True(Engine.PumpUntil(() => ErrorShown("Purchase failed.")));
             GameServerHost.Order order = Assert.Single(GameWorld.Host.Orders);
             Assert.Equal(5001, order.ProductID);
             Assert.Equal(account.PlayerID, order.PlayerID);
             Assert.Equal(GameServerHost.ServerID, order.ServerID);
+            Assert.Equal(new object[] { order.OrderID, "5001", 6.0, "USD", 0.0, "GooglePlay" }, Args("TDGAVirtualCurrency.OnChargeRequest")[0]);
+            Assert.Empty(Args("TDGAVirtualCurrency.OnChargeSuccess"));
             Assert.Equal(PlayerState.StartingGold, player.Gold);
             Assert.Equal(PlayerState.StartingGold, Wars_Values.p_data.p_moneyG);
 
             // The test's own call pays the next purchase: the order is placed again and the store pays it.
             UnityPurchasing.payNextPurchase = true;
             MenuScene.Tap(Prop(menu, 5001).m_BuyBtnTrans.gameObject);
-            Assert.True(Engine.PumpUntil(() => results.Count == 2));
-            Assert.Equal("paid 0 ThisIsFakeReceiptData ", results[1]);
+            Assert.True(Engine.PumpUntil(() => ErrorShown("Purchase complete.")));
             Assert.Equal(2, GameWorld.Host.Orders.Count);
+            Assert.Equal(new object[] { GameWorld.Host.Orders[1].OrderID }, Assert.Single(Args("TDGAVirtualCurrency.OnChargeSuccess")));
             Assert.False(UnityPurchasing.payNextPurchase);
         }
 
@@ -142,7 +142,6 @@ namespace Tests
         {
             GameWorld.LogIn("Captain", 2);
             MenuScene menu = OpenStoreWithSdk();
-            StoreListener(out List<string> results);
             GameWorld.Host.RefuseOrdersWith = -1;
             UnityPurchasing.payNextPurchase = true;
 
@@ -150,8 +149,8 @@ namespace Tests
             Assert.True(Engine.PumpUntil(() => ErrorShown("Purchase failed.")));
             Engine.PumpFor(0.5f);
 
-            Assert.Empty(results);
             Assert.Empty(GameWorld.Host.Orders);
+            Assert.Empty(Args("TDGAVirtualCurrency.OnChargeRequest"));
             Assert.True(UnityPurchasing.payNextPurchase);
         }
 
@@ -239,17 +238,6 @@ namespace Tests
             MenuScene.Tap(menu.MainMenu.ShopBtn);
             MenuScene.Tap(menu.Store.Bottom_Buttons[(int)EnumProductGroup.GooglePlay]);
             return menu;
-        }
-
-        // The scene's store listener (Purchaser finds it), its results heard as a subscriber would.
-        static void StoreListener(out List<string> results)
-        {
-            var heard = new List<string>();
-            IAPManager store = new GameObject("IAPManager").AddComponent<IAPManager>();
-            store.SuccessHandler = (ret, receipt, sign) => heard.Add("paid " + ret + " " + receipt + " " + sign);
-            store.FailedHandler = () => heard.Add("failed");
-            store.CanceledHandler = () => heard.Add("cancelled");
-            results = heard;
         }
 
         static StoreProp Prop(MenuScene menu, int id)

@@ -9,9 +9,9 @@ using NorneDor;
 /// the real-money goods of WarsStoreCfg (GroupType EnumProductGroup.GooglePlay), each a consumable
 /// whose product id is its WarsStoreCfg id; a purchase asked for while the store is setting up is
 /// made once it is ready. A paid purchase calls SuccessHandler with RetCode.RET_SUCCESS and the
-/// receipt (Unity IAP's envelope: its Payload, split into the Google Play purchase json and its
-/// signature where the payload carries them); a purchase the player cancelled calls
-/// CanceledHandler; any other failure, or a store that cannot be set up, calls FailedHandler.
+/// receipt (its Payload in Unity IAP's envelope, as it comes, and no signature); a purchase the
+/// player cancelled calls CanceledHandler; any other failure, or a store that cannot be set up,
+/// calls FailedHandler.
 /// </summary>
 public partial class IAPManager
 {
@@ -82,16 +82,6 @@ public partial class IAPManager
         if (receipt.ContainsKey("Payload"))
         {
             receiptData = (string)receipt["Payload"];
-            // A Google Play payload is itself JSON holding the purchase json and its signature.
-            if (receiptData.StartsWith("{"))
-            {
-                JsonData payload = JsonMapper.ToObject(receiptData);
-                if (payload.ContainsKey("json") && payload.ContainsKey("signature"))
-                {
-                    receiptData = (string)payload["json"];
-                    receiptSignData = (string)payload["signature"];
-                }
-            }
         }
         DebugHandler.Log("IAPManager: product " + e.purchasedProduct.definition.id + " paid, transaction " + e.purchasedProduct.transactionID);
         if (SuccessHandler != null)

@@ -1,16 +1,18 @@
 using System.Collections;
 using UnityEngine;
 using LitJson;
+using NorneDor;
 
 /// <summary>
 /// Buys a real-money store good (WarsStoreCfg GroupType EnumProductGroup.GooglePlay). The order is
 /// placed with the web service first: a form POST to GameSetting.LoginWebUrl + OrderPath with
 /// gameId, serverId, playerId, productId (the WarsStoreCfg id) and channel, answered by JSON with
 /// "ret" (ErrorCode.NoError when placed) and "orderId". A placed order starts the app store
-/// purchase of that product through IAPManager (found in the scene, or made on first use); its
-/// result comes to IAPManager's handlers. A web service that does not answer within
-/// GameSetting.ConnectWebMaxTime, answers with an error or refuses the order ends with the
-/// "purchase failed" message and no store purchase.
+/// purchase of that product through IAPManager (found in the scene, or made on first use), whose
+/// handlers Purchaser sets: a paid purchase shows "purchase complete", a declined or cancelled one
+/// "purchase failed". The placed order and the paid one are reported to analytics. A web service
+/// that does not answer within GameSetting.ConnectWebMaxTime, answers with an error or refuses the
+/// order ends with the "purchase failed" message and no store purchase.
 /// </summary>
 public class Purchaser : Singleton<Purchaser>
 {
@@ -21,7 +23,14 @@ public class Purchaser : Singleton<Purchaser>
     /// </summary>
     private const int BuyFailedMsg = 732;
 
+    /// <summary>
+    /// "Purchase complete." (Strings)
+    /// </summary>
+    private const int BuySuccessMsg = 731;
+
     private IAPManager m_IAPManager;
+
+    private string m_OrderId;
 
     public IEnumerator SendOrderToWeb(int productId)
     {
@@ -70,6 +79,10 @@ public class Purchaser : Singleton<Purchaser>
 
             DebugHandler.Log("Purchaser: order " + orderId + " placed for product " + productId);
             MessageBox.GotoNext(MessageBoxType.ConnectWeb);
+            m_OrderId = orderId;
+            // Real-money prices are shown in US dollars (Strings 730).
+            WarsStoreCfg cfg = CfgMgr.Instance.GetFromUniqueDic<WarsStoreCfg>(CfgType.WarsStore, productId);
+            GameAnalysticsHandler._ins.SetPlayerChargeRequest(orderId, productId.ToString(), cfg.RmbPrice, "USD", 0, EnumProductGroup.GooglePlay.ToString());
             GetIAPManager().BuyProduct(productId.ToString());
         }
     }
@@ -78,6 +91,17 @@ public class Purchaser : Singleton<Purchaser>
     {
         MessageBox.GotoNext(MessageBoxType.ConnectWeb);
         MonoSingleton<ErrorMessage>.Instance.SetErrorMsg(BuyFailedMsg);
+    }
+
+    private void PayFailed()
+    {
+        MonoSingleton<ErrorMessage>.Instance.SetErrorMsg(BuyFailedMsg);
+    }
+
+    private void PaySuccess(int retCode, string receiptData, string receiptSignData)
+    {
+        GameAnalysticsHandler._ins.SetPlayerChargeSuccess(m_OrderId);
+        MonoSingleton<ErrorMessage>.Instance.SetErrorMsg(BuySuccessMsg);
     }
 
     private IAPManager GetIAPManager()
@@ -91,6 +115,9 @@ public class Purchaser : Singleton<Purchaser>
                 Object.DontDestroyOnLoad(obj);
                 m_IAPManager = obj.AddComponent<IAPManager>();
             }
+            m_IAPManager.SuccessHandler = PaySuccess;
+            m_IAPManager.FailedHandler = PayFailed;
+            m_IAPManager.CanceledHandler = PayFailed;
         }
         return m_IAPManager;
     }
