@@ -10,6 +10,10 @@ public class BattleChatPanel : MonoBehaviour {
         // Clears battle chat kept from an earlier battle when the panel is created.
         Wars_Values.p_data.ansChatsForBattle.Clear();
     }
+    private void Start()
+    {
+        Init();
+    }
     private void OnDestroy()
     {
         UGUIListener.Get(openChatBn).onClick = null;
