@@ -52,6 +52,7 @@ public class ActivityPanel : BaseUIClass
         gameObject.SetActive(isVisible);
         if (isVisible)
         {
+            UIManager.ins.GetCompByName<ReturnPanel>("ReturnPanel").SetOpenTypeAndOpen(ReturnPanel.OpenPanelType.Activity, this);
             InitShow();
             MsgClass.Req_getActInfo req = new MsgClass.Req_getActInfo();
             req.actID = 0;

@@ -15,6 +15,8 @@ public class ReturnPanel : BaseUIClass
         ShipPart,
         Mail,
         Inventory,
+        Tasks,
+        Activity,
     }
 
     public Text m_TitleText;

@@ -53,6 +53,7 @@ public class TasksPanel : BaseUIClass
         gameObject.SetActive(isVisible);
         if (isVisible)
         {
+            UIManager.ins.GetCompByName<ReturnPanel>("ReturnPanel").SetOpenTypeAndOpen(ReturnPanel.OpenPanelType.Tasks, this);
             _checkTaskReset();
             _updateList();
             CheckSpecTaskIsRewarding(AchieveType.Daily);
