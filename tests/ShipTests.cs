@@ -212,16 +212,10 @@ namespace Tests
         }
 
         [Fact]
-        public void CoatingsAndFlagsShowOwnedLockedAndTimeLimitedABoughtOneIsWornAndARunOutOneIsCheckedAway()
+        public void ANewPlayersCoatingsAndFlagsAreBoughtAndWornAndAWornFlagThatRunsOutIsTakenOff()
         {
-            MsgClass.PlayerAppearanceInfo flag = null;
-            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p =>
-            {
-                p.Gold = 1000;
-                // The Victory Flag (WarsAppearanceCfg 3, a flag for 7 days), three days left.
-                flag = new MsgClass.PlayerAppearanceInfo { appearanceID = 3, shipClass = UsDestroyer, expireTime = GameServerHost.Now() + 3 * 24 * 3600 };
-                p.Appearances.Add(flag);
-            });
+            // A player who owns no appearance: the answers to the main menu and to the coating button are empty.
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p => p.Gold = 1000);
             PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
             MenuScene menu = MenuScene.Build();
             ShipsScene ships = ShipsScene.Build(menu);
@@ -240,15 +234,8 @@ namespace Tests
             Assert.Equal(CoatingPanel.State.Lock, dazzle.State);
             Assert.Equal(CoatingSlectItem.MoneyType.Gold, dazzle.UsedMoneyType);
             Assert.Contains(">100<", dazzle.MoneyNum.text);
-            // The flags: the Victory Flag owned for a time.
-            MenuScene.Tap(coating.FlagTabBtn);
-            CoatingSlectItem victory = Item(coating, "Victory Flag");
-            Assert.Equal(CoatingPanel.State.TimeLimitUnLock, victory.State);
-            Assert.Equal(flag.expireTime, victory.Expiretime);
 
             // Buying Dazzle Camouflage from its details, then putting it on.
-            MenuScene.Tap(coating.CoatingTabBtn);
-            dazzle = Item(coating, "Dazzle Camouflage");
             MenuScene.Tap(dazzle.gameObject);
             Assert.True(coating.MidPanel.gameObject.activeSelf);
             MenuScene.Tap(coating.MidPanel.DownBtn.gameObject);
@@ -262,13 +249,27 @@ namespace Tests
             Assert.Equal(CoatingPanel.State.RealUseing, dazzle.State);
             Assert.NotEqual(CoatingPanel.State.RealUseing, Item(coating, "Navy Grey").State);
 
-            // Back on the main menu the ship shows it.
+            // The flags: the Victory Flag (WarsAppearanceCfg 3) bought for 2000 silver is owned for 7 days, then worn.
+            MenuScene.Tap(coating.FlagTabBtn);
+            CoatingSlectItem victory = Item(coating, "Victory Flag");
+            Assert.Equal(CoatingPanel.State.Lock, victory.State);
+            MenuScene.Tap(victory.gameObject);
+            MenuScene.Tap(coating.MidPanel.DownBtn.gameObject);
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+            Assert.True(Engine.PumpUntil(() => victory.State == CoatingPanel.State.TimeLimitUnLock));
+            MsgClass.PlayerAppearanceInfo flag = player.Appearances.Single(a => a.appearanceID == 3);
+            Assert.Equal(flag.expireTime, victory.Expiretime);
+            Assert.Equal(PlayerState.StartingNormalMoney - 2000, player.NormalMoney);
+            MenuScene.Tap(coating.MidPanel.DownBtn.gameObject);
+            Assert.True(Engine.PumpUntil(() => data.p_ships[0].flagID == 3));
+
+            // Back on the main menu the ship shows its coating.
             MenuScene.Tap(coating.ReturnBtn);
             Assert.True(menu.MainMenu.gameObject.activeSelf);
             Assert.Equal(2, menu.MainMenu.NowShipLocalValue.camouflage);
 
-            // The flag's time runs out: listed again, its clock is up at once and the expiry
-            // check the item sends takes it away.
+            // The worn flag's time runs out: listed again, its clock is up at once and the expiry
+            // check the item sends takes it away and off the ship.
             flag.expireTime = GameServerHost.Now() - 1;
             MenuScene.Tap(menu.MainMenu.ReformBtn);
             Assert.True(Engine.PumpUntil(() => coating.Body.activeSelf));
@@ -277,6 +278,8 @@ namespace Tests
             Assert.True(Engine.PumpUntil(() => victory.State == CoatingPanel.State.Lock));
             Assert.DoesNotContain(player.Appearances, a => a.appearanceID == 3);
             Assert.Null(CoatingPanel.AllCoatingDateList[UsDestroyer][3].AppearenceInfoServer);
+            Assert.Equal(-1, data.p_ships[0].flagID);
+            Assert.Equal(-1, player.Ship(0).FlagID);
         }
 
         [Fact]

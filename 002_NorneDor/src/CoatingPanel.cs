@@ -252,9 +252,10 @@ public class CoatingPanel : BaseUIClass
     void _receiveAppearanceInfo(SessionData sd)
     {
         MsgClass.Ans_GetPlayerAppearanceInfo data = sd.getData<MsgClass.Ans_GetPlayerAppearanceInfo>();
+        // An answer with no appearances is an empty message, which arrives as no data.
         if (data == null)
         {
-            return;
+            data = new MsgClass.Ans_GetPlayerAppearanceInfo();
         }
 
         if (IsReceieve)
@@ -339,7 +340,7 @@ public class CoatingPanel : BaseUIClass
     }
 
     /// <summary>
-    /// An expired appearance of the selected ship is no longer owned.
+    /// An expired appearance of the selected ship is no longer owned, nor worn.
     /// </summary>
     void _receiveCheckAppearanceExpire(SessionData sd)
     {
@@ -349,10 +350,19 @@ public class CoatingPanel : BaseUIClass
         {
             return;
         }
-        CoatingorFlagDate date = _findDate(Wars_Values.p_data.p_ships[dockID].shipClass, data.appearanceID);
+        PlayerData.PLAYERSHIP ship = Wars_Values.p_data.p_ships[dockID];
+        CoatingorFlagDate date = _findDate(ship.shipClass, data.appearanceID);
         if (date != null)
         {
             date.AppearenceInfoServer = null;
+        }
+        if (ship.camouflage == data.appearanceID)
+        {
+            ship.camouflage = -1;
+        }
+        if (ship.flagID == data.appearanceID)
+        {
+            ship.flagID = -1;
         }
         _refresh();
     }
