@@ -30,13 +30,12 @@ namespace Tests
                 MenuScene menu = MenuScene.Build();
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.isGotShipInfoFromServer));
 
-                // Bob's world line shows on Ann's chat strip and, the world tab open, in her chat window.
+                // Bob's world line shows on Ann's chat strip and in her chat window, which opens on the world tab.
                 bob.Send(CToSEventCode.Chat, new Req_Chat { channel = World, msg = "Fair winds", param = ChatPanel.TypedMsgParam });
                 Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.world_AnsChatForMenu != null));
                 Assert.True(menu.ChatStrip.other1Text.activeSelf);
                 Assert.Equal("World-Bob: Fair winds", menu.ChatStrip.other1Text.GetComponentInChildren<Text>().text);
                 MenuScene.Tap(menu.MainMenu.ChatBtn);
-                MenuScene.Tap(menu.Chat.Top_Buttons[System.Array.IndexOf(menu.Chat.TopButtonChannels, ChatInfo.ChatChannel.WORLD)]);
                 CommonInfoCtrl[] rows = Rows(menu);
                 Assert.Single(rows);
                 Assert.Equal("[Bob]: ", rows[0].PlayerName.text);

@@ -9,7 +9,8 @@ using MsgClass;
 /// CommonInfoCtrl rows, and a box that sends a line on that channel. Top_Buttons[i] shows channel
 /// TopButtonChannels[i]; index 5 is the private tab, which the callers open before SetToPlayerName
 /// reads the addressee from PlayerData.curTargetPlayer_AnsChat. A line arriving on a channel that
-/// is not on screen sets that channel's unread flag in PlayerData.chatChannelStates.
+/// is not on screen sets that channel's unread flag in PlayerData.chatChannelStates. It opens on the
+/// World tab.
 /// </summary>
 public class ChatPanel : BaseUIClass
 {
@@ -43,12 +44,14 @@ public class ChatPanel : BaseUIClass
     public GameObject ToPlayerObj;
     public Text ToPlayerNameText;
 
-    private int m_CurTopIndex = 0;
+    private int m_CurTopIndex;
     private List<CommonInfoCtrl> m_InfoList = new List<CommonInfoCtrl>();
 
     void Awake()
     {
         _ins = this;
+        // Opens on the World tab: players talk on World (the chat strips, SendMsgPanel's default).
+        m_CurTopIndex = Array.IndexOf(TopButtonChannels, ChatInfo.ChatChannel.WORLD);
         for (int i = 0; i < Top_Buttons.Length; i++)
         {
             UGUIListener.Get(Top_Buttons[i]).onClick = OnTopButtonClick;
