@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using NorneDor;
 using UnityEngine;
@@ -47,50 +46,6 @@ namespace Tests
             // The strings table: the ids the code names, the login screen's StringEnum ids among them.
             foreach (int id in new[] { 2156, 655 }.Concat(Enum.GetValues(typeof(StringEnum)).Cast<int>()))
                 Assert.False(string.IsNullOrEmpty(Wars_Values.stringsDic.GetValueOrDefault(id)), "string " + id);
-        }
-
-        [Fact]
-        public void InitLogsBadRowsKeepsTheRestAndGroupsMultipleRowsByKey()
-        {
-            string log;
-            try
-            {
-                log = InitFrom(new Dictionary<string, string>
-                {
-                    ["WarsGradeCfg"] = "ID\tPlayerExp\tNationExp\tFleetExp\tOfficerExp\n"
-                        + "1\t10\t20\t30\t40\n"
-                        + "2\t11\t21\t31\t41\t99\n"      // too many columns: logged, kept
-                        + "3\tten\t22\t32\t42\n"         // not a number: logged, left out
-                        + "4\t12\t23\n"                  // too few columns: logged, left out
-                        + "1\t13\t24\t34\t44\n",         // an ID again: logged, the first row stays
-                    ["WarsMissionStageCfg"] = "ID\tStageID\tCondition\tNextStage\tPlayerPos\tHpRate\tDamageRate\n"
-                        + "7\t0\t[0,1]\t[1]\t[0]\t1\t1\r\n"
-                        + "8\t0\t[0]\tnull\t[0]\t1\t1\r\n"
-                        + "\r\n"
-                        + "7\t1\t[2]\tnull\t[0,1,2]\t1.5\t1\r\n",
-                });
-
-                Dictionary<int, WarsGradeCfg> grades = CfgMgr.Instance.GetUniqueDic<WarsGradeCfg>(CfgType.WarsGrade);
-                Assert.Equal(new[] { 1, 2 }, grades.Keys.OrderBy(k => k));
-                Assert.Equal(10, grades[1].PlayerExp);
-                Assert.Equal(41, grades[2].OfficerExp);
-                Assert.Contains("WarsGradeCfg(3)行列结构出错", log);
-                Assert.Contains("WarsGradeCfg(4)行列结构出错", log);
-                Assert.Contains("WarsGradeCfg(5)行列结构出错", log);
-                Assert.Contains("WarsGradeCfg: ID 1 appears twice", log);
-
-                List<WarsMissionStageCfg> seven = CfgMgr.Instance.GetFromMultipleDic<WarsMissionStageCfg>(CfgType.WarsMissionStage, 7);
-                Assert.Equal(new[] { 0, 1 }, seven.Select(s => s.StageID));
-                Assert.Equal(new[] { 0, 1 }, seven[0].Condition);
-                Assert.Equal(new[] { 0, 1, 2 }, seven[1].PlayerPos);
-                Assert.Empty(seven[1].NextStage);
-                Assert.Single(CfgMgr.Instance.GetFromMultipleDic<WarsMissionStageCfg>(CfgType.WarsMissionStage, 8));
-                Assert.DoesNotContain("WarsMissionStageCfg(", log);
-            }
-            finally
-            {
-                InitFromShippedBundle();
-            }
         }
 
         [Fact]
@@ -177,28 +132,6 @@ namespace Tests
             {
                 bundle.Unload(unloadAllLoadedObjects);
                 loaded.Remove(bundleName);
-            }
-        }
-
-        // CfgMgr.Init on a cfg bundle holding only the given tables (name -> text). Returns the log.
-        static string InitFrom(Dictionary<string, string> tables)
-        {
-            var zipped = new MemoryStream();
-            using (var zip = new ZipArchive(zipped, ZipArchiveMode.Create, true))
-                foreach (KeyValuePair<string, string> table in tables)
-                    using (var writer = new StreamWriter(zip.CreateEntry(table.Key + ".txt").Open()))
-                        writer.Write(table.Value);
-            AssetBundle bundle = AssetBundle.LoadFromMemory(zipped.ToArray());
-            Dictionary<string, AssetBundle> loaded = Wars_Values.ab_handler.m_LoadedBundleDic;
-            loaded["cfg"] = bundle;
-            try
-            {
-                return CaptureLog(() => CfgMgr.Instance.Init());
-            }
-            finally
-            {
-                loaded.Remove("cfg");
-                bundle.Unload(true);
             }
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -120,11 +119,6 @@ namespace NorneDor
             List<T> rows = ReadRows<T>(fileName);
             for (int i = 0; i < rows.Count; i++)
             {
-                if (dic.ContainsKey(rows[i].ID))
-                {
-                    DebugHandler.LogError(fileName + ": ID " + rows[i].ID + " appears twice, the later row is skipped");
-                    continue;
-                }
                 dic.Add(rows[i].ID, rows[i]);
             }
         }
@@ -147,10 +141,6 @@ namespace NorneDor
             }
         }
 
-        /// <summary>
-        /// A row that string2Item cannot read (a cell of the wrong form, too few cells) is logged
-        /// and left out; the other rows still load.
-        /// </summary>
         private List<T> ReadRows<T>(string fileName) where T : BaseCfg, new()
         {
             List<T> rows = new List<T>();
@@ -163,17 +153,8 @@ namespace NorneDor
 
             for (int i = 0; i < lines.Count; i++)
             {
-                string path = fileName + "(" + lineNumbers[i] + ")";
                 T item = new T();
-                try
-                {
-                    item.string2Item<T>(path, item, lines[i]);
-                }
-                catch (Exception e)
-                {
-                    DebugHandler.LogError(path + "行列结构出错: " + e.Message);
-                    continue;
-                }
+                item.string2Item<T>(fileName + "(" + lineNumbers[i] + ")", item, lines[i]);
                 rows.Add(item);
             }
             return rows;
