@@ -48,12 +48,8 @@ public enum SToCEventCode
     // Team: the answers under the requests' numbers; TeamInfo is the whole team, pushed to every
     // member whenever it changes
     TeamInfo = 2040,
-    TeamMemberChangeStatus = 2041,
     GatherAllTeamMember = 2042,
     ChangeBattle = 2043,
-    KickTeamMember = 2044,
-    InviteJoinTeam = 2045,
-    ChangeShip = 2046,
 
     // Tasks, activities, chat
     AchieveList = 2051,

@@ -14,7 +14,6 @@ using NorneDor;
 public class Activity
 {
     public const int MonthSignType = 1;
-    public const int PaidOfferType = 2;
 
     public int ActivityID;
     public int ActivityType;
