@@ -147,6 +147,8 @@ namespace Tests
                 Engine.PumpFor(0.1f, 0.02f);
                 Assert.Equal((float)enemy.hp / enemy.MaxHP, TargetingSystem.GetTarGetMarker(enemy).HP.fillAmount, 4);
                 Assert.True(battle.Kills.HitMessage.gameObject.activeSelf);
+                // The shell reached the hull and set the target on fire: the player is told.
+                Assert.True(Engine.PumpUntil(() => battle.Kills.OnFireMessage.gameObject.activeSelf, 0.02f));
 
                 // The other player's HE shell strikes the player's front deck: the armour panel
                 // shows the hit points left and the deck burns.
