@@ -76,6 +76,8 @@ namespace Tests
             Assert.NotNull(loading);
             Assert.Contains(loading.promptText.text, tips.Values.Select(t => t.Descr));
             Assert.Equal(1f, loading.progressSlider.value);
+            // The title screen tells the scene change is over: the loading view goes.
+            Assert.True(Engine.PumpUntil(() => UnityEngine.Object.FindObjectOfType<LoadingScene>() == null));
         }
 
         [Fact]

@@ -7,7 +7,9 @@
 //   Engine.PumpUntil(() => ...);          // MainMenuPanel.Start asks the server for the ships
 //
 // What is built: an EventSystem, the main camera on the ship-view pivot (ShipViewCamera) and the
-// UI root holding UIManager and its panels (the services' panels: MenuScene.Services.cs), MainMenuPanel: the player's name,
+// UI root holding UIManager, the fader that tells the scene change is over
+// (DelayHideChangeScenePanel: the loading view then goes) and its panels (the services' panels:
+// MenuScene.Services.cs), MainMenuPanel: the player's name,
 // id, level, gold and silver, the server clock, the fuel gauge (FuelSystem), the selected ship's
 // summary (BasicShipInfo), the dock list (a ScrollRect whose content holds the inactive
 // ShipButton prototype; one ShipButtons entry per dock a player can own, all empty, as MainMenuPanel
@@ -49,6 +51,9 @@ namespace Tests
             menu.UIRoot = Inactive("UIRoot");
             menu.UIRoot.AddComponent<RectTransform>();
             menu.UIManager = menu.UIRoot.AddComponent<UIManager>();
+            GameObject fader = Node("ChangeSceneFader", menu.UIRoot);
+            fader.AddComponent<CanvasGroup>();
+            fader.AddComponent<DelayHideChangeScenePanel>();
             BuildMainMenuPanel(menu);
             BuildServices(menu);
             BuildFastBuyEnergyPanel(menu);

@@ -19,8 +19,10 @@
 //     (ShipPlayer, TranformPlayer snap/look targets, ChangeCurrentPlayerShip);
 //   - "Main Camera" (tag MainCamera): Camera, TutorialCamera (canRotate off, as the tutorial
 //     starts with the view held; TouchInputSystem is added by it) and ColorCorrectionCurves;
-//   - "UIRoot": UIManager and the HUD the steps drive: "SpeedControl" (m_IsInTutorial, with the
-//     masks SpeedControlMask and SpeedControl2Mask), "TurningIndicator", "TargetingSystem"
+//   - "UIRoot": UIManager, "ChangeSceneFader" (DelayHideChangeScenePanel, which tells the scene
+//     change is over: the loading view then goes) and the HUD the steps drive: "SpeedControl"
+//     (m_IsInTutorial, with the masks SpeedControlMask and SpeedControl2Mask), "TurningIndicator",
+//     "TargetingSystem"
 //     (markers, pre-aim), "CtrlUI" (WeaponControl: fire, shoot mode, auto aim and ammo buttons,
 //     each with its mask, the reload bar, GunAimer, and the weapon switch "WeaponIcon"
 //     BattleWeaponIcon), the telescope "Zoomer" (TelescopeControl, with ZoomButtonMask),
@@ -135,6 +137,9 @@ namespace Tests
             scene.UIRoot = Inactive("UIRoot");
             scene.UIRoot.AddComponent<RectTransform>();
             scene.UIRoot.AddComponent<UIManager>();
+            GameObject fader = Node("ChangeSceneFader", scene.UIRoot);
+            fader.AddComponent<CanvasGroup>();
+            fader.AddComponent<DelayHideChangeScenePanel>();
             BuildHud(scene);
             scene.UIRoot.SetActive(true);
 

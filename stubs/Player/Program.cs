@@ -2,8 +2,8 @@
 // game-server stand-in (TCP and web) on free loopback ports, serves the bundles shipped in its
 // own output, keeps the engine's data (PlayerPrefs, persistentDataPath) in the folder given on
 // the command line (default: nfl-player under the temp folder), loads the first scene and pumps
-// frames at 60 a second, printing what the game does. On the title screen ("TitleWars") it logs
-// in like a player: the account (given with --account and --password, or a default one) is
+// frames at 60 a second, printing what the game does. On the title screen ("TitleWars"), once the
+// loading view has gone, it logs in like a player: the account (given with --account and --password, or a default one) is
 // registered with the stand-in, typed into LoginPanel's fields and enter-game pressed (web
 // login, server list), then go-to-game (game-server login, heartbeat). It prints the player's
 // name, progress and the scene the game goes to next, and stops once that scene is loaded and
@@ -68,7 +68,8 @@ namespace Player
 
         static int LogIn(string account, string password)
         {
-            if (!Pump(() => SceneManager.GetActiveScene().name == TitleScene && TitleLogin.Ready, "the title screen")) return 1;
+            if (!Pump(() => SceneManager.GetActiveScene().name == TitleScene && TitleLogin.Ready
+                && UnityEngine.Object.FindObjectOfType<LoadingScene>() == null, "the title screen")) return 1;
             Console.WriteLine("title screen: enter-game as " + account);
             TitleLogin.EnterGame(account, password);
             if (!Pump(() => TitleLogin.ServerListShown || Prompted(), "the server list")) return 1;

@@ -1,8 +1,8 @@
 // Not part of the game: what the start program prints. After each frame it looks at what the
 // game and the stand-in have done since the last one and writes a line for each new thing: web
 // requests the stand-in answered, the version check's result, the notice, the bundle check, each
-// bundle loaded, the config and data read at the end of loading, prompts shown, urls opened and
-// each scene loaded.
+// bundle loaded, the config and data read at the end of loading, prompts shown, urls opened, each
+// scene loaded and each loading view (a scene switch's LoadingScene) removed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +24,7 @@ namespace Player
         bool _important;
         string _prompt;
         string _openedUrl;
+        int _loadingViews;
 
         public Report(GameServerHost server)
         {
@@ -74,6 +75,9 @@ namespace Player
                     + " guns), MissionData (" + Wars_Values.missionData.nationMission.Length + " nations), ship infos "
                     + Wars_Values.CheckShipInfoLength() + ", gun infos " + Wars_Values.CheckGunInfoLength());
             }
+            int loadingViews = UnityEngine.Object.FindObjectsOfType<LoadingScene>().Length;
+            if (loadingViews < _loadingViews) Console.WriteLine("loading view removed on " + SceneManager.GetActiveScene().name);
+            _loadingViews = loadingViews;
             string prompt = CurrentPrompt();
             if (prompt != _prompt)
             {

@@ -114,7 +114,9 @@ namespace Player
         }
 
         /// <summary>
-        /// The title scene's objects: the input mask, an EventSystem, the system menu (ExitLogin)
+        /// The title scene's objects: the input mask, an EventSystem, the scene's music
+        /// (MusicListener), the fader that tells the scene change is over
+        /// (DelayHideChangeScenePanel: the loading view then goes), the system menu (ExitLogin)
         /// and LoginPanel with its parts: the login (account and password fields raising the input
         /// change event, remember me on, enter-game and register buttons), the registration, the
         /// server list (the status icons "0" to "3", the item template LoginPanel copies per
@@ -128,6 +130,12 @@ namespace Player
             mask.GetComponent<UIMask>().maskObj.SetActive(false);
             mask.SetActive(true);
             Single<EventSystem>("EventSystem");
+            Single<MusicListener>("MusicListener");
+            GameObject fader = Inactive("ChangeSceneFader");
+            fader.AddComponent<RectTransform>();
+            fader.AddComponent<CanvasGroup>();
+            fader.AddComponent<DelayHideChangeScenePanel>();
+            fader.SetActive(true);
 
             GameObject exit = Inactive("ExitLogin");
             exit.AddComponent<RectTransform>();
