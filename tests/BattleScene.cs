@@ -40,6 +40,7 @@ using System;
 using System.Collections.Generic;
 using GameServer;
 using MsgClass;
+using Player;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -288,9 +289,7 @@ namespace Tests
             scene.UIRoot = Inactive("UIRoot");
             scene.UIRoot.AddComponent<RectTransform>();
             scene.UIManager = scene.UIRoot.AddComponent<UIManager>();
-            GameObject fader = Node("ChangeSceneFader", scene.UIRoot);
-            fader.AddComponent<CanvasGroup>();
-            fader.AddComponent<DelayHideChangeScenePanel>();
+            Scenes.ChangeSceneFader(scene.UIRoot.transform);
             BuildArmor(scene);
             BuildSpeed(scene);
             BuildControls(scene);

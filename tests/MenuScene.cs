@@ -51,9 +51,7 @@ namespace Tests
             menu.UIRoot = Inactive("UIRoot");
             menu.UIRoot.AddComponent<RectTransform>();
             menu.UIManager = menu.UIRoot.AddComponent<UIManager>();
-            GameObject fader = Node("ChangeSceneFader", menu.UIRoot);
-            fader.AddComponent<CanvasGroup>();
-            fader.AddComponent<DelayHideChangeScenePanel>();
+            Scenes.ChangeSceneFader(menu.UIRoot.transform);
             BuildMainMenuPanel(menu);
             BuildServices(menu);
             BuildFastBuyEnergyPanel(menu);

@@ -63,6 +63,7 @@
 //                    "Menu") and Step6_Officer (its officer's click also leaves for "Menu").
 // TutorialManager.CurrentStep moves the tutorial to any step (a test starts at the step it needs).
 using System.Collections.Generic;
+using Player;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -137,9 +138,7 @@ namespace Tests
             scene.UIRoot = Inactive("UIRoot");
             scene.UIRoot.AddComponent<RectTransform>();
             scene.UIRoot.AddComponent<UIManager>();
-            GameObject fader = Node("ChangeSceneFader", scene.UIRoot);
-            fader.AddComponent<CanvasGroup>();
-            fader.AddComponent<DelayHideChangeScenePanel>();
+            Scenes.ChangeSceneFader(scene.UIRoot.transform);
             BuildHud(scene);
             scene.UIRoot.SetActive(true);
 

@@ -131,11 +131,7 @@ namespace Player
             mask.SetActive(true);
             Single<EventSystem>("EventSystem");
             Single<MusicListener>("MusicListener");
-            GameObject fader = Inactive("ChangeSceneFader");
-            fader.AddComponent<RectTransform>();
-            fader.AddComponent<CanvasGroup>();
-            fader.AddComponent<DelayHideChangeScenePanel>();
-            fader.SetActive(true);
+            ChangeSceneFader(null);
 
             GameObject exit = Inactive("ExitLogin");
             exit.AddComponent<RectTransform>();
@@ -309,6 +305,20 @@ namespace Player
                 errors.MessageList.Add(line);
             }
             root.SetActive(true);
+        }
+
+        /// <summary>
+        /// The fader every scene holds, under parent (null: a root object): its
+        /// DelayHideChangeScenePanel tells the scene change is over, and the loading view then goes.
+        /// </summary>
+        public static void ChangeSceneFader(Transform parent)
+        {
+            GameObject fader = Inactive("ChangeSceneFader");
+            fader.AddComponent<RectTransform>();
+            fader.transform.SetParent(parent, false);
+            fader.AddComponent<CanvasGroup>();
+            fader.AddComponent<DelayHideChangeScenePanel>();
+            fader.SetActive(true);
         }
 
         static string[] Texts(string english)
