@@ -11,7 +11,7 @@ namespace Tests
         public void UserInfoShowsTheStatsAndARenameIsSentAndShown()
         {
             LoginTests.FreshTitle();
-            GameServerHost.Account account = GameWorld.LogIn("Captain", 2);
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p => p.Gold = 1000);
             PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
             WarsInfo();
             MainMenuPanel menu = MenuPanels.Build();
@@ -44,9 +44,13 @@ namespace Tests
             Assert.Equal("Admiral", player.Name);
             Assert.Equal("Admiral", Wars_Values.p_data.playerName);
             Assert.True(LoginTests.ErrorShown(Wars_Values.stringsDic[5620]));
+            // The rename is paid with the panel's gold, and the menu shows what is left.
+            Assert.True(LoginTests.Await(() => Wars_Values.p_data.p_moneyG == 1000 - rename.GoldCount));
+            Assert.Equal(1000 - rename.GoldCount, player.Gold);
             // Closing the info shows the new name on the main menu.
             TitleLogin.Click(info.CloseBtn);
             Assert.Equal("Admiral", menu.PlayerNameText.text);
+            Assert.Equal((1000 - rename.GoldCount).ToString(), menu.GoldCoinText.text);
         }
 
         [Fact]
@@ -54,7 +58,7 @@ namespace Tests
         {
             LoginTests.FreshTitle();
             GameWorld.Host.GetPlayer(GameWorld.Host.AddAccount("other", GameWorld.LogInPassword).PlayerID).Name = "Admiral";
-            GameServerHost.Account account = GameWorld.LogIn("Captain", 2);
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2, p => p.Gold = 1000);
             WarsInfo();
             MainMenuPanel menu = MenuPanels.Build();
             Engine.PumpFor(0.1f);
@@ -71,10 +75,11 @@ namespace Tests
             Assert.Equal("Captain", GameWorld.Host.GetPlayer(account.PlayerID).Name);
             Assert.Equal("Captain", Wars_Values.p_data.playerName);
             Assert.Equal("Captain", info.PlayerName_Text.text);
+            Assert.Equal(1000, GameWorld.Host.GetPlayer(account.PlayerID).Gold);
         }
 
-        // What the player's wars info brings (level, experience, battles, gold enough to rename), set
-        // once the login's own wars info has arrived.
+        // What the player's wars info brings (level, experience, battles), set once the login's own
+        // wars info (with the stand-in's gold, enough to rename) has arrived.
         static void WarsInfo()
         {
             Assert.True(LoginTests.Await(() => Wars_Values.p_data.isGotDataFromServer));
@@ -86,7 +91,6 @@ namespace Tests
             data.duce = 1;
             data.shipSunk = 12;
             data.beSunked = 4;
-            data.p_moneyG = 1000;
         }
     }
 }

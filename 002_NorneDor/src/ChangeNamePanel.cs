@@ -34,8 +34,8 @@ public class ChangeNamePanel : BaseUIClass
 
     #region config parameter
     /// <summary>
-    /// Cost in gold, shown in the dialog and compared against p_moneyG; the shown code never
-    /// deducts the gold.
+    /// Cost in gold, shown in the dialog and compared against p_moneyG; the server takes it and
+    /// tells the new amount as a wars-info change.
     /// </summary>
     public int GoldCount = 750;
 

@@ -5,7 +5,7 @@
 // Accounts are kept in memory. Each login or registration issues a key for the account's player,
 // the key the game-server login (GameServerHost.Login) then checks. Also the game server's
 // naming requests: Req_UpdatePlayerName (a new player's name, which moves progress 0 on to
-// CREATE_NAME, or a rename) and Req_UpdatePlayerProgress.
+// CREATE_NAME, or a rename paid with RenameGold) and Req_UpdatePlayerProgress.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -41,7 +41,11 @@ namespace GameServer
         // The game server's result codes for naming, CommonErrCodeCfg ids as the client shows them
         // (RetCode.RET_FAIL, "That name is already taken.").
         public const int ErrorFail = 1;
+        public const int ErrorNotEnoughGold = 4;
         public const int ErrorNameTaken = 6;
+
+        /// <summary>The gold a rename costs (ChangeNamePanel.GoldCount).</summary>
+        public const int RenameGold = 750;
 
         // PlayerData.PROGRESS: a named player, then one who has chosen a nation.
         public const int ProgressCreateName = 1;
@@ -295,8 +299,15 @@ namespace GameServer
                         return;
                     }
                 }
+                // A named player (past progress 0) pays for a rename.
+                if (player.Progress > 0 && player.Gold < RenameGold)
+                {
+                    session.Refuse(cmd, seq, ErrorNotEnoughGold, "not enough gold");
+                    return;
+                }
                 player.Name = name;
                 session.Answer(cmd, seq, null);
+                if (player.Progress > 0) ChangeGoods(player, GoodsType.Gold, -RenameGold, cmd);
                 // Naming is the step from a new player (progress 0) to CREATE_NAME.
                 if (player.Progress == 0)
                 {
