@@ -1,6 +1,6 @@
 // Issue 8, officers: the officer list (OfficerInventoryPanel), a ship's officer places
-// (ShipOfficerPanel, OfficerSlotPanel), the ID card and the promotion (OfficerPromotionPanel),
-// on the Menu scene (MenuScene, ShipsScene) against the game-server stand-in.
+// (ShipOfficerPanel, OfficerSlotPanel), the ID card, the promotion (OfficerPromotionPanel) and
+// the dismissal, on the Menu scene (MenuScene, ShipsScene) against the game-server stand-in.
 using System.Collections.Generic;
 using System.Linq;
 using GameServer;
@@ -99,6 +99,18 @@ namespace Tests
             Engine.PumpFor(0.5f);
             Assert.Equal(1, second.officerID);
             Assert.Equal(1, data.OfficerDic[second.dataID].ID);
+
+            // Dismissed from his ID card instead, for the silver its confirmation offers (20 a rank).
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+            MenuScene.Tap(promotion.Return);
+            MenuScene.Tap(icons[1].gameObject);
+            MenuScene.Tap(inventory.IDCard.Dismiss);
+            Assert.Equal(GamePlayUtility.StringReplaceDigit(IDCardPanel.DismissConfirmMsg, "20"), MessageBox.ins.m_ContentText.text);
+            MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
+            int silver = PlayerState.StartingNormalMoney - 5000 + 20;
+            Assert.True(Engine.PumpUntil(() => !data.OfficerDic.ContainsKey(second.dataID) && data.p_moneyN == silver));
+            Assert.DoesNotContain(second, player.Officers);
+            Assert.Equal(silver, player.NormalMoney);
         }
 
         // The clones of the list's icon prototype, in order.

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the player's officers. The list with the owned officer slots;
-// an officer put on a ship (into one of its five places) or taken off, or dismissed; a promotion
+// an officer put on a ship (into one of its five places) or taken off, or dismissed for the silver
+// the client's confirmation offers (DismissSilverPerRank a WarsOfficerCfg rank); a promotion
 // (rank transfer) to the officer WarsOfficerCfg names next (TransferID), paid with what
 // WarsOfficerTransferCfg lists for the officer's TransferItem (money, items, medals). A promoted
 // officer starts again at level 1 with no experience and the starting skill; an officer put on a
@@ -19,6 +20,8 @@ namespace GameServer
         public const int OfficerAboard = 1, OfficerDisembark = 2, OfficerDismiss = 3;
         /// <summary>Officer places on one ship (the client's PlayerData.MaxOfficerSlots).</summary>
         public const int OfficerPlaces = 5;
+        /// <summary>The silver a dismissal pays for each rank of the officer (IDCardPanel.BasePrice).</summary>
+        public const int DismissSilverPerRank = 20;
 
         void RegisterOfficers()
         {
@@ -91,6 +94,7 @@ namespace GameServer
                 case OfficerDismiss:
                     if (officer.dock >= 0) return "on a ship";
                     player.Officers.Remove(officer);
+                    ChangeGoods(player, GoodsType.NormalMoney, DismissSilverPerRank * Int(Row("WarsOfficerCfg", officer.officerID), "Rank"), (int)CToSEventCode.Req_ModifyOfficer);
                     return null;
                 default:
                     return "unknown change";
