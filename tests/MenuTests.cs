@@ -84,6 +84,16 @@ namespace Tests
             player.LastRecoverFuelTime -= GameServerHost.FuelRecoverInterval;
             Assert.True(Engine.PumpUntil(() => fuel.PlayerEnergyText.text == "72", 1f, 20));
             Assert.Equal(72, player.Fuel);
+
+            // A fuel can bought from the fuel gauge's quick purchase is used at once: its 100 fuel
+            // is shown, and nothing goes into the inventory.
+            MenuScene.Tap(menu.MainMenu.EnergyBtn);
+            Assert.True(menu.FastBuyEnergy.gameObject.activeSelf);
+            MenuScene.Tap(menu.FastBuyEnergy.m_ConfirmBtn);
+            Assert.True(Engine.PumpUntil(() => fuel.PlayerEnergyText.text == "172" && !menu.FastBuyEnergy.gameObject.activeSelf));
+            Assert.Equal(172, player.Fuel);
+            Assert.Equal(PlayerState.StartingGold - 10, player.Gold);
+            Assert.Empty(player.Goods);
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the store. The buy records of the player's products, and a buy
 // checked against the shipped WarsStoreCfg row (its currency, the most bought at once, the
 // purchase limit of a sale: its time window, per day or in total, and its rising prices), paid in
-// that currency, the goods (WarsStoreCfg ItemID, count of them) put into the inventory or, for a
+// that currency, the goods (WarsStoreCfg ItemID, count of them) put into the inventory (an item
+// WarsItemCfg marks for immediate use is used instead: its package given once for each) or, for a
 // gift, attached to a mail to the other player. Real-money products are not sold here.
 using System;
 using System.Collections.Generic;
@@ -70,10 +71,12 @@ namespace GameServer
             if (player.Amount(currency) < cost) return BuyNotEnoughMoney;
 
             int itemID = int.Parse(row["ItemID"]);
+            Dictionary<string, string> item = Row("WarsItemCfg", itemID);
+            bool immediateUse = item != null && Int(item, "IsImmediateUse") > 0;
             bool isGift = req.givePlayerID != -1;
             PlayerState receiver = isGift ? FindPlayer(req.givePlayerID) : player;
             if (receiver == null || (isGift && (int.Parse(row["BitFlag"]) & 1) == 0)) return BuyNoReceiver;
-            if (!isGift && !HasRoomFor(player, itemID, req.count)) return BuyNoRoom;
+            if (!isGift && !immediateUse && !HasRoomFor(player, itemID, req.count)) return BuyNoRoom;
 
             ChangeGoods(player, currency, -cost, (int)CToSEventCode.BuyProduct);
             foreach (ClientSession session in SessionsOf(player)) session.Push((int)SToCEventCode.HaveChangeMoney, new Ans_PlayerWarsInfoChg { goodsType = (int)currency, chgNum = -cost, num = player.Amount(currency) });
@@ -86,6 +89,10 @@ namespace GameServer
             {
                 var award = new MailAwardInfo { goodsType = (int)GoodsType.Item, goodsID = itemID, goodsNum = req.count };
                 SendMail(receiver, MailTypeCharacter, req.title, req.content, player.Name, award);
+            }
+            else if (immediateUse)
+            {
+                for (int i = 0; i < req.count; i++) GivePackage(player, Int(item, "PackageID"));
             }
             else
             {
