@@ -94,6 +94,15 @@ namespace Tests
             Assert.Equal(172, player.Fuel);
             Assert.Equal(PlayerState.StartingGold - 10, player.Gold);
             Assert.Empty(player.Goods);
+
+            // The full tank sits for an hour, then a battle's cost takes it below full: the
+            // recovery starts over (the next point six minutes away), none of the hour comes back.
+            player.LastRecoverFuelTime = GameServerHost.Now() - 3600;
+            GameWorld.Host.ChangeGoods(player, GoodsType.Fuel, -60);
+            Assert.True(Engine.PumpUntil(() => fuel.PlayerEnergyText.text == "112" && fuel.EnergyCounterText.text.StartsWith("05:")));
+            Engine.PumpFor(2f);
+            Assert.Equal(112, player.Fuel);
+            Assert.Equal("112", fuel.PlayerEnergyText.text);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the player's inventory (every owned slot, arranging it), goods
 // given to a player (items stacked into the inventory as the shipped WarsItemCfg allows, counted
-// kinds through ChangeGoods) and the fuel recovery over time.
+// kinds through ChangeGoods) and the fuel recovery over time (counted from the last recovery, or
+// from when fuel last left a full tank: ChangeGoods).
 using System;
 using System.Collections.Generic;
 using MsgClass;

@@ -89,12 +89,18 @@ namespace GameServer
 
         /// <summary>
         /// Changes the player's amount of a counted kind (PlayerState.Change) and pushes the change
-        /// (PushWarsInfoChg); returns the new amount.
+        /// (PushWarsInfoChg); returns the new amount. Fuel leaving a full tank starts its recovery
+        /// time over.
         /// </summary>
         public int ChangeGoods(PlayerState player, GoodsType type, int change, int reason = 0, int subReason = 0)
         {
             int num;
-            lock (_gate) num = player.Change(type, change);
+            lock (_gate)
+            {
+                if (type == GoodsType.Fuel && player.Fuel >= PlayerState.StartingFuel && player.Fuel + change < PlayerState.StartingFuel)
+                    player.LastRecoverFuelTime = Now();
+                num = player.Change(type, change);
+            }
             PushWarsInfoChg(player, type, change, reason, subReason);
             return num;
         }
