@@ -19,7 +19,8 @@ namespace Tests
             Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.isGotShipInfoFromServer && Wars_Values.p_data.ItemList.Count > 0));
             MenuScene.Tap(menu.MainMenu.ShopBtn);
             Assert.True(menu.Store.gameObject.activeSelf);
-            Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.productBuyDataList.Count == player.ProductBuys.Count));
+            // The buy data holds a record of every product with a buy limit, the daily box's among them.
+            Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.productBuyDataList.Exists(d => d.productID == DailyBox)));
             return menu;
         }
 
@@ -122,11 +123,16 @@ namespace Tests
             using (OtherPlayer friend = OtherPlayer.LogIn("Friend"))
             {
                 MenuScene menu = OpenStore(player);
-                StoreProp kit = Prop(menu, "Repair Kit");
-                Assert.True(kit.m_GiveBtn.activeSelf);
-                MenuScene.Tap(kit.m_GiveBtn);
+                // Two daily boxes, a product with a buy limit never bought.
+                MenuScene.Tap(menu.Store.Bottom_Buttons[2]);
+                StoreProp box = Prop(menu, "Daily Supply Box");
+                Assert.True(box.m_GiveBtn.activeSelf);
+                MenuScene.Tap(box.m_GiveBtn);
                 SendGoodsPanel gift = menu.Store.m_SendGoodsPanel;
                 Assert.True(gift.gameObject.activeSelf);
+                MenuScene.Tap(gift.m_AddBtn);
+                Assert.Equal("2", gift.m_AmountText.text);
+                Assert.Equal("60", gift.m_NeedMontyText.text);
                 gift.m_ToIDInput.text = friend.State.PlayerID.ToString();
                 gift.m_TitleInput.text = "For you";
                 gift.m_ContentInput.text = "Fair winds";
@@ -136,11 +142,11 @@ namespace Tests
                 MailInfo mail = friend.Received<Ans_NotifyNewMail>(SToCEventCode.NTYC_NotifyNewMail)[0].mail[0];
                 Assert.Equal("For you", mail.title);
                 Assert.Equal("Giver", mail.senderName);
-                Assert.Equal(101, mail.mailAwardInfo[0].goodsID);
-                Assert.Equal(1, mail.mailAwardInfo[0].goodsNum);
+                Assert.Equal(104, mail.mailAwardInfo[0].goodsID);
+                Assert.Equal(2, mail.mailAwardInfo[0].goodsNum);
                 Assert.Single(friend.State.Mails, m => m.mailID == mail.mailID);
                 // The giver paid and keeps nothing.
-                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.p_moneyG == PlayerState.StartingGold - 20));
+                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.p_moneyG == PlayerState.StartingGold - 60));
                 Assert.Empty(player.Goods);
             }
         }

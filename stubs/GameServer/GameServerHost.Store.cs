@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the store. The buy records of the player's products, and a buy
+// Stand-in for the game's server: the store. The buy records of the player's products (with one of
+// 0 bought for each product with a buy limit not yet bought, as the client expects), and a buy
 // checked against the shipped WarsStoreCfg row (its currency, the most bought at once, the
 // purchase limit of a sale: its time window, per day or in total, and its rising prices), paid in
 // that currency, the goods (WarsStoreCfg ItemID, count of them) put into the inventory (an item
@@ -32,6 +33,9 @@ namespace GameServer
             {
                 var ans = new Ans_GetProductBuyData();
                 ans.productBuyData.AddRange(session.Player.ProductBuys.Values);
+                foreach (Dictionary<string, string> row in Data.Table("WarsStoreCfg"))
+                    if (row["BuyLimitParam"] != "null" && !session.Player.ProductBuys.ContainsKey(Int(row, "ID")))
+                        ans.productBuyData.Add(new ProductBuyData { productID = Int(row, "ID") });
                 session.Answer((int)CToSEventCode.Req_GetProductBuyData, seq, ans);
             });
             // Answered with the return code; the screen the buy locked is unlocked in any case.
