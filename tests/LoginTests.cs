@@ -70,6 +70,19 @@ namespace Tests
             Assert.Equal(Text(StringEnum.EnterGame), panel.m_EnterGameText.text);
             TitleLogin.Click(panel.m_EnterGame);
             Assert.True(Await(() => TitleLogin.ServerListShown));
+
+            // A quick play the game leaves at the message, before its OK: the next start holds the
+            // account and the password the registration answered, and enter-game logs it in.
+            panel = FreshTitle();
+            TitleLogin.Click(panel.m_EnterGame);
+            Assert.True(Await(() => MessageBox.ins.m_ContentText.text.StartsWith(Text(StringEnum.QuickRegisterSuccessTips1))));
+            name = panel.m_AccountInput.text;
+            SceneManager.LoadScene(GameWorld.TitleScene);
+            Assert.True(Engine.PumpUntil(() => TitleLogin.Ready && TitleLogin.Panel != panel));
+            panel = TitleLogin.Panel;
+            Assert.Equal(name, panel.m_AccountInput.text);
+            TitleLogin.Click(panel.m_EnterGame);
+            Assert.True(Await(() => TitleLogin.ServerListShown));
         }
 
         [Fact]

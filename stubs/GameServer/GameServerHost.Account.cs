@@ -3,9 +3,12 @@
 // random name and the normal one alike) and server/allVersionServer (the server list: this
 // stand-in's own game server on 127.0.0.1, and the servers AddServer lists beside it).
 // Accounts are kept in memory. Each login or registration issues a key for the account's player,
-// the key the game-server login (GameServerHost.Login) then checks. Also the game server's
-// naming requests: Req_UpdatePlayerName (a new player's name, which moves progress 0 on to
-// CREATE_NAME, or a rename paid with RenameGold) and Req_UpdatePlayerProgress.
+// the key the game-server login (GameServerHost.Login) then checks. A registration also gives the
+// account a password of the stand-in's own, answered as mPwd (the one LoginPanel keeps to type
+// back; the password it posted, hashed, cannot be given back), which it logs in with as well as
+// with the posted one. Also the game server's naming requests: Req_UpdatePlayerName (a new
+// player's name, which moves progress 0 on to CREATE_NAME, or a rename paid with RenameGold) and
+// Req_UpdatePlayerProgress.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -68,6 +71,8 @@ namespace GameServer
             public string LoginName;
             /// <summary>The password as the client posts it: MD5(MD5(password) + PasswordSecret), lowercase hex.</summary>
             public string Password;
+            /// <summary>The password the registration answer gave (its mPwd), in the same form; null when none was given.</summary>
+            public string IssuedPassword;
             public int UserID;
             public int PlayerID;
             public int CreateTime;
@@ -210,7 +215,8 @@ namespace GameServer
                 if (!form.TryGetValue("username", out string name) || !form.TryGetValue("pwd", out string pwd))
                     return WebAnswer(WebParameterError);
                 if (!_accounts.TryGetValue(name, out Account account)) return WebAnswer(WebPlayerNotExist);
-                if (account.Password != PostedPassword(form, pwd)) return WebAnswer(WebPasswordIncorrect);
+                string posted = PostedPassword(form, pwd);
+                if (account.Password != posted && account.IssuedPassword != posted) return WebAnswer(WebPasswordIncorrect);
                 return LoginAnswer(account, form, false);
             });
             OnWeb("/account/mobileReg", (form, path) =>
@@ -342,7 +348,8 @@ namespace GameServer
             return form.TryGetValue("isEncrypt", out string encrypted) && encrypted == "1" ? pwd : EncryptPassword(pwd);
         }
 
-        // The answer LoginPanel reads after a login or a registration (which also carries the password).
+        // The answer LoginPanel reads after a login or a registration (which also carries the
+        // password as posted, and the one it gives the account, mPwd).
         byte[] LoginAnswer(Account account, Dictionary<string, string> form, bool registered)
         {
             account.LastLoginTime = Now();
@@ -369,8 +376,10 @@ namespace GameServer
             };
             if (registered)
             {
+                string issued = Guid.NewGuid().ToString("N").Substring(0, 8);
+                account.IssuedPassword = EncryptPassword(issued);
                 user["Password"] = account.Password;
-                user["mPwd"] = account.Password;
+                user["mPwd"] = issued;
             }
             return Json(new Dictionary<string, object>
             {
