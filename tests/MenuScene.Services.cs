@@ -328,6 +328,8 @@ namespace Tests
             sms.other2Text = StripLine("Other1", strip);
             sms.other3Text = StripLine("Other2", strip);
             strip.SetActive(true);
+            // Applies the saved menu-chat setting to the strip when the scene starts.
+            Node("InitChat", menu.UIRoot).AddComponent<InitChat>();
         }
 
         static GameObject StripLine(string name, GameObject parent)

@@ -1,7 +1,9 @@
 // Issue 7 job 8, settings: SettingPanel opened from the main menu (MenuScene), its changes reaching
-// the scene's MusicListener, QualitySettings and OceanControlSystem.
+// the scene's MusicListener, QualitySettings and OceanControlSystem, and the menu chat setting
+// reaching the chat strip at the next menu start (InitChat).
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityStandardAssets.Water;
 using Xunit;
 
@@ -9,7 +11,7 @@ namespace Tests
 {
     public class SettingsTests : IClassFixture<GameWorld>
     {
-        static readonly string[] SettingKeys = { "NFLMusic", "NFLQuality", "NFLWaterFX" };
+        static readonly string[] SettingKeys = { "NFLMusic", "NFLQuality", "NFLWaterFX", "NFLMenuChat" };
 
         [Fact]
         public void MusicOffIsSavedAndSilencesTheBgmQualityAndWaterReachTheirSystems()
@@ -42,6 +44,15 @@ namespace Tests
                 settings.WaterFXSlider.value = 0;
                 Assert.Equal(Water.WaterMode.Simple, water.waterMode);
                 Assert.Equal(0, PlayerPrefs.GetInt("NFLWaterFX"));
+
+                // Menu chat off hides the menu's chat strip from the next menu start.
+                Assert.True(menu.ChatStrip.gameObject.activeSelf);
+                settings.MenuChatToggle.isOn = false;
+                SceneManager.LoadScene("Menu");
+                Assert.True(Engine.PumpUntil(() => SceneManager.GetActiveScene().name == "Menu" && menu.UIRoot == null));
+                menu = MenuScene.Build();
+                Engine.PumpFor(0.5f);
+                Assert.False(menu.ChatStrip.gameObject.activeSelf);
             }
             finally
             {

@@ -286,10 +286,11 @@ public class InventoryPanel : BaseUIClass
             return;
         }
 
-        // Only a change to slot capacity re-pages. This updates the page count and the buttons.
+        // Only a change to slot capacity re-pages. This updates the page count, the buttons and the title.
         if (data.goodsType == (int)GoodsType.GOODS_SLOT)
         {
             _processPageAndPageButton();
+            _updateSlotCount();
         }
     }
 
