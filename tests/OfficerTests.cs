@@ -100,9 +100,19 @@ namespace Tests
             Assert.Equal(1, second.officerID);
             Assert.Equal(1, data.OfficerDic[second.dataID].ID);
 
-            // Dismissed from his ID card instead, for the silver its confirmation offers (20 a rank).
+            // Put aboard instead, then dismissed from his ID card in the list, for the silver its
+            // confirmation offers (20 a rank): he leaves the ship's place and the list.
             MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
             MenuScene.Tap(promotion.Return);
+            MenuScene.Tap(inventory.Return);
+            UIManager.ins.SetUIVisible<ShipOfficerPanel>("ShipOfficerPanel", true);
+            MenuScene.Tap(place.gameObject);
+            MenuScene.Tap(icons[1].gameObject);
+            MenuScene.Tap(inventory.IDCard.Select);
+            Assert.True(Engine.PumpUntil(() => second.dock == 0 && data.p_ships[0].officers[0].ServerID == second.dataID));
+            MenuScene.Tap(inventory.Return);
+            MenuScene.Tap(ships.ShipOfficers.Return);
+            MenuScene.Tap(menu.MainMenu.OfficerBtn);
             MenuScene.Tap(icons[1].gameObject);
             MenuScene.Tap(inventory.IDCard.Dismiss);
             Assert.Equal(GamePlayUtility.StringReplaceDigit(IDCardPanel.DismissConfirmMsg, "20"), MessageBox.ins.m_ContentText.text);
@@ -110,7 +120,15 @@ namespace Tests
             int silver = PlayerState.StartingNormalMoney - 5000 + 20;
             Assert.True(Engine.PumpUntil(() => !data.OfficerDic.ContainsKey(second.dataID) && data.p_moneyN == silver));
             Assert.DoesNotContain(second, player.Officers);
+            Assert.Equal(-1, second.dock);
             Assert.Equal(silver, player.NormalMoney);
+            Assert.Equal(0, data.p_ships[0].officers[0].ServerID);
+            Assert.True(icons[0].Body.activeSelf);
+            Assert.False(icons[1].Body.activeSelf);
+            Assert.EndsWith("1/" + PlayerState.StartingOfficerSlots, inventory.Counter.text);
+            MenuScene.Tap(inventory.Return);
+            MenuScene.Tap(menu.MainMenu.OfficerBtn);
+            Assert.False(icons[1].Body.activeSelf);
         }
 
         // The clones of the list's icon prototype, in order.

@@ -343,8 +343,8 @@ public class OfficerInventoryPanel : BaseUIClass
     }
 
     /// <summary>
-    /// Only the icon showing the changed officer is refreshed; the list is not filtered or sorted
-    /// again here.
+    /// Only the icon showing the changed officer is refreshed; an officer gone from OfficerDic
+    /// (dismissed) rebuilds the shown list as _receiveOfficerInfo does.
     /// </summary>
     private void _receiveModifyOfficer(SessionData sd)
     {
@@ -355,7 +355,16 @@ public class OfficerInventoryPanel : BaseUIClass
             return;
         }
 
-        _updateOne(data.dataID);
+        if (Wars_Values.p_data.OfficerDic.ContainsKey(data.dataID))
+        {
+            _updateOne(data.dataID);
+        }
+        else
+        {
+            FilterShowList();
+            SortByType(SortType.PublishDate);
+            _updateAll();
+        }
 
         string tmpStr;
         Wars_Values.stringsDic.TryGetValue(CountMsg, out tmpStr);

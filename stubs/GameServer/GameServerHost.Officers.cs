@@ -92,7 +92,7 @@ namespace GameServer
                     officer.setsID = -1;
                     return null;
                 case OfficerDismiss:
-                    if (officer.dock >= 0) return "on a ship";
+                    officer.dock = officer.setsID = -1;
                     player.Officers.Remove(officer);
                     ChangeGoods(player, GoodsType.NormalMoney, DismissSilverPerRank * Int(Row("WarsOfficerCfg", officer.officerID), "Rank"), (int)CToSEventCode.Req_ModifyOfficer);
                     return null;
