@@ -32,7 +32,7 @@ namespace Tests
         }
 
         [Fact]
-        public void BattleChoiceListsTheServersBattlesAndRefusesWhatFuelOrLevelCannotEnter()
+        public void BattleChoiceListsTheServersBattlesRefusesWhatFuelOrLevelCannotEnterAndSweepsAClearedMission()
         {
             MenuScene menu = BattleScene.OpenMenu("Captain", ShipOperateType.Button, p =>
             {
@@ -75,6 +75,31 @@ namespace Tests
             Assert.Contains(Wars_Values.stringsDic[657], ShownErrors());
             Assert.Null(GameWorld.Host.BattleOf(Me()));
             Assert.True(start.gameObject.activeSelf);
+
+            // A level-8 player (the sweep's) with mission 1 cleared and 3 tickets sweeps it once:
+            // a ticket and the fuel taken, the waiting box closed (no time-out box 10 s later),
+            // the run's drops shown after its wait.
+            menu = BattleScene.OpenMenu("Captain", ShipOperateType.Button, p =>
+            {
+                p.Level = 8;
+                p.CompletedMissionIDs.Add(1);
+                p.Goods.Add(new PlayerGoodsInfo { slotID = 0, goodsType = (int)GameServer.GoodsType.Item, goodsID = GameServerHost.SweepTicketID, goodsNum = 3 });
+            });
+            start = menu.Battle.Start;
+            BattleScene.OpenBattleStart(menu, true);
+            BattleScene.PickMission(menu, 1);
+            MenuScene.Tap(start.m_WipeBtn1);
+            Assert.Equal("3", start.m_WipeNowHaveJuan.text);
+            MenuScene.Tap(start.m_WipeBtn2);
+            Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.GetItemCount(GameServerHost.SweepTicketID) == 2));
+            Engine.PumpFor(11f, 1f);
+            Assert.False(MessageBox.ins.m_RootObj.activeSelf);
+            Assert.Equal(2, Me().Goods.Find(g => g.goodsID == GameServerHost.SweepTicketID).goodsNum);
+            Assert.Equal(PlayerState.StartingFuel - missions[1].TipFuel, Me().Fuel);
+            Assert.Equal(Me().Fuel.ToString(), start.m_WipeNowHaveOil.text);
+            Assert.True(Engine.PumpUntil(() => !start.m_WipeOtherObj.activeSelf, 1f));
+            Assert.Equal("，Repair KitX2", start.m_WipeGetListGrid.GetChild(0).Find("Temp/GetStr").GetComponent<Text>().text);
+            Assert.Equal("2", start.m_WipeNowHaveJuan.text);
         }
 
         // The team as the other player is told of it next that passes check.

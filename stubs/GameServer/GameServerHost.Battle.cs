@@ -648,7 +648,7 @@ namespace GameServer
                 session.Refuse((int)CToSEventCode.SweepMission, seq, ErrorCannotSweep, refusal);
                 return;
             }
-            TakeGoods(player, SweepTicketID, Int(mission["TipSweepFare"]) * count);
+            Take(player, GoodsType.Item, SweepTicketID, Int(mission["TipSweepFare"]) * count);
             if (Int(mission["TipFuel"]) > 0) ChangeGoods(player, GoodsType.Fuel, -Int(mission["TipFuel"]) * count);
             var ans = new Ans_SweepMission();
             for (int run = 0; run < count; run++)
@@ -672,19 +672,6 @@ namespace GameServer
             int count = 0;
             foreach (PlayerGoodsInfo g in player.Goods) if (g.goodsID == goodsID) count += g.goodsNum;
             return count;
-        }
-
-        static void TakeGoods(PlayerState player, int goodsID, int num)
-        {
-            foreach (PlayerGoodsInfo g in player.Goods.ToArray())
-            {
-                if (num <= 0) break;
-                if (g.goodsID != goodsID) continue;
-                int taken = Math.Min(num, g.goodsNum);
-                g.goodsNum -= taken;
-                num -= taken;
-                if (g.goodsNum == 0) player.Goods.Remove(g);
-            }
         }
 
         // Onto a stack of the same goods, else into the first free slot (dropped when none is).
