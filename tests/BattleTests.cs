@@ -78,7 +78,7 @@ namespace Tests
 
             // A level-8 player (the sweep's) with mission 1 cleared and 3 tickets sweeps it once:
             // a ticket and the fuel taken, the waiting box closed (no time-out box 10 s later),
-            // the run's drops shown after its wait.
+            // the run's drops shown after its wait and kept in the inventory.
             menu = BattleScene.OpenMenu("Captain", ShipOperateType.Button, p =>
             {
                 p.Level = 8;
@@ -100,6 +100,7 @@ namespace Tests
             Assert.True(Engine.PumpUntil(() => !start.m_WipeOtherObj.activeSelf, 1f));
             Assert.Equal("，Repair KitX2", start.m_WipeGetListGrid.GetChild(0).Find("Temp/GetStr").GetComponent<Text>().text);
             Assert.Equal("2", start.m_WipeNowHaveJuan.text);
+            Assert.Equal(2, Wars_Values.p_data.GetItemCount(101));
         }
 
         // The team as the other player is told of it next that passes check.

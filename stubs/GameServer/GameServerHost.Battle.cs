@@ -658,7 +658,7 @@ namespace GameServer
                 {
                     if (Int(goods["ID"]) != Int(mission["DropPackageID"])) continue;
                     var drop = new DropGoodsInfo { goodsType = Int(goods["Type"]), goodsID = Int(goods["GoodsID"]), goodsNum = Int(goods["MaxNum"]) };
-                    GiveGoods(player, drop.goodsType, drop.goodsID, drop.goodsNum);
+                    GiveGoods(player, (GoodsType)drop.goodsType, drop.goodsID, drop.goodsNum);
                     info.dropGoodsInfos.Add(drop);
                 }
                 ans.sweepInfos.Add(info);
@@ -674,22 +674,6 @@ namespace GameServer
             return count;
         }
 
-        // Onto a stack of the same goods, else into the first free slot (dropped when none is).
-        static void GiveGoods(PlayerState player, int goodsType, int goodsID, int num)
-        {
-            PlayerGoodsInfo stack = player.Goods.Find(g => g.goodsID == goodsID && g.goodsType == goodsType);
-            if (stack != null)
-            {
-                stack.goodsNum += num;
-                return;
-            }
-            for (int slot = 0; slot < player.GoodsSlots; slot++)
-            {
-                if (player.Goods.Exists(g => g.slotID == slot)) continue;
-                player.Goods.Add(new PlayerGoodsInfo { slotID = slot, goodsType = goodsType, goodsID = goodsID, goodsNum = num });
-                return;
-            }
-        }
         #endregion
 
         #region the running battle

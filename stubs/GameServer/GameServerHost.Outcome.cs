@@ -300,7 +300,7 @@ namespace GameServer
                 {
                     if (Int(goods["ID"]) != Int(mission["DropPackageID"])) continue;
                     var drop = new DropGoodsInfo { goodsType = Int(goods["Type"]), goodsID = Int(goods["GoodsID"]), goodsNum = Int(goods["MaxNum"]) };
-                    GiveGoods(player, drop.goodsType, drop.goodsID, drop.goodsNum);
+                    GiveGoods(player, (GoodsType)drop.goodsType, drop.goodsID, drop.goodsNum);
                     drops.Add(drop);
                 }
             }
