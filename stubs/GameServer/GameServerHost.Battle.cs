@@ -642,7 +642,7 @@ namespace GameServer
             if (mission == null || !player.CompletedMissionIDs.Contains(req.missionID)) refusal = "the mission is not done";
             else if (player.Ship(req.dockID) == null) refusal = "no ship in the dock";
             else if (player.Fuel < Int(mission["TipFuel"]) * count) refusal = "not enough fuel";
-            else if (CountGoods(player, SweepTicketID) < Int(mission["TipSweepFare"]) * count) refusal = "not enough tickets";
+            else if (ItemCount(player, SweepTicketID) < Int(mission["TipSweepFare"]) * count) refusal = "not enough tickets";
             if (refusal != null)
             {
                 session.Refuse((int)CToSEventCode.SweepMission, seq, ErrorCannotSweep, refusal);
@@ -665,13 +665,6 @@ namespace GameServer
             }
             session.Answer((int)CToSEventCode.SweepMission, seq, ans);
             session.Push((int)SToCEventCode.UnlockScreen, new Ans_UnlockScreen { srcCmd = (int)CToSEventCode.SweepMission });
-        }
-
-        static int CountGoods(PlayerState player, int goodsID)
-        {
-            int count = 0;
-            foreach (PlayerGoodsInfo g in player.Goods) if (g.goodsID == goodsID) count += g.goodsNum;
-            return count;
         }
 
         #endregion
