@@ -45,7 +45,7 @@ namespace Tests
             Assert.Equal(7, player.Goods.Find(g => g.goodsID == 102).slotID);
             Engine.PumpFor(4.5f);
             MenuScene.Tap(panel.RefreshBtn);
-            Assert.True(Engine.PumpUntil(() => player.Goods.Find(g => g.goodsID == 102).slotID == 1));
+            Assert.True(Engine.PumpUntil(() => GameWorld.Host.Read(() => player.Goods.Find(g => g.goodsID == 102).slotID) == 1));
 
             // An item's description opens from its slot.
             MenuScene.Tap(panel.PreviousPage);

@@ -196,9 +196,11 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (destroyed) return;
-            // The object's own components hear of it first, while its children are still there
-            // to be found; then the children go.
+            // As in Unity, every enabled behaviour in the tree hears OnDisable before any hears
+            // OnDestroy, parent before child in each pass; the object's own components hear
+            // OnDestroy while its children are still there to be found; then the children go.
             bool wasActive = activeInHierarchy;
+            DisableTree();
             foreach (Component c in components.ToArray())
             {
                 if (c is MonoBehaviour mb) mb.OnDestroyed(wasActive);
@@ -208,6 +210,13 @@ namespace UnityEngine
             transform.DetachFromParent();
             destroyed = true;
             FramePump.Unregister(this);
+        }
+
+        void DisableTree()
+        {
+            foreach (Component c in components.ToArray())
+                if (c is MonoBehaviour mb && !mb.destroyed) mb.OnBecameInactive();
+            foreach (Transform child in transform.children.ToArray()) child.gameObject.DisableTree();
         }
 
         internal void RemoveComponent(Component c)
