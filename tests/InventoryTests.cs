@@ -45,7 +45,9 @@ namespace Tests
             Assert.Equal(7, player.Goods.Find(g => g.goodsID == 102).slotID);
             Engine.PumpFor(4.5f);
             MenuScene.Tap(panel.RefreshBtn);
-            Assert.True(Engine.PumpUntil(() => GameWorld.Host.Read(() => player.Goods.Find(g => g.goodsID == 102).slotID) == 1));
+            Assert.True(MessageBox.ins.m_RootObj.activeSelf);
+            Assert.True(Engine.PumpUntil(() => !MessageBox.ins.m_RootObj.activeSelf));
+            Assert.Equal(1, player.Goods.Find(g => g.goodsID == 102).slotID);
 
             // An item's description opens from its slot.
             MenuScene.Tap(panel.PreviousPage);

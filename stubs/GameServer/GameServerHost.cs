@@ -118,12 +118,6 @@ namespace GameServer
             }
         }
 
-        /// <summary>What read gives, read under the lock the handlers hold: no change is half done then.</summary>
-        public T Read<T>(Func<T> read)
-        {
-            lock (_gate) return read();
-        }
-
         public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
     }
 }
