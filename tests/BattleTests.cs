@@ -97,7 +97,9 @@ namespace Tests
             Assert.Equal(2, Me().Goods.Find(g => g.goodsID == GameServerHost.SweepTicketID).goodsNum);
             Assert.Equal(PlayerState.StartingFuel - missions[1].TipFuel, Me().Fuel);
             Assert.Equal(Me().Fuel.ToString(), start.m_WipeNowHaveOil.text);
-            Assert.True(Engine.PumpUntil(() => !start.m_WipeOtherObj.activeSelf, 1f));
+            // The run's wait (WipeoutTime, 600 engine seconds) is 30,000 physics steps: more than
+            // the default ten seconds of wall time on a slow machine.
+            Assert.True(Engine.PumpUntil(() => !start.m_WipeOtherObj.activeSelf, 1f, 60));
             Assert.Equal("，Repair KitX2", start.m_WipeGetListGrid.GetChild(0).Find("Temp/GetStr").GetComponent<Text>().text);
             Assert.Equal("2", start.m_WipeNowHaveJuan.text);
             Assert.Equal(2, Wars_Values.p_data.GetItemCount(101));
