@@ -189,7 +189,20 @@ public class SocketClientProxy : SocketClient
     public void Send(byte[] data, byte type, byte option, short reserve, int cmd, string modulName,
         SessionCallBack callBack, object cbParam, SessionCallBack errorcallBack)
     {
-        Send(data, type, option, reserve, cmd);
+        lock (requestList)
+        {
+        int seq = Send(data, type, option, reserve, cmd);
+
+        SessionData sd = CreateSession(seq, cmd, modulName, callBack, cbParam, errorcallBack);
+        if (!requestList.ContainsKey(sd.seq))
+        {
+            requestList.Add(sd.seq, sd);
+        }
+        else
+        {
+            Debug.LogError("The key was used by the other event for send request!!");
+        }
+        }
     }
 
     protected override void DecodePacket(byte[] dataArr)
@@ -226,6 +239,7 @@ public class SocketClientProxy : SocketClient
         requestList.Clear();
         responeList.Clear();
         listeners.Clear();
+        errorListeners.Clear();
         onError = null;
         onMsgBack = null;
         base.Clear();
