@@ -117,6 +117,7 @@ public class AssetBundleHandler : MonoBehaviour
         ReadBuildInfoFromRes(ref tempList, ref this.BundleResVersion, true);
         if (LoadPanel.ins.NewResourceVer.Equals(this.BundleResVersion))
         {
+            File.WriteAllText(this.sBoxRootPath + "BuildInfo.txt", GetResBuildInfoContent());
             GoToSkip();
             return;
         }
@@ -727,7 +728,7 @@ public class AssetBundleHandler : MonoBehaviour
             foreach (var pair in nameMD5Dic)
             {
                 //Bundle名,MD5值
-                content = pair.Key + this.MBundleItemSplitChar + BundleInfoDicWeb[pair.Key].MD5;
+                content = pair.Key + this.MBundleItemSplitChar + pair.Value;
                 sw.WriteLine(content);
             }
         }
@@ -1271,6 +1272,7 @@ public class AssetBundleHandler : MonoBehaviour
         catch (System.Exception)
         {
             Debug.LogError("未找到BundleInfo文件，路径:" + path);
+            return;
         }
 
         string content;
