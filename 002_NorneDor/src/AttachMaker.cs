@@ -53,10 +53,12 @@ public class AttachMaker : CinemaPlayer
     public override void ProcessCinema()
     {
 
-        // The dictionary indexer throws if CL1 was not registered in StartCinema.
+        // CL1 is not registered when StartCinema skipped it, and the dictionary indexer would throw.
+        if (CL1 == null || CL1.GetShipComp() == null || !TargetingSystem._ins._targets.ContainsKey(CL1.GetShipComp()))
+            return;
         TargetMarker tempTargetMarker = TargetingSystem._ins._targets[CL1.GetShipComp()];
 
-        if (!tempTargetMarker.HPBAR.gameObject.activeSelf)
+        if (tempTargetMarker != null && !tempTargetMarker.HPBAR.gameObject.activeSelf)
             tempTargetMarker.HPBAR.gameObject.SetActive(true);
 
 
