@@ -240,7 +240,7 @@ public class BasicShipInfo : BaseUIClass
         InfoBar[3].localScale = _tmpVec3;
 
         // Hidden rows still get their scale set; with zero damage they scale to 0.
-        _tmpVec3.x = (float)_torpedoDmg / (float)_torpedoDmgMax;
+        _tmpVec3.x = _weaponInfoType == WeaponInfoType.Antisub ? (float)_antisubDmg / (float)_antisubDmgMax : (float)_torpedoDmg / (float)_torpedoDmgMax;
         InfoBar[4].localScale = _tmpVec3;
 
         _tmpVec3.x = (float)_antisubDmg / (float)_antisubDmgMax;
