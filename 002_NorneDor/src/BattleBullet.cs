@@ -10,8 +10,8 @@ public class BattleBullet : MonoBehaviour {
     void Awake()
     {
 
-        // m_CurBtn is private and never assigned in this class, so the listener is attached to
-        // whatever object the field holds.
+        // m_CurBtn is this component's own object, which the click listener is attached to.
+        m_CurBtn = gameObject;
         UGUIListener.Get(m_CurBtn).onClick = OnClickBtn;
     }
 
