@@ -38,6 +38,10 @@ public class BattleMultiThread : MonoBehaviour {
     {
         // Jobs run off the main thread, so callbacks must not touch Unity objects, and a slow job
         // can overlap the next tick's job.
+        if (OnMultiThreadCalculate != null)
+            foreach (System.Delegate d in OnMultiThreadCalculate.GetInvocationList())
+                if (d.Target is UnityEngine.Object && (UnityEngine.Object)d.Target == null)
+                    OnMultiThreadCalculate -= (MultiThreadCalculate)d;
         ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadUpdate));
     }
 
