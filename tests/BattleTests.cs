@@ -446,10 +446,14 @@ namespace Tests
             DragUI circle = battle.SteeringCircle;
             Assert.True(circle.gameObject.activeSelf);
             Assert.False(battle.SpeedButtons.gameObject.activeSelf);
+            float r = BattleScene.CircleRadius;
+
+            // The knob at rest in the centre turns the ship neither way.
+            FramePump.Tick(1f / 60f);
+            Assert.Equal(0f, ship.turnAngle);
 
             // Half way up the circle: half ahead, straight on; dragged on past its rim to the
             // right: full ahead, turning right by the knob's angle from straight up.
-            float r = BattleScene.CircleRadius;
             BattleScene.Drag(circle.gameObject, new Vector2(0f, r / 2f), new Vector2(r / 2f, r / 2f));
             FramePump.Tick(1f / 60f);
             Vector2 knob = circle.m_DragUIRectTrans.anchoredPosition;
@@ -464,6 +468,7 @@ namespace Tests
             FramePump.Tick(1f / 60f);
             Assert.Equal(new Vector2(0f, -r / 2f), circle.m_DragUIRectTrans.anchoredPosition);
             Assert.Equal(-0.5f, ship.objectSpeed, 3);
+            Assert.Equal(0f, ship.turnAngle);
             float power = ship.shipManager.GetEnginePower();
             Engine.PumpFor(1f, 0.02f);
             Assert.True(ship.shipManager.GetEnginePower() < power);

@@ -139,6 +139,7 @@ public class DragUI : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
                 // Forward speed keeps the knob's current direction and only rescales its length,
                 // unless it was last pointing down for reverse.
                 Vector2 vec2 = m_DragUIRectTrans.anchoredPosition.normalized;
+                if (vec2 == Vector2.zero) vec2 = Vector2.up;
                 m_DragUIRectTrans.anchoredPosition = vec2 * speedValue * m_MaxR;
             }
             m_IsSpeedFu = false;
@@ -247,7 +248,7 @@ public class DragUI : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 				float operateSpeedType = isAddSpeed ? -1 : 1;
 				NFLSceneManager.player.objectSpeed = operateSpeedType * m_DragUIRectTrans.anchoredPosition.magnitude / m_MaxR;
 			}
-			float turnAngleDirectToObjRotate = m_DragUIRectTrans.anchoredPosition.x > 0.00001f ? 1 : -1;
+			float turnAngleDirectToObjRotate = m_DragUIRectTrans.anchoredPosition.x > 0.00001f ? 1 : (m_DragUIRectTrans.anchoredPosition.x < -0.00001f ? -1 : 0);
 			if(isSpeedAdd)
 			{
 				// Forward turn is the sine of the angle from up: 0 straight ahead, ±1 sideways.
