@@ -140,6 +140,7 @@ public static class GamePlayUtility
         if (string.IsNullOrEmpty(resultString))
         {
             DebugHandler.LogWarning("Warning!! There is no such string ID in stringDic, the ID: " + strID.ToString());
+            resultString = string.Empty;
         }
 
         // Every "$num" in the template is replaced, not only the first.
@@ -158,6 +159,7 @@ public static class GamePlayUtility
         if (string.IsNullOrEmpty(resultString))
         {
             DebugHandler.LogWarning("Warning!! There is no such string ID in stringDic, the ID: " + strID.ToString());
+            resultString = string.Empty;
         }
 
         // Every "$str" in the template is replaced, not only the first.
