@@ -92,20 +92,24 @@ public class HitParticlePoolSystem : MonoBehaviour
         if (!m_HitParticleTypes.ContainsKey(type))
         {
             classDic = new Dictionary<string, Wars_HitParticles>();
-            particlePrefab = (_loadParticleResource(className) as GameObject).GetComponent<Wars_HitParticles>();
+            GameObject loadedObject = _loadParticleResource(className) as GameObject;
+            particlePrefab = loadedObject != null ? loadedObject.GetComponent<Wars_HitParticles>() : null;
             if (particlePrefab == null)
             {
                 DebugHandler.LogError("错误:Bundle的effects中找不到" + className + "这项,或该GameObject无Wars_HitParticles组件!");
+                return null;
             }
             classDic.Add(className, particlePrefab);
             m_HitParticleTypes.Add(type, classDic);
         }
         else if (!m_HitParticleTypes[type].ContainsKey(className))
         {
-            particlePrefab = (_loadParticleResource(className) as GameObject).GetComponent<Wars_HitParticles>();
+            GameObject loadedObject = _loadParticleResource(className) as GameObject;
+            particlePrefab = loadedObject != null ? loadedObject.GetComponent<Wars_HitParticles>() : null;
             if (particlePrefab == null)
             {
                 DebugHandler.LogError("错误:Bundle的effects中找不到" + className + "这项,或该GameObject无Wars_HitParticles组件!");
+                return null;
             }
             m_HitParticleTypes[type].Add(className, particlePrefab);
         }
