@@ -280,7 +280,7 @@ public class Horseracelamp : MonoBehaviour
             int sec = TimeDel * 60;
             // For endless loops only the phase within the interval matters, so past and future
             // starts are folded the same way.
-            sec = Mathf.Abs(seDel) % sec;
+            sec = ((-seDel) % sec + sec) % sec;
             #region 剩余时间为0 说明时间点就是现在此时此刻
             if (sec == 0)
             {
@@ -329,12 +329,15 @@ public class Horseracelamp : MonoBehaviour
         if (seDel == 0)
         {
             AddMsgList(HorseMsg);
-            clockID = SetClock(TimeDel * 60, TimeDel, LoopTime - 1, HorseMsg);
+            if (LoopTime > 0)
+            {
+                clockID = SetClock(TimeDel * 60, TimeDel, LoopTime - 1, HorseMsg);
+            }
         }
         else
         {
             // A future start fires after the full delay with every repeat still left.
-            clockID = SetClock(seDel, TimeDel, LoopTime, HorseMsg);
+            clockID = SetClock(seDel, TimeDel, Mathf.Max(LoopTime, 1), HorseMsg);
         }
 
         return clockID;
@@ -623,6 +626,12 @@ public class Horseracelamp : MonoBehaviour
             }
             #endregion
 
+            if (MsgListServer.Count > 0 || MsgListLocal.Count > 0)
+            {
+                DelTime = 0;
+                StartCoroutine(RunHorseRaceLamp());
+                yield break;
+            }
             RunState = HorseraceState.UnRun;//改变跑马灯的状态
             gameObject.SetActive(false);
             DelTime = 0;
