@@ -212,17 +212,16 @@ namespace Tests
         }
 
         [Fact]
-        public void FailingVersionCheckRetShowsNoPromptAndLeavesTheCheckUnfinished()
+        public void FailingVersionCheckRetShowsNoPromptAndLoadingGoesOnToTitleWars()
         {
             GameWorld.Start(host => host.VersionCheckRet = -1);
             // The answer is logged as an error; loading goes on with the notice and the bundles.
             Assert.True(Engine.PumpUntil(() => AssetBundleHandler.runLoadImportant, 1f / 60f, 30));
-            Engine.PumpFor(3f);
-            Assert.Equal(new[] { "/verControl/getVersionInfo", "/cdn/10000/1_EN.txt", "/cdn/10000/2/BuildInfo.txt" }, Requests());
             Assert.False(LoadPanel.ins.m_TipsRoot.activeSelf);
+            Assert.Equal(new[] { "/verControl/getVersionInfo", "/cdn/10000/1_EN.txt", "/cdn/10000/2/BuildInfo.txt" }, Requests());
+            // No update is asked for, so the version item completes and the panel leaves the first scene.
+            Assert.True(Engine.PumpUntil(() => SceneManager.GetActiveScene().name == GameWorld.TitleScene, 1f / 60f, 30));
             Assert.False(MessageBox.ins.m_RootObj.activeSelf);
-            // The version item never completes, so the panel does not leave the first scene.
-            Assert.Equal(Scenes.Logo, SceneManager.GetActiveScene().name);
         }
 
         [Fact]

@@ -323,6 +323,7 @@ public class LoadPanel : MonoBehaviour
                     // so loading stops at the update dialog.
                     if (m_IsNeedUpdateGameVersion == false)
                     {
+                        UpdateItemProgress(LoadItem.CheckNewVersion, 1.0f, true);
                         m_CurLoadState = LoadState.GetNoticeContent;
                         m_IsLoading = false;
                     }
