@@ -63,6 +63,9 @@ namespace Tests
             Assert.Equal("Sailor", Wars_Values.playerSDKInfo.nickName);
             Assert.True(Engine.PumpUntil(() => TitleLogin.ServerListShown));
             Assert.Equal(GameWorld.Host.PlatformAccount("uc1001").PlayerID, Wars_Values.p_data.id);
+            // The platform's login keeps no account name or password of the game's own login.
+            Assert.False(PlayerPrefs.HasKey("SYRITRAAcount"));
+            Assert.False(PlayerPrefs.HasKey("SYRITRAPassword"));
 
             // The SDK switches to another platform user: the web login runs again for that user.
             string otherKey = GameWorld.Host.PlatformSignIn("uc2002");

@@ -1962,7 +1962,10 @@ GamePlayUtility.MD5Encrypt(m_PasswordInput.text) + _secretKey);
         if (retValue == (int)ErrorCode.NoError)
         {
             DebugHandler.Log("通过第三方账号登录Web成功");
-            GetWebLoginInfoFromJsonData(false, returnData);
+            if (!GetThirdPartyWebLoginInfoFromJsonData(returnData))
+            {
+                return;
+            }
         }
         else
         {
@@ -2109,9 +2112,14 @@ GamePlayUtility.MD5Encrypt(m_PasswordInput.text) + _secretKey);
         WWW webSvrWWW = new WWW(webSrvUrl, loginForm);
         while (!webSvrWWW.isDone) { }
 
-        string serverListInfo = webSvrWWW.text;
-        JsonData returnData = JsonMapper.ToObject(serverListInfo);
-        int retValue = (int)returnData["ret"];
+        string serverListInfo = webSvrWWW.error == null ? webSvrWWW.text : string.Empty;
+        JsonData returnData = null;
+        int retValue = (int)ErrorCode.DataAnalysisError;
+        if (!string.IsNullOrEmpty(serverListInfo))
+        {
+            returnData = JsonMapper.ToObject(serverListInfo);
+            retValue = (int)returnData["ret"];
+        }
         UIMask.ins.SetEnable(false);
         if (retValue != (int)ErrorCode.NoError)
         {

@@ -384,6 +384,7 @@ namespace GameServer
             return Json(new Dictionary<string, object>
             {
                 ["ret"] = WebNoError,
+                ["regStatus"] = registered ? 1 : 0,
                 ["key"] = IssueKey(account.PlayerID),
                 ["expireTime"] = Now() + TokenLifetime,
                 ["playerInfo"] = new Dictionary<string, object>
