@@ -156,11 +156,11 @@ public class LookWeaponPanel : BaseUIClass
         m_CamTargetPos = targetUpToShipMiddle + new Vector3(0, middleY_Pos, 0);
         //设置与战舰的距离
         //设置z轴限制
-        this.m_CamMinZ = m_CamTargetPos.x - Mathf.Abs(curShipData.shipData[0].floatPointsFront) - m_ExtraZ;
-        this.m_CamMaxZ = m_CamTargetPos.x + Mathf.Abs(curShipData.shipData[0].floatPointsFront) + m_ExtraZ;
+        this.m_CamMinZ = m_CamTargetPos.z - Mathf.Abs(curShipData.shipData[0].floatPointsFront) - m_ExtraZ;
+        this.m_CamMaxZ = m_CamTargetPos.z + Mathf.Abs(curShipData.shipData[0].floatPointsFront) + m_ExtraZ;
         //设置x轴限制
-        this.m_CamMinX = m_CamTargetPos.z - (Mathf.Abs(curShipData.shipData[0].floatPointsLeftX)) - m_ExtraX;
-        this.m_CamMaxX = m_CamTargetPos.z + (Mathf.Abs(curShipData.shipData[0].floatPointsLeftX)) + m_ExtraX;
+        this.m_CamMinX = m_CamTargetPos.x - (Mathf.Abs(curShipData.shipData[0].floatPointsLeftX)) - m_ExtraX;
+        this.m_CamMaxX = m_CamTargetPos.x + (Mathf.Abs(curShipData.shipData[0].floatPointsLeftX)) + m_ExtraX;
         //目标旋转
         Vector3 targetEuer = new Vector3(90, 90, 0);
         Quaternion targetRotation = Quaternion.Euler(targetEuer);
