@@ -414,9 +414,8 @@ public class MainMenuPanel : BaseUIClass
             // a time.
             ClearClock();
             int dockID = Wars_Values.p_data.GetDockSelected();
-            // This guard allows dockID == Length, which then throws on the index below. Negative
-            // ids are rejected.
-            if (Wars_Values.p_data.p_ships.Length < dockID || dockID < 0)
+            // This guard rejects dockID values at or past Length, and negative ids.
+            if (Wars_Values.p_data.p_ships.Length <= dockID || dockID < 0)
             {
                 return;
             }
@@ -454,7 +453,7 @@ public class MainMenuPanel : BaseUIClass
                                         clock.AlarmTime = ExpireTime;
                                         clock.TickCallback = CacuLateLiftTime;
                                         clock.TimeUpCallback = RemoveClock;
-                                        clock.RemoveAlarmCallback = SendOverTime;
+                                        clock.RemoveAlarmCallback = OnCoatingClockRemoved;
                                         // This replaces m_Clockid. ClearClock ran above, so no
                                         // earlier clock is left behind.
                                         m_Clockid = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref clock);
@@ -503,7 +502,7 @@ public class MainMenuPanel : BaseUIClass
                                     clock.AlarmTime = ExpireTime;
                                     clock.TickCallback = CacuLateLiftTime;
                                     clock.TimeUpCallback = RemoveClock;
-                                    clock.RemoveAlarmCallback = SendOverTime;
+                                    clock.RemoveAlarmCallback = OnCoatingClockRemoved;
                                     m_Clockid = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref clock);
                                 }
                                 else 
@@ -557,6 +556,15 @@ public class MainMenuPanel : BaseUIClass
  
     }
 
+    private void OnCoatingClockRemoved(int id)
+    {
+        if (id == m_Clockid)
+        {
+            m_Clockid = -1;
+            SendOverTime(id);
+        }
+    }
+
     private void SendOverTime(int timeleft)
     {
         try
@@ -581,9 +589,10 @@ public class MainMenuPanel : BaseUIClass
         {
             // The TimeSystem singleton may already be gone during teardown, so the removal is
             // skipped then, but the id is still reset.
-            if (MonoSingleton<TimeSystem>.Instance != null)
-                MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_Clockid);
+            int id = m_Clockid;
             m_Clockid = -1;
+            if (MonoSingleton<TimeSystem>.Instance != null)
+                MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(id);
         }
     }
     /// <summary>
