@@ -240,6 +240,7 @@ namespace Tests
             MenuScene.Tap(dazzle.gameObject);
             Assert.True(coating.MidPanel.gameObject.activeSelf);
             MenuScene.Tap(coating.MidPanel.DownBtn.gameObject);
+            Assert.Equal(Wars_Values.stringsDic[4511], MessageBox.ins.m_TitleText.text);
             MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
             Assert.True(Engine.PumpUntil(() => dazzle.State == CoatingPanel.State.Unlock));
             Assert.Equal(1000 - 100, player.Gold);

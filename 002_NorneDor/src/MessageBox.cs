@@ -142,6 +142,10 @@ public class MessageBox : MonoBehaviour
         m_CurOkDelegate = m_BoxInfoList[0].okDelegate;
         m_CurCancelDelegate = m_BoxInfoList[0].cancelDelegate;
         this.m_TitleText.gameObject.SetActive(m_BoxInfoList[0].isShowTitle);
+        if (m_BoxInfoList[0].isShowTitle)
+        {
+            this.m_TitleText.text = (m_BoxInfoList[0].titleStr != null) ? m_BoxInfoList[0].titleStr : Wars_Values.stringsDic[m_BoxInfoList[0].titleStrId];
+        }
         this.m_WarningIcon.SetActive(m_BoxInfoList[0].isShowWarning);
         if (m_BoxInfoList[0].isShowContent)
         {
@@ -198,11 +202,9 @@ public class MessageBox : MonoBehaviour
         // effect.
         this.RegistValidateInputCallback(m_BoxInfoList[0].validateInputCallback);
         m_CurValueChangedDelegate = m_BoxInfoList[0].valueChangedCallBack;
-        // A new listener is added on every ShowBox and none are removed, so after n boxes one text
-        // change calls ValueChangeCheck n times.
-        this.m_InputField.onValueChanged.AddListener(delegate (string a) {
-            this.ValueChangeCheck();
-        });
+        // The listener is removed before being added, so one text change calls ValueChangeCheck once.
+        this.m_InputField.onValueChanged.RemoveListener(this.OnInputValueChanged);
+        this.m_InputField.onValueChanged.AddListener(this.OnInputValueChanged);
         if (m_BoxInfoList[0].isShowInput)
         {
             if (!m_BoxInfoList[0].isShowInputDefaultStr)
@@ -485,6 +487,11 @@ public class MessageBox : MonoBehaviour
                 }
             }
         }
+    }
+
+    private void OnInputValueChanged(string a)
+    {
+        this.ValueChangeCheck();
     }
 
     private void ValueChangeCheck()
