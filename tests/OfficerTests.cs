@@ -131,6 +131,30 @@ namespace Tests
             Assert.False(icons[1].Body.activeSelf);
         }
 
+        [Fact]
+        public void AnOfficerOfAnotherNationStaysAshore()
+        {
+            GameServerHost.Account account = GameWorld.LogIn("Captain", 2);
+            PlayerState player = GameWorld.Host.GetPlayer(account.PlayerID);
+            // Lt. Sato (WarsOfficerCfg 2) serves Japan; the player's ship is the US destroyer.
+            PlayerOfficerInfo sato = player.AddOfficer(2, 10, GameServerHost.Now());
+            MenuScene menu = MenuScene.Build();
+            ShipsScene ships = ShipsScene.Build(menu);
+            PlayerData data = Wars_Values.p_data;
+            Assert.True(Engine.PumpUntil(() => data.isGotShipInfoFromServer && data.OfficerDic.Count == 1));
+
+            MenuScene.Tap(menu.MainMenu.OfficerBtn);
+            MenuScene.Tap(ships.OfficerInventory.Return);
+            UIManager.ins.SetUIVisible<ShipOfficerPanel>("ShipOfficerPanel", true);
+            MenuScene.Tap(Places(ships)[0].gameObject);
+            MenuScene.Tap(Icons(ships)[0].gameObject);
+            MenuScene.Tap(ships.OfficerInventory.IDCard.Select);
+            Assert.True(Engine.PumpUntil(() => MessageBox.ins.m_ContentText.text == Wars_Values.stringsDic[OfficerSlotPanel.NationErrorMsg]));
+            Engine.PumpFor(0.5f);
+            Assert.Equal(-1, sato.dock);
+            Assert.Equal(-1, data.OfficerDic[sato.dataID].Dock);
+        }
+
         // The clones of the list's icon prototype, in order.
         static List<OfficerIcon> Icons(ShipsScene ships)
         {

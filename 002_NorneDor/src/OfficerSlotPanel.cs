@@ -295,6 +295,7 @@ public class OfficerSlotPanel : MonoBehaviour
             MessageBox.Show(new MessageBoxInfo {
                 contentStrId = NationErrorMsg
             });
+            return;
         }
 
         _requestModifyOfficer(serverID, OfficerInventoryPanel.OfficerModifyType.Aboard);
