@@ -78,6 +78,7 @@ public class OnShipParticle : MonoBehaviour
             m_ClockId = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref _clock);//添加闹钟到系统里
         }
 
+        StopAllCoroutines();
         // Stopped first so a replay restarts from the beginning.
         ShipParticle.Stop();
         transform.SetParent(_ship);
