@@ -787,9 +787,9 @@ public class PlayerData
         _onPlayerLevelChgHandler = null;
         _checkGuideHandler = null;
 
-        // This throws if p_unlockedShips was never assigned, since the constructor does not
+        // p_unlockedShips may be unassigned here, since the constructor does not
         // allocate it.
-        for (int i = 0; i < p_unlockedShips.Length; i++)
+        for (int i = 0; p_unlockedShips != null && i < p_unlockedShips.Length; i++)
         {
             p_unlockedShips[i] = false;
         }
