@@ -167,13 +167,13 @@ public class SendGoodsPanel : MonoBehaviour
             MsgClass.ProductBuyData productBuyInfo = Wars_Values.p_data.productBuyDataList.Find(t => { return t.productID == m_PropCfg.ID; });
             if (m_PropCfg.BuyLimitParam.buyCountOfDay != -1)//每天限制
             {
-                // Assumes a buy record exists for this product whenever a limit is set; Find
-                // returns null otherwise.
-                buyNumed = productBuyInfo.buyNum;
+                // Find returns null when no buy record exists yet for this product; that counts
+                // as none bought.
+                buyNumed = productBuyInfo != null ? productBuyInfo.buyNum : 0;
             }
             else if (m_PropCfg.BuyLimitParam.buyCountOfSum != -1)//购买总数限制
             {
-                buyNumed = productBuyInfo.buyNum;
+                buyNumed = productBuyInfo != null ? productBuyInfo.buyNum : 0;
             }
         }
         // For example MaxBuyNum 10 with 4 already bought lets the quantity rise to 6 at most.
