@@ -64,9 +64,8 @@ public class SendMsgPanel : BaseUIClass
         }
         else
         {
-            // Hiding the panel clears the cooldown, so reopening it lets the player send right
-            // away.
-            isCoolDown = false;
+            // Hiding the panel clears the cooldown only when no cooldown clock is running.
+            if (_clockID < 0) { isCoolDown = false; }
             this.gameObject.SetActive(false);
             // Closing the send panel brings back the battle chat strip.
             UIManager.ins.GetCompByName<SMSPanel>("SMSPanelForBattle").SetVisible(true);
@@ -79,7 +78,7 @@ public class SendMsgPanel : BaseUIClass
         // A new clock object is made on each open. The old registered clock is only removed when
         // the next cooldown starts.
         clock = new TimeSystem.AlarmClock();
-        isCoolDown = false;
+        if (_clockID < 0) { isCoolDown = false; }
         this.gameObject.SetActive(true);
         InitQuickInfoBarList();
         ResetChannelBnState();
