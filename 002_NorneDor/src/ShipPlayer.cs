@@ -57,7 +57,7 @@ public class ShipPlayer : CinemaPlayer {
         }
     }
     public override void EndCinema() {
-        if (DisableShipAtFilmEnd) {
+        if (DisableShipAtFilmEnd && _ship != null) {
             _ship.gameObject.SetActive(false);
         }
         base.EndCinema();
