@@ -325,7 +325,7 @@ public class ShipUnlockPanel:BaseUIClass
                     Singleton<CfgMgr>.Instance.GetFromUniqueDic<GlobalSettingCfg>(CfgType.GlobalSetting, 1);
                 // The rate comes from global setting row 1 as a string; Convert.ToSingle throws if
                 // that value is not numeric, and the unlock window is then left half built.
-                float rate = System.Convert.ToSingle(cvsShipNationRank.Value);
+                float rate = System.Convert.ToSingle(cvsShipNationRank.Value, System.Globalization.CultureInfo.InvariantCulture);
                 Extra = yearDiff * rate;
             }
 
