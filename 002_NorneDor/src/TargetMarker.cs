@@ -188,7 +188,7 @@ public class TargetMarker : MonoBehaviour
                             MarkerObject.position = new Vector3(screenPos.x, screenPos.y, 0);
                         }
 
-                        targetShip.IsMarkerableByPlayer = true;
+                        targetShip.IsMarkerableByPlayer = !IsBlockByMountin;
 
                         // Distance is only shown for enemies; for allies the distance label is
                         // hidden in SetTargetMarker.
