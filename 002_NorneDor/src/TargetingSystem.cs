@@ -88,10 +88,12 @@ public class TargetingSystem : MonoBehaviour
 
     public void ClearTargets()
     {
+        SetLockedTarget(null);
         _targets.Clear();
+        for (int i = 0; i < _ships.Length; i++)
+            _ships[i].Clear();
 
-        // Destroys every child of MarkerParent. _ships is left as it is, so the team lists can
-        // still hold ships that no longer have a marker.
+        // Destroys every child of MarkerParent. The team lists are emptied along with the markers.
         foreach (Transform temp in MarkerParent)
         {
             if (temp != null)
@@ -190,7 +192,7 @@ public class TargetingSystem : MonoBehaviour
                     else
                     {
                         _isPreAim = true;
-                        if (_targets[LockedTarget].IsBlockByMountin)
+                        if (_targets.ContainsKey(LockedTarget) && _targets[LockedTarget].IsBlockByMountin)
                         {
                             PreAim.gameObject.SetActive(false);
                             PreAimLine.gameObject.SetActive(false);
@@ -222,7 +224,7 @@ public class TargetingSystem : MonoBehaviour
                         // 0.5, at 15 or more it is 0.
                         _assistRate = 1 - Mathf.Clamp01((LockedTarget.CameraDistance - 5) / 10f); // 카메라랑 타겟사이의 거리가 5이하면 최대보정, 15이상이면 보정없이 조준 
 
-                        if (AIMING_ASSIST)
+                        if (AIMING_ASSIST && PreAim.gameObject.activeSelf)
                         {
                             // Assist only applies while the lead marker sits near the centre of
                             // its parent. The tolerance is half the marker size plus up to 10 px
