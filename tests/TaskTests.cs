@@ -40,6 +40,16 @@ namespace Tests
             Assert.Equal(new[] { "Basic Training" }, rows.Select(r => r.Find("Name").GetComponent<Text>().text));
             Assert.True(rows[0].Find("GetBtn").gameObject.activeSelf);
 
+            // A claim the server refuses (it has no reward waiting) closes its waiting box; the task
+            // stays claimable.
+            AchieveRow row = GameWorld.Host.Achievements(player)[BasicTraining];
+            row.status = GameServerHost.AchieveRewarded;
+            MenuScene.Tap(rows[0].Find("GetBtn").gameObject);
+            Assert.True(MessageBox.ins.m_RootObj.activeSelf);
+            Assert.True(Engine.PumpUntil(() => !MessageBox.ins.m_RootObj.activeSelf));
+            Assert.Equal(AchieveState.CompletedAndNotRewarded, Task(BasicTraining).AchieveState);
+            row.status = GameServerHost.AchieveNotRewarded;
+
             // Claiming it pays the package and marks it rewarded; First Victory shows, not claimable.
             MenuScene.Tap(rows[0].Find("GetBtn").gameObject);
             Assert.True(Engine.PumpUntil(() => Task(BasicTraining).AchieveState == AchieveState.Rewarded && !MessageBox.ins.m_RootObj.activeSelf));

@@ -299,7 +299,7 @@ public class TaskManager : MonoBehaviour
 
 	void _receiveAchieveRewardError(SessionData sd)
 	{
-		
+		MessageBox.GotoNext(MessageBoxType.RequestTaskAwardWaiting);
 	}
 
 	//返回下次任务重置的时间(自UTC 1970年1月1日0点0分0秒起的秒数)
