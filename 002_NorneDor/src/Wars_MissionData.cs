@@ -230,9 +230,8 @@ public class Wars_MissionData : MonoBehaviour {
                                     AI[aiCount] = new AIDATA();
                                 }
                                 AI[aiCount].aiName = nationMission[n].missions[i].stages[j].friendly[m].aiName;
-                                // aiShipName is assigned from the ship's aiName, not from its
-                                // aiShipName field.
-                                AI[aiCount].aiShipName = nationMission[n].missions[i].stages[j].friendly[m].aiName;
+                                // aiShipName is assigned from the ship's aiShipName field.
+                                AI[aiCount].aiShipName = nationMission[n].missions[i].stages[j].friendly[m].aiShipName;
                                 AI[aiCount].guns = nationMission[n].missions[i].stages[j].friendly[m].guns;
                                 AI[aiCount].shipClass = nationMission[n].missions[i].stages[j].friendly[m].shipClass;
                                 AI[aiCount].useDefault = nationMission[n].missions[i].stages[j].friendly[m].useDefault;
@@ -259,7 +258,7 @@ public class Wars_MissionData : MonoBehaviour {
                                     AI[aiCount] = new AIDATA();
                                 }
                                 AI[aiCount].aiName = nationMission[n].missions[i].stages[j].enemy[m - nationMission[n].missions[i].stages[j].friendly.Length].aiName;
-                                AI[aiCount].aiShipName = nationMission[n].missions[i].stages[j].enemy[m - nationMission[n].missions[i].stages[j].friendly.Length].aiName;
+                                AI[aiCount].aiShipName = nationMission[n].missions[i].stages[j].enemy[m - nationMission[n].missions[i].stages[j].friendly.Length].aiShipName;
                                 AI[aiCount].guns = nationMission[n].missions[i].stages[j].enemy[m - nationMission[n].missions[i].stages[j].friendly.Length].guns;
                                 AI[aiCount].shipClass = nationMission[n].missions[i].stages[j].enemy[m - nationMission[n].missions[i].stages[j].friendly.Length].shipClass;
                                 AI[aiCount].useDefault = nationMission[n].missions[i].stages[j].enemy[m - nationMission[n].missions[i].stages[j].friendly.Length].useDefault;
@@ -474,9 +473,6 @@ public class Wars_MissionData : MonoBehaviour {
                         for (int n = 0; n < nationMission[i].missions[j].stages[k].aiUse.Length; n++)
                         {
 							int posID=n;
-							// aiUse[n] is paired with AIPos[n], so AIPos needs at least as many
-							// entries as aiUse or this throws IndexOutOfRangeException.
-							Transform _trans=nationMission[i].missions[j].stages[k].AIPos[n].spawnPos;
 							string _spawnPosUse;
 							if (nationMission[i].missions[j].stages[k].aiUse[n].spwanPosUse.Length > 0) _spawnPosUse = "["; else _spawnPosUse = "null";
                             for (int x = 0; x < nationMission[i].missions[j].stages[k].aiUse[n].spwanPosUse.Length; x++)
