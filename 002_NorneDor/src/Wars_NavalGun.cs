@@ -193,18 +193,15 @@ public class Wars_NavalGun : MonoBehaviour
                                         }
                                         break;
                                     case (int)WarsPropertyType.Torp://21
-                                        // For torpedo coatings, the bonus is set if any mounted
-                                        // weapon is a torpedo type, not only this one.
-                                        for (int i = 0; i < shipValue.gunMounted.Length; i++)
+                                        // For torpedo coatings, the bonus is set only when this
+                                        // weapon is a torpedo type.
+                                        switch (gunL.gunData.gunType)
                                         {
-                                            switch (shipValue.gunMounted[i].gunData.gunType)
-                                            {
-                                                case 1://Torp
-                                                case 4://MulTorp
-                                                case 5://MulTorp
-                                                    CotingAddPropvalue = ValueCollect[k] * 0.01f;
-                                                    break;
-                                            }
+                                            case 1://Torp
+                                            case 4://MulTorp
+                                            case 5://MulTorp
+                                                CotingAddPropvalue = ValueCollect[k] * 0.01f;
+                                                break;
                                         }
                                         break;
                                     default:
@@ -259,6 +256,8 @@ public class Wars_NavalGun : MonoBehaviour
         {
             return;
         }
+
+        _rotateSpeed = gunG.rotateSpeed;
 
         if (gunG.gunType != 1 && gunG.gunType != 4 && gunG.gunType != 5)
         {
@@ -325,7 +324,7 @@ public class Wars_NavalGun : MonoBehaviour
                 if (!shipData.gunSets[gunNum].mainGun)
                 {
                     // Secondary guns get 1.25 times the spread plus 1 degree on each axis.
-                    _spread = _spread * 1.25f + Vector2.one;
+                    _spread = gunG.spread * 1.25f + Vector2.one;
                 }
             }
         }
