@@ -167,7 +167,7 @@ public class Wars_ShipManager : MonoBehaviour
 			// turnLag, a fully loaded one loses fullLoadTurn of it.
 			useTurnLag = shipData.shipData[0].turnLag * (1f - shipData.shipData[0].fullLoadTurn) + (1f - (float)(shipValue.displacement - shipData.shipData[0].minDisplace) / (float)(shipData.shipData[0].maxDisplace - shipData.shipData[0].minDisplace)) * shipData.shipData[0].turnLag * shipData.shipData[0].fullLoadTurn;
 			maxHP = shipValue.hp;
-			for (int i = 0; i < shipValue.shipElements.shipSteam.Length; i++)
+			for (int i = 0; shipValue.shipElements.shipSteam != null && i < shipValue.shipElements.shipSteam.Length; i++)
 			{
 				shipValue.shipElements.shipSteam[i].wParticles.Play();
 			}
@@ -772,7 +772,7 @@ public class Wars_ShipManager : MonoBehaviour
 			int num3 = 0;
 			if (_toTotalLength > 0)
 			{
-				for (int i = 0; i < shipValue.shipElements.acPropellers.Length; i++)
+				for (int i = 0; shipValue.shipElements.acPropellers != null && i < shipValue.shipElements.acPropellers.Length; i++)
 				{
 					// Propellers out of the water (forceHeight set by CheckSeaHeight) give no
 					// thrust. The index runs through ac then cw, the same order forcePoint was
@@ -783,7 +783,7 @@ public class Wars_ShipManager : MonoBehaviour
 					}
 					num3++;
 				}
-				for (int j = 0; j < shipValue.shipElements.cwPropellers.Length; j++)
+				for (int j = 0; shipValue.shipElements.cwPropellers != null && j < shipValue.shipElements.cwPropellers.Length; j++)
 				{
 					if (!forceHeight[num3])
 					{
@@ -924,12 +924,13 @@ public class Wars_ShipManager : MonoBehaviour
 				Quaternion quaternion4 = Quaternion.Euler(base.transform.eulerAngles);
 				m_rigi.rotation = quaternion4;
 			}
-			// A live ship's height stays within half a unit of the wave band.
+			// A live ship's height stays within half a unit of the wave band; submarines are only
+			// kept from rising above it.
 			if (m_rigi.position.y > OceanControlSystem.waveHeight + OceanControlSystem.waveAmplitude + 0.5f)
 			{
 				m_rigi.position = new Vector3(m_rigi.position.x, OceanControlSystem.waveHeight + OceanControlSystem.waveAmplitude + 0.5f, m_rigi.position.z);
 			}
-			else if (m_rigi.position.y < OceanControlSystem.waveHeight - OceanControlSystem.waveAmplitude - 0.5f)
+			else if (shipData.type != HULLClASSIFICATION.SS && m_rigi.position.y < OceanControlSystem.waveHeight - OceanControlSystem.waveAmplitude - 0.5f)
 			{
 				m_rigi.position = new Vector3(m_rigi.position.x, OceanControlSystem.waveHeight - OceanControlSystem.waveAmplitude - 0.5f, m_rigi.position.z);
 			}
