@@ -397,8 +397,9 @@ public class WeaponControl : MonoBehaviour
             }
         }
 
-        // If the ship has no classified guns, _currentSet stays 5 and this index is outside the
-        // five-slot arrays.
+        // If the ship has no classified guns, _currentSet stays 5, which is outside the
+        // five-slot arrays, so it falls back to the empty first set.
+        if (_currentSet >= _gunSets.Length) _currentSet = 0;
         AimerSystem.SetGunSetAimers(_gunSets[_currentSet], _currentSet == 2);
         if(_useSalvo)
         {
@@ -482,7 +483,7 @@ public class WeaponControl : MonoBehaviour
             if (Mathf.Abs(reloadMax - reloadTime) <= 0.0001f) break;
         }
         // With an empty set reloadMax stays -1, so the fill becomes -1 / -1 = 1.
-        reloader.fillAmount = reloadTime / reloadMax;
+        if (reloader != null) reloader.fillAmount = reloadTime / reloadMax;
         return result;
     }
 
