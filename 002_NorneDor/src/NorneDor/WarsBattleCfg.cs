@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace NorneDor
 {
@@ -51,13 +52,13 @@ namespace NorneDor
             itemCfg.TeamPlayerMaxNum = Convert.ToInt32(str[i++]);
             itemCfg.IsGetSilver = Convert.ToInt32(str[i++]) > 0 ? true : false;
             itemCfg.IsGetMedal = Convert.ToInt32(str[i++]) > 0 ? true : false;
-            itemCfg.DisRate = Convert.ToSingle(str[i++]);
+            itemCfg.DisRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             itemCfg.UsePreAim = Convert.ToInt32(str[i++]) > 0 ? true : false;
             itemCfg.NotSlowDown = Convert.ToInt32(str[i++]) > 0 ? true : false;
             itemCfg.FullSight = Convert.ToInt32(str[i++]) > 0 ? true : false;
             itemCfg.DisplayHP = Convert.ToInt32(str[i++]) > 0 ? true : false;
             itemCfg.SelfLock = Convert.ToInt32(str[i++]) > 0 ? true : false;
-            itemCfg.WeaponReloadRate = Convert.ToSingle(str[i++]);
+            itemCfg.WeaponReloadRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             itemCfg.AutoAim = Convert.ToInt32(str[i++]) > 0 ? true : false;
 
             // 20 columns are expected; other counts are logged and the row is kept.

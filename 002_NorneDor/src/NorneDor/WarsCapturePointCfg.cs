@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace NorneDor
@@ -27,11 +28,11 @@ namespace NorneDor
 
             itemCfg.ID = Convert.ToInt32(str[i++]);
             itemCfg.PointID = Convert.ToInt32(str[i++]);
-            itemCfg.Radius = Convert.ToSingle(str[i++]);
+            itemCfg.Radius = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             itemCfg.CaptureTime = Convert.ToInt32(str[i++]);
             itemCfg.LoseTime = Convert.ToInt32(str[i++]);
             string[] positionArgs = GetItemsFromArray(str[i++]);
-            itemCfg.Position = new Vector3(Convert.ToSingle(positionArgs[0]), Convert.ToSingle(positionArgs[1]), Convert.ToSingle(positionArgs[2]));
+            itemCfg.Position = new Vector3(Convert.ToSingle(positionArgs[0], CultureInfo.InvariantCulture), Convert.ToSingle(positionArgs[1], CultureInfo.InvariantCulture), Convert.ToSingle(positionArgs[2], CultureInfo.InvariantCulture));
 
             // 6 columns are expected; other counts are logged and the row is kept.
             if (str.Length != i)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 namespace NorneDor
@@ -89,10 +90,8 @@ namespace NorneDor
             }
 
             itemCfg.MaxHp = Convert.ToInt32(str[i++]);
-            // Convert.ToSingle uses the current culture, so a decimal point in the data depends on
-            // the locale the game runs under.
-            itemCfg.MaxSpeed = Convert.ToSingle(str[i++]);
-            itemCfg.MinSpeed = Convert.ToSingle(str[i++]);
+            itemCfg.MaxSpeed = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+            itemCfg.MinSpeed = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             itemCfg.UnLockNormal = Convert.ToInt32(str[i++]);
             itemCfg.UnLockGold = Convert.ToInt32(str[i++]);
             itemCfg.CostNormal = Convert.ToInt32(str[i++]);
@@ -140,7 +139,7 @@ namespace NorneDor
             }
 
             itemCfg.CommonType = Convert.ToInt32(str[i++]);
-            itemCfg.unlockNormalRate = Convert.ToSingle(str[i++]);
+            itemCfg.unlockNormalRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 
             // A row with more or fewer cells than read is only logged, not rejected; too few cells
             // throws on indexing before this check.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 namespace NorneDor
@@ -73,23 +74,23 @@ namespace NorneDor
 			// Lowercased before a case-insensitive parse, so any casing of a NationShortForm name
 			// is accepted; unknown names throw.
 			itemCfg.NationID = (int)Enum.Parse(typeof(NationShortForm), str[i++].ToLower(), true);
-			itemCfg.MaxShootAngle = Convert.ToSingle(str[i++]);
-			itemCfg.Range = Convert.ToSingle(str[i++]);
-			itemCfg.TorpSpeed = Convert.ToSingle(str[i++]);
-			itemCfg.Reload = Convert.ToSingle(str[i++]);
-			itemCfg.RotateSpeed = Convert.ToSingle(str[i++]);
-			itemCfg.GunInch = Convert.ToSingle(str[i++]);
+			itemCfg.MaxShootAngle = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.Range = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.TorpSpeed = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.Reload = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.RotateSpeed = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.GunInch = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 			itemCfg.BarrelCount = Convert.ToInt32(str[i++]);
 			itemCfg.Year = Convert.ToInt32(str[i++]);
 			itemCfg.Weight = Convert.ToInt32(str[i++]);
 			// Damage comes after Weight in the file, not next to Range.
 			itemCfg.Damage = Convert.ToInt32(str[i++]);
-			itemCfg.DebuffRate = Convert.ToSingle(str[i++]);
-			itemCfg.ArmorPiercing = Convert.ToSingle(str[i++]);
+			itemCfg.DebuffRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.ArmorPiercing = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 			itemCfg.Space = Convert.ToInt32(str[i++]);
-			itemCfg.SpreadX = Convert.ToSingle(str[i++]);
-			itemCfg.SpreadY = Convert.ToSingle(str[i++]);
-			itemCfg.RecoilForce = Convert.ToSingle(str[i++]);
+			itemCfg.SpreadX = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.SpreadY = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.RecoilForce = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 			itemCfg.Cost = Convert.ToInt32(str[i++]);
 			itemCfg.Sell = Convert.ToInt32(str[i++]);
 			itemCfg.Magazine = Convert.ToInt32(str[i++]);
@@ -127,8 +128,8 @@ namespace NorneDor
 			itemCfg.SoundUse = str[i++];
 			itemCfg.PathType1 = Convert.ToInt32(str[i++]);
 			itemCfg.PathType2 = Convert.ToInt32(str[i++]);
-			itemCfg.DroppingForce1 = Convert.ToSingle(str[i++]);
-			itemCfg.DroppingForce2 = Convert.ToSingle(str[i++]);
+			itemCfg.DroppingForce1 = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+			itemCfg.DroppingForce2 = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 			// All remaining columns are plain text kept as is.
 			itemCfg.FileName = str[i++];
 			itemCfg.ModelName = str[i++];

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 namespace NorneDor
@@ -44,7 +45,7 @@ namespace NorneDor
                 }
             }
 
-            itemCfg.Rate = Convert.ToSingle(str[i++]);
+            itemCfg.Rate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 
             // Eight columns are expected.
             if (str.Length != i)
@@ -107,7 +108,7 @@ namespace NorneDor
             itemCfg.MaxTonAllow = Convert.ToInt32(str[i++]);
             itemCfg.TipFuel = Convert.ToInt32(str[i++]);
             itemCfg.TipSweepFare = Convert.ToInt32(str[i++]);
-            itemCfg.AwardRate = Convert.ToSingle(str[i++]);
+            itemCfg.AwardRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             itemCfg.CostSilver = Convert.ToInt32(str[i++]);
 
             string[] winConIDListArgs = GetItemsFromArray(str[i++]);
@@ -228,8 +229,8 @@ namespace NorneDor
                 }
             }
 
-            itemCfg.HpRate = Convert.ToSingle(str[i++]);
-            itemCfg.DamageRate = Convert.ToSingle(str[i++]);
+            itemCfg.HpRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
+            itemCfg.DamageRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 
             // Seven columns are expected.
             if (str.Length != i)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace NorneDor
 {
@@ -63,7 +64,7 @@ namespace NorneDor
 
             itemCfg.OfficerData.TransferItem = Convert.ToInt32(str[i++]);
             itemCfg.OfficerData.TransferID = Convert.ToInt32(str[i++]);
-            itemCfg.OfficerData.DeathRate = Convert.ToSingle(str[i++]);
+            itemCfg.OfficerData.DeathRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             itemCfg.OfficerData.IconID = str[i++];
 
             // Fifteen columns are expected; other counts are logged and the row is kept.

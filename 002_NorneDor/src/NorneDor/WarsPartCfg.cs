@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace NorneDor
 {
@@ -39,10 +40,10 @@ namespace NorneDor
             itemCfg.Desc = str[i++];
             itemCfg.RequiredNationLv = Convert.ToInt32(str[i++]);
             itemCfg.PropertyType = Convert.ToInt32(str[i++]);
-            itemCfg.PropertyValue = Convert.ToSingle(str[i++]);
+            itemCfg.PropertyValue = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             itemCfg.InstallNormalPrice = Convert.ToInt32(str[i++]);
             itemCfg.UnlockGoldPrice = Convert.ToInt32(str[i++]);
-            itemCfg.ExtraRate = Convert.ToSingle(str[i++]);
+            itemCfg.ExtraRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 
             // 12 columns are expected; other counts are logged and the row is kept.
             if (str.Length != i)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace NorneDor
 {
@@ -20,7 +21,7 @@ namespace NorneDor
             int i = 0;
 
             itemCfg.ID = Convert.ToInt32(str[i++]);
-            itemCfg.RandomValue = Convert.ToSingle(str[i++]);
+            itemCfg.RandomValue = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
 
             // 2 columns are expected; other counts are logged and the row is kept.
             if (str.Length != i)

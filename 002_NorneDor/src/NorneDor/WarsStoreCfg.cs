@@ -64,7 +64,7 @@ namespace NorneDor
             itemCfg.ItemID = Convert.ToInt32(str[i++]);
             itemCfg.goldPrice = Convert.ToInt32(str[i++]);
             itemCfg.MedalPrice = Convert.ToInt32(str[i++]);
-            itemCfg.RmbPrice = Convert.ToSingle(str[i++]);
+            itemCfg.RmbPrice = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             itemCfg.MaxBuyNum = Convert.ToInt32(str[i++]);
             itemCfg.BitFlag = Convert.ToInt32(str[i++]);
 
