@@ -1,4 +1,4 @@
-// Issue 8, activities: the activity window (ActivityPanel) with the monthly sign-in grid
+// Activities: the activity window (ActivityPanel) with the monthly sign-in grid
 // (MonthSignCtrl, MonSignRewardItem) and the paid offers (OtherRewardItem), on the Menu scene
 // (MenuScene, ShipsScene) against the game-server stand-in.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 9, the battle's first part, through the real classes against the game-server stand-in:
+// The battle's first part, through the real classes against the game-server stand-in:
 // choosing a battle, the team, entering and waiting, the battle scene's setup, sync, control and
 // camera (BattleScene.cs builds the scenes' objects and enters battles as a player does).
 using System;

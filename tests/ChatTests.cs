@@ -1,4 +1,4 @@
-// Issue 7 job 7, chat: the game's player on the Menu scene (ChatPanel, the chat strip
+// Chat: the game's player on the Menu scene (ChatPanel, the chat strip
 // SMSPanelForMenu) and other players on connections of their own (OtherPlayer), against the
 // stand-in's chat.
 using GameServer;

@@ -1,4 +1,4 @@
-// Issue 4, the config tables and the ship and gun data, through CfgMgr, the row classes and
+// The config tables and the ship and gun data, through CfgMgr, the row classes and
 // Wars_Values on a loaded game.
 using System;
 using System.Collections.Generic;

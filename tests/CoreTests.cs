@@ -1,4 +1,4 @@
-// The core the game stands on (issue 3): ServerEventMgr between the network and EventClass, UI
+// The core the game stands on: ServerEventMgr between the network and EventClass, UI
 // listeners, tweens, the alarm clocks and the panel lookup, through the game's own classes.
 using System;
 using System.Collections.Generic;

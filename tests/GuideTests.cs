@@ -1,4 +1,4 @@
-// Issue 8, the lobby guide: LvLimitPanel's notice of what a new level opens and the guide of that
+// The lobby guide: LvLimitPanel's notice of what a new level opens and the guide of that
 // level (GuidePlayManager, GuideBase), on the Menu scene (MenuScene, ShipsScene; the level-3 guide
 // lights the tech tree button, then the tech tree's return button).
 using GameServer;

@@ -1,4 +1,4 @@
-// Issue 7 job 4, the inventory: InventoryPanel opened from the main menu (MenuScene) with its
+// The inventory: InventoryPanel opened from the main menu (MenuScene) with its
 // IconBody slots and ItemDescription, against the stand-in's inventory.
 using GameServer;
 using MsgClass;

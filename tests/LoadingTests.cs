@@ -1,4 +1,4 @@
-// Issue 5, the program's start and loading, through the game's own classes against the stand-in.
+// The program's start and loading, through the game's own classes against the stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 6, login and the step into the game, through the title scene's LoginPanel against the stand-in.
+// Login and the step into the game, through the title scene's LoginPanel against the stand-in.
 using System;
 using System.Collections.Generic;
 using System.Linq;

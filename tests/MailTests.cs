@@ -1,4 +1,4 @@
-// Issue 7 job 3, mail: the right bar's MailBoxPanel and MailPanel on the Menu scene (MenuScene)
+// Mail: the right bar's MailBoxPanel and MailPanel on the Menu scene (MenuScene)
 // against the stand-in's mail.
 using System.Collections.Generic;
 using GameServer;

@@ -1,4 +1,4 @@
-// Test helper: the Menu scene's service panels (issue 7 jobs 2-5, 7, 8), built like MenuScene's
+// Test helper: the Menu scene's service panels, built like MenuScene's
 // main menu: the return bar, the store with its confirm and gift dialogs, the right bar with the
 // mailbox (its other panels bare, hidden), the inventory with the item description, the chat
 // window and the menu's chat strip (SMSPanelForMenu), the settings panel, and outside the UI the

@@ -1,4 +1,4 @@
-// Issue 7, the main menu and its services, through MainMenuPanel on the Menu scene (MenuScene)
+// The main menu and its services, through MainMenuPanel on the Menu scene (MenuScene)
 // against the game-server stand-in.
 using System;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Issue 8, officers: the officer list (OfficerInventoryPanel), a ship's officer places
+// Officers: the officer list (OfficerInventoryPanel), a ship's officer places
 // (ShipOfficerPanel, OfficerSlotPanel), the ID card, the promotion (OfficerPromotionPanel) and
 // the dismissal, on the Menu scene (MenuScene, ShipsScene) against the game-server stand-in.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 12, the platform: analytics (TalkingData stand-in), the platform SDK's login, account switch
+// The platform: analytics (TalkingData stand-in), the platform SDK's login, account switch
 // and pay callbacks (SDKHandler, as the SDK calls it), the real-money purchase (StoreProp, Purchaser,
 // the web order on the stand-in, IAPManager and the store stand-in) and the quick buy panels.
 using System;

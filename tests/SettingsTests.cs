@@ -1,4 +1,4 @@
-// Issue 7 job 8, settings: SettingPanel opened from the main menu (MenuScene), its changes reaching
+// Settings: SettingPanel opened from the main menu (MenuScene), its changes reaching
 // the scene's MusicListener, QualitySettings and OceanControlSystem, and the menu chat setting
 // reaching the chat strip at the next menu start (InitChat).
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Issue 8, ships: the tech tree and unlocking (TechTreePanel, ShipUnlockPanel), building a ship,
+// Ships: the tech tree and unlocking (TechTreePanel, ShipUnlockPanel), building a ship,
 // the ship details and selling (DetailShipInfoPanel), parts (ShipPartPanel), coatings and flags
 // (CoatingPanel, MidCoatingPanel, CoatingSlectItem) and the weapon views (LookWeaponPanel,
 // RefitWeaponPanel), on the Menu scene (MenuScene, ShipsScene) against the game-server stand-in.

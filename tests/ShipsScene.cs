@@ -1,4 +1,4 @@
-// Test helper: the Menu scene's panels of issue 8 (officers, ships, tasks, activities, the lobby
+// Test helper: the Menu scene's panels (officers, ships, tasks, activities, the lobby
 // guide), built in code under the UI root of a MenuScene as the scene file would hold them, named
 // as the code finds them (UIManager.GetCompByName). Build them right after MenuScene.Build, in
 // the same frame, so they are there before MainMenuPanel starts:

@@ -1,4 +1,4 @@
-// Issue 7 job 2, the store: GameStorePanel opened from the main menu (MenuScene), its products
+// The store: GameStorePanel opened from the main menu (MenuScene), its products
 // bought through ConfirmBuyPanel or given through SendGoodsPanel, against the stand-in's store.
 using GameServer;
 using MsgClass;

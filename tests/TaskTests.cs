@@ -1,4 +1,4 @@
-// Issue 8, tasks: the achievement list (TaskManager) and the task window (TasksPanel), on the Menu
+// Tasks: the achievement list (TaskManager) and the task window (TasksPanel), on the Menu
 // scene (MenuScene, ShipsScene) against the game-server stand-in.
 using System.Collections.Generic;
 using System.Linq;

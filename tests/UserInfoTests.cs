@@ -1,4 +1,4 @@
-// Issue 7, job 6: the user info panel and the rename from it, on the main menu against the stand-in.
+// The user info panel and the rename from it, on the main menu against the stand-in.
 using GameServer;
 using Player;
 using Xunit;
