@@ -174,9 +174,8 @@ public class MessageBox : MonoBehaviour
         {
             if (m_BoxInfoList[0].okStr == null)
             {
-                // Falls back to the shared confirm string, the same Id NetMessageBox uses as
-                // ConfirmMsg.
-                this.m_OkText.text = Wars_Values.stringsDic[0x22];
+                // Falls back to the shared confirm string.
+                this.m_OkText.text = Wars_Values.stringsDic[NetMessageBox.ConfirmMsg];
             }
             else
             {

@@ -73,7 +73,7 @@ public class NetMessageBox : MonoBehaviour
     {
         string str;
         // The OK label is refreshed on every show, so it follows the current stringsDic.
-        if (Wars_Values.stringsDic.TryGetValue(0x22, out str))
+        if (Wars_Values.stringsDic.TryGetValue(ConfirmMsg, out str))
         {
             this.OkBtnText.text = str;
         }
