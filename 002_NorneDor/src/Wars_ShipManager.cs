@@ -190,12 +190,12 @@ public class Wars_ShipManager : MonoBehaviour
 			{
 				_toTotalLength += shipValue.shipElements.cwPropellers.Length;
 			}
-			// With no propellers a single thrust point is placed under the stern, and num is kept
+			// With no propellers a single thrust point is placed under the stern, and thrustPointCount is kept
 			// at 1 so speedPara does not divide by zero.
-			float num = _toTotalLength;
-			if (num == 0f)
+			float thrustPointCount = _toTotalLength;
+			if (thrustPointCount == 0f)
 			{
-				num = 1f;
+				thrustPointCount = 1f;
 				forcePoint = new Vector3[1];
 				forceHeight = new bool[1];
 				forcePoint[0] = new Vector3(0f, -1f, -shipData.shipData[0].floatPointsFront);
@@ -204,27 +204,27 @@ public class Wars_ShipManager : MonoBehaviour
 			{
 				forcePoint = new Vector3[_toTotalLength];
 				forceHeight = new bool[_toTotalLength];
-				int num2 = 0;
+				int forcePointIndex = 0;
 				if (shipValue.shipElements.acPropellers != null)
 				{
 					for (int j = 0; j < shipValue.shipElements.acPropellers.Length; j++)
 					{
-						forcePoint[num2] = base.transform.InverseTransformPoint(shipValue.shipElements.acPropellers[j].position);
-						num2++;
+						forcePoint[forcePointIndex] = base.transform.InverseTransformPoint(shipValue.shipElements.acPropellers[j].position);
+						forcePointIndex++;
 					}
 				}
 				if (shipValue.shipElements.cwPropellers != null)
 				{
 					for (int k = 0; k < shipValue.shipElements.cwPropellers.Length; k++)
 					{
-						forcePoint[num2] = base.transform.InverseTransformPoint(shipValue.shipElements.cwPropellers[k].position);
-						num2++;
+						forcePoint[forcePointIndex] = base.transform.InverseTransformPoint(shipValue.shipElements.cwPropellers[k].position);
+						forcePointIndex++;
 					}
 				}
 			}
 			// Thrust per propeller is split evenly so total thrust does not depend on propeller
 			// count. Drag of 50 or more clamps the divisor to zero and makes speedPara infinite.
-			speedPara = 0.26f * m_rigi.mass * m_rigi.drag / Mathf.Clamp01((50f - m_rigi.drag) / 50f) / num;
+			speedPara = 0.26f * m_rigi.mass * m_rigi.drag / Mathf.Clamp01((50f - m_rigi.drag) / 50f) / thrustPointCount;
 			SetFloatPoints();
 			shipValue.ShipForward = base.transform.forward;
 			shipValue.ShipRight = base.transform.right;
@@ -263,12 +263,12 @@ public class Wars_ShipManager : MonoBehaviour
 		shipValue.MaxSpeed = shipData.maxSpeed;
 		shipValue.Acce = shipData.shipData[0].acce;
 		shipValue.DeAcce = shipData.shipData[0].dece;
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		float num4 = 0f;
-		float num5 = 0f;
-		float num6 = 0f;
+		float camoSpeedRate = 0f;
+		float camoAcceRate = 0f;
+		float camoHpRate = 0f;
+		float camoArmorRate = 0f;
+		float camoSightRate = 0f;
+		float camoConcealRate = 0f;
 		if (shipValue.camouflage >= 0)
 		{
 			// Camouflage bonuses: only the first entry whose AppearanceID matches is read;
@@ -294,22 +294,22 @@ public class Wars_ShipManager : MonoBehaviour
 							switch (propertyType[j])
 							{
 							case 5:
-								num = (float)propertyValue[j] * 0.01f;
+								camoSpeedRate = (float)propertyValue[j] * 0.01f;
 								break;
 							case 6:
-								num2 = (float)propertyValue[j] * 0.01f;
+								camoAcceRate = (float)propertyValue[j] * 0.01f;
 								break;
 							case 11:
-								num3 = (float)propertyValue[j] * 0.01f;
+								camoHpRate = (float)propertyValue[j] * 0.01f;
 								break;
 							case 12:
-								num4 = (float)propertyValue[j] * 0.01f;
+								camoArmorRate = (float)propertyValue[j] * 0.01f;
 								break;
 							case 14:
-								num5 = (float)propertyValue[j] * 0.01f;
+								camoSightRate = (float)propertyValue[j] * 0.01f;
 								break;
 							case 25:
-								num6 = (float)propertyValue[j] * 0.01f;
+								camoConcealRate = (float)propertyValue[j] * 0.01f;
 								break;
 							}
 						}
@@ -341,10 +341,10 @@ public class Wars_ShipManager : MonoBehaviour
 		{
 			return;
 		}
-		// Property 5 and camouflage value num are both fractions of the base, so 10 plus 0.05
+		// Property 5 and camouflage value camoSpeedRate are both fractions of the base, so 10 plus 0.05
 		// gives +15% speed; the same factor scales reverse speed.
-		_useMaxSpeed += _useMaxSpeed * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 5) * 0.01f + num);
-		_useMinSpeed += _useMinSpeed * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 5) * 0.01f + num);
+		_useMaxSpeed += _useMaxSpeed * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 5) * 0.01f + camoSpeedRate);
+		_useMinSpeed += _useMinSpeed * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 5) * 0.01f + camoSpeedRate);
 		maxSpeed = _useMaxSpeed;
 		_tiltPower = shipData.shipData[0].tiltPower;
 		_tiltPower -= shipData.shipData[0].tiltPower * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 7) * 0.01f);
@@ -356,12 +356,12 @@ public class Wars_ShipManager : MonoBehaviour
 		_maxTurnAngle += shipData.shipData[0].maxturnAngle * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 9) * 0.01f);
 		// Acceleration and deceleration follow the same load interpolation as speed, using
 		// fullLoadAcc as the share lost at full load.
-		float num7 = shipData.shipData[0].acce * (1f - shipData.shipData[0].fullLoadAcc) + (1f - (float)(shipValue.displacement - shipData.shipData[0].minDisplace) / (float)(shipData.shipData[0].maxDisplace - shipData.shipData[0].minDisplace)) * shipData.shipData[0].acce * shipData.shipData[0].fullLoadAcc;
-		float num8 = shipData.shipData[0].dece * (1f - shipData.shipData[0].fullLoadAcc) + (1f - (float)(shipValue.displacement - shipData.shipData[0].minDisplace) / (float)(shipData.shipData[0].maxDisplace - shipData.shipData[0].minDisplace)) * shipData.shipData[0].dece * shipData.shipData[0].fullLoadAcc;
-		useAcce = num7;
-		useDece = num8;
-		useAcce += num7 * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 6) * 0.01f + num2);
-		useDece += num8 * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 6) * 0.01f + num2);
+		float loadedAcce = shipData.shipData[0].acce * (1f - shipData.shipData[0].fullLoadAcc) + (1f - (float)(shipValue.displacement - shipData.shipData[0].minDisplace) / (float)(shipData.shipData[0].maxDisplace - shipData.shipData[0].minDisplace)) * shipData.shipData[0].acce * shipData.shipData[0].fullLoadAcc;
+		float loadedDece = shipData.shipData[0].dece * (1f - shipData.shipData[0].fullLoadAcc) + (1f - (float)(shipValue.displacement - shipData.shipData[0].minDisplace) / (float)(shipData.shipData[0].maxDisplace - shipData.shipData[0].minDisplace)) * shipData.shipData[0].dece * shipData.shipData[0].fullLoadAcc;
+		useAcce = loadedAcce;
+		useDece = loadedDece;
+		useAcce += loadedAcce * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 6) * 0.01f + camoAcceRate);
+		useDece += loadedDece * ((float)CommonFunc.GetShipPropertyValue(shipValue.Property, 6) * 0.01f + camoAcceRate);
 		// Both rates are scaled to 72% after the upgrade bonuses, and the buff below is added on
 		// top of that scaled value.
 		useAcce *= 0.72f;
@@ -370,26 +370,26 @@ public class Wars_ShipManager : MonoBehaviour
 		_dynamicEffect = shipData.shipData[0].dynamicEffect;
 		if (Wars_ShipLocalValue.BUFF_SHIP_PERFORMANCE)
 		{
-			useAcce += num7 * 1.2f + 0.5f;
-			useDece += num8 * 1.2f + 0.5f;
+			useAcce += loadedAcce * 1.2f + 0.5f;
+			useDece += loadedDece * 1.2f + 0.5f;
 		}
-		shipValue.Conceal += shipValue.Conceal * (num6 + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 25) * 0.01f);
-		shipValue.MaxHP += (int)((float)shipValue.MaxHP * (num3 + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 11) * 0.01f));
+		shipValue.Conceal += shipValue.Conceal * (camoConcealRate + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 25) * 0.01f);
+		shipValue.MaxHP += (int)((float)shipValue.MaxHP * (camoHpRate + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 11) * 0.01f));
 		// Armor bonuses are written into the tem arrays so the base deckArmor and beltArmor stay
 		// untouched and can be reapplied on the next call.
 		for (int k = 0; k < shipValue.deckArmor.Length; k++)
 		{
-			int num9 = shipValue.deckArmor[k];
-			num9 += (int)((float)num9 * (num4 + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 12) * 0.01f));
-			shipValue.temdeckArmor[k] = num9;
+			int deckArmorValue = shipValue.deckArmor[k];
+			deckArmorValue += (int)((float)deckArmorValue * (camoArmorRate + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 12) * 0.01f));
+			shipValue.temdeckArmor[k] = deckArmorValue;
 		}
 		for (int l = 0; l < shipValue.beltArmor.Length; l++)
 		{
-			int num10 = shipValue.beltArmor[l];
-			num10 += (int)((float)num10 * (num4 + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 12) * 0.01f));
-			shipValue.tembeltArmor[l] = num10;
+			int beltArmorValue = shipValue.beltArmor[l];
+			beltArmorValue += (int)((float)beltArmorValue * (camoArmorRate + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 12) * 0.01f));
+			shipValue.tembeltArmor[l] = beltArmorValue;
 		}
-		shipValue.EffectiveSightRange += shipValue.EffectiveSightRange * (num5 + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 14) * 0.01f);
+		shipValue.EffectiveSightRange += shipValue.EffectiveSightRange * (camoSightRate + (float)CommonFunc.GetShipPropertyValue(shipValue.Property, 14) * 0.01f);
 	}
 
 	public void SetFloatPoints()
@@ -730,10 +730,10 @@ public class Wars_ShipManager : MonoBehaviour
 			return;
 		}
 		_lastRigidPos = m_rigi.position;
-		float num = 0f;
-		float num2 = 0f;
+		float steerDegrees = 0f;
+		float speedLimit = 0f;
 		// Reverse thrust is scaled by the reverse limit and forward thrust by the forward limit.
-		num2 = ((!(shipValue.objectSpeed >= 0f)) ? Mathf.Abs(_useMinSpeed) : _useMaxSpeed);
+		speedLimit = ((!(shipValue.objectSpeed >= 0f)) ? Mathf.Abs(_useMinSpeed) : _useMaxSpeed);
 		shipValue.turnAngle = Mathf.Clamp(shipValue.turnAngle, -1f, 1f);
 		if (!shipValue.sunk)
 		{
@@ -743,7 +743,7 @@ public class Wars_ShipManager : MonoBehaviour
 		{
 			shipValue.objectSpeed = 0f;
 		}
-		moveSpeed = DampSpeed(moveSpeed, shipValue.objectSpeed * maxPower * num2);
+		moveSpeed = DampSpeed(moveSpeed, shipValue.objectSpeed * maxPower * speedLimit);
 		// The helm eases toward the requested turn at a rate set by useTurnLag instead of
 		// snapping.
 		turningAngle += (shipValue.turnAngle - turningAngle) * useTurnLag * Time.fixedDeltaTime * 0.1f;
@@ -755,21 +755,21 @@ public class Wars_ShipManager : MonoBehaviour
 			{
 				// Dividing moveSpeed by its absolute value keeps the sign, so steering is mirrored
 				// when going astern.
-				num = TurningForce(moveSpeed, _useMaxSpeed) * turningAngle * _maxTurnAngle / 9f * Time.fixedDeltaTime * (moveSpeed / Mathf.Abs(moveSpeed));
+				steerDegrees = TurningForce(moveSpeed, _useMaxSpeed) * turningAngle * _maxTurnAngle / 9f * Time.fixedDeltaTime * (moveSpeed / Mathf.Abs(moveSpeed));
 			}
-			Quaternion quaternion = ((!shipValue.sunk) ? Quaternion.Euler(new Vector3(0f, m_rigi.rotation.eulerAngles.y + num, 0f)) : Quaternion.Euler(new Vector3(m_rigi.rotation.eulerAngles.x, m_rigi.rotation.eulerAngles.y + num, m_rigi.rotation.eulerAngles.z)));
-			m_rigi.rotation = quaternion;
+			Quaternion steeredRotation = ((!shipValue.sunk) ? Quaternion.Euler(new Vector3(0f, m_rigi.rotation.eulerAngles.y + steerDegrees, 0f)) : Quaternion.Euler(new Vector3(m_rigi.rotation.eulerAngles.x, m_rigi.rotation.eulerAngles.y + steerDegrees, m_rigi.rotation.eulerAngles.z)));
+			m_rigi.rotation = steeredRotation;
 			m_rigi.MovePosition(base.transform.position + moveSpeed * base.transform.forward * 1.3f / 5f * Time.fixedDeltaTime);
 		}
 		else
 		{
 			if (moveSpeed != 0f)
 			{
-				num = TurningForce(moveSpeed, _useMaxSpeed) * turningAngle * _maxTurnAngle / 9f * -1f;
+				steerDegrees = TurningForce(moveSpeed, _useMaxSpeed) * turningAngle * _maxTurnAngle / 9f * -1f;
 			}
-			Vector3 vector = new Vector3(Mathf.Sin(num * Mathf.Deg2Rad), 0f, Mathf.Cos(num * Mathf.Deg2Rad));
-			vector = ((!(vector != Vector3.zero)) ? new Vector3(base.transform.forward.x, 0f, base.transform.forward.z) : base.transform.TransformDirection(vector));
-			int num3 = 0;
+			Vector3 thrustDirection = new Vector3(Mathf.Sin(steerDegrees * Mathf.Deg2Rad), 0f, Mathf.Cos(steerDegrees * Mathf.Deg2Rad));
+			thrustDirection = ((!(thrustDirection != Vector3.zero)) ? new Vector3(base.transform.forward.x, 0f, base.transform.forward.z) : base.transform.TransformDirection(thrustDirection));
+			int forcePointIndex = 0;
 			if (_toTotalLength > 0)
 			{
 				for (int i = 0; shipValue.shipElements.acPropellers != null && i < shipValue.shipElements.acPropellers.Length; i++)
@@ -777,37 +777,37 @@ public class Wars_ShipManager : MonoBehaviour
 					// Propellers out of the water (forceHeight set by CheckSeaHeight) give no
 					// thrust. The index runs through ac then cw, the same order forcePoint was
 					// filled in.
-					if (!forceHeight[num3])
+					if (!forceHeight[forcePointIndex])
 					{
-						m_rigi.AddForceAtPosition(moveSpeed * vector * speedPara, shipValue.shipElements.acPropellers[i].position);
+						m_rigi.AddForceAtPosition(moveSpeed * thrustDirection * speedPara, shipValue.shipElements.acPropellers[i].position);
 					}
-					num3++;
+					forcePointIndex++;
 				}
 				for (int j = 0; shipValue.shipElements.cwPropellers != null && j < shipValue.shipElements.cwPropellers.Length; j++)
 				{
-					if (!forceHeight[num3])
+					if (!forceHeight[forcePointIndex])
 					{
-						m_rigi.AddForceAtPosition(moveSpeed * vector * speedPara, shipValue.shipElements.cwPropellers[j].position);
+						m_rigi.AddForceAtPosition(moveSpeed * thrustDirection * speedPara, shipValue.shipElements.cwPropellers[j].position);
 					}
-					num3++;
+					forcePointIndex++;
 				}
 			}
-			else if (!forceHeight[num3])
+			else if (!forceHeight[forcePointIndex])
 			{
-				m_rigi.AddForceAtPosition(moveSpeed * 1.3f / 5f * m_rigi.mass * m_rigi.drag / Mathf.Clamp01((50f - m_rigi.drag) / 50f) * vector, base.transform.position + base.transform.forward * -20f);
+				m_rigi.AddForceAtPosition(moveSpeed * 1.3f / 5f * m_rigi.mass * m_rigi.drag / Mathf.Clamp01((50f - m_rigi.drag) / 50f) * thrustDirection, base.transform.position + base.transform.forward * -20f);
 			}
-			// num4 is 0 when moving straight ahead and 1 when sliding sideways; it scales how much
+			// sideSlip is 0 when moving straight ahead and 1 when sliding sideways; it scales how much
 			// sideways velocity is turned toward the bow and how much turning resistance is
 			// applied.
-			float num4 = 1f - Mathf.Abs(Vector3.Dot(base.transform.forward, m_rigi.velocity.normalized));
+			float sideSlip = 1f - Mathf.Abs(Vector3.Dot(base.transform.forward, m_rigi.velocity.normalized));
 			_angleDiff = m_rigi.angularVelocity.y / Time.fixedDeltaTime / 5f;
-			Vector2 vector2 = new Vector2(m_rigi.velocity.x, m_rigi.velocity.z);
-			float magnitude = vector2.magnitude;
-			vector2 = Vector2.Lerp(vector2, new Vector2(base.transform.forward.x, base.transform.forward.z) * magnitude * Mathf.Sign(moveSpeed), num4 * _dynamicEffect * Time.fixedDeltaTime);
-			m_rigi.velocity = new Vector3(vector2.x, m_rigi.velocity.y, vector2.y);
+			Vector2 flatVelocity = new Vector2(m_rigi.velocity.x, m_rigi.velocity.z);
+			float magnitude = flatVelocity.magnitude;
+			flatVelocity = Vector2.Lerp(flatVelocity, new Vector2(base.transform.forward.x, base.transform.forward.z) * magnitude * Mathf.Sign(moveSpeed), sideSlip * _dynamicEffect * Time.fixedDeltaTime);
+			m_rigi.velocity = new Vector3(flatVelocity.x, m_rigi.velocity.y, flatVelocity.y);
 			Vector3 normalized = m_rigi.velocity.normalized;
 			normalized.y = 0f;
-			m_rigi.AddForce(normalized * _turnnigResist * (magnitude / 0.26f / shipData.maxSpeed) * num4 * -1f * m_rigi.mass);
+			m_rigi.AddForce(normalized * _turnnigResist * (magnitude / 0.26f / shipData.maxSpeed) * sideSlip * -1f * m_rigi.mass);
 			for (int k = 0; k < floatPointWorld.Length; k++)
 			{
 				if (floatPointWorld[k].y < seaHeight[k])
@@ -819,11 +819,11 @@ public class Wars_ShipManager : MonoBehaviour
 				}
 			}
 		}
-		Vector3 vector3 = base.transform.InverseTransformDirection(m_rigi.angularVelocity);
+		Vector3 localAngularVelocity = base.transform.InverseTransformDirection(m_rigi.angularVelocity);
 		// waterDrag and heightDrag act as losses out of 50 each step; a value of 5 keeps 90% of
 		// that spin or vertical speed.
-		vector3 = new Vector3(vector3.x * ((50f - shipData.shipData[0].waterDrag.x) / 50f), vector3.y * ((50f - shipData.shipData[0].waterDrag.y) / 50f), vector3.z * ((50f - shipData.shipData[0].waterDrag.z) / 50f));
-		m_rigi.angularVelocity = base.transform.TransformDirection(vector3);
+		localAngularVelocity = new Vector3(localAngularVelocity.x * ((50f - shipData.shipData[0].waterDrag.x) / 50f), localAngularVelocity.y * ((50f - shipData.shipData[0].waterDrag.y) / 50f), localAngularVelocity.z * ((50f - shipData.shipData[0].waterDrag.z) / 50f));
+		m_rigi.angularVelocity = base.transform.TransformDirection(localAngularVelocity);
 		m_rigi.velocity = new Vector3(m_rigi.velocity.x, m_rigi.velocity.y * ((50f - shipData.shipData[0].heightDrag) / 50f), m_rigi.velocity.z);
 		if (!shipValue.sunk)
 		{
@@ -880,8 +880,8 @@ public class Wars_ShipManager : MonoBehaviour
 			{
 				m_rigi.position = new Vector3(shipValue.posX, shipValue.posY, shipValue.posZ);
 			}
-			Quaternion quaternion2 = Quaternion.Euler(new Vector3(shipValue.transform.eulerAngles.x, shipValue.rotY, shipValue.transform.eulerAngles.z));
-			m_rigi.rotation = quaternion2;
+			Quaternion syncedRotation = Quaternion.Euler(new Vector3(shipValue.transform.eulerAngles.x, shipValue.rotY, shipValue.transform.eulerAngles.z));
+			m_rigi.rotation = syncedRotation;
 			base.transform.position = m_rigi.position;
 			base.transform.eulerAngles = new Vector3(shipValue.transform.eulerAngles.x, shipValue.rotY, shipValue.transform.eulerAngles.z);
 			shipValue.ShipForward = base.transform.forward;
@@ -906,8 +906,8 @@ public class Wars_ShipManager : MonoBehaviour
 			if (Mathf.Abs(_filpZ) > 75f)
 			{
 				base.transform.eulerAngles = new Vector3(shipValue.transform.eulerAngles.x, shipValue.transform.eulerAngles.y, 75f * Mathf.Sign(_filpZ));
-				Quaternion quaternion3 = Quaternion.Euler(base.transform.eulerAngles);
-				m_rigi.rotation = quaternion3;
+				Quaternion clampedRollRotation = Quaternion.Euler(base.transform.eulerAngles);
+				m_rigi.rotation = clampedRollRotation;
 			}
 			_filpZ = base.transform.eulerAngles.x;
 			if (_filpZ >= 180f)
@@ -921,8 +921,8 @@ public class Wars_ShipManager : MonoBehaviour
 			if (Mathf.Abs(_filpZ) > 20f)
 			{
 				base.transform.eulerAngles = new Vector3(20f * Mathf.Sign(_filpZ), shipValue.transform.eulerAngles.y, shipValue.transform.eulerAngles.z);
-				Quaternion quaternion4 = Quaternion.Euler(base.transform.eulerAngles);
-				m_rigi.rotation = quaternion4;
+				Quaternion clampedPitchRotation = Quaternion.Euler(base.transform.eulerAngles);
+				m_rigi.rotation = clampedPitchRotation;
 			}
 			// A live ship's height stays within half a unit of the wave band; submarines are only
 			// kept from rising above it.
@@ -937,27 +937,27 @@ public class Wars_ShipManager : MonoBehaviour
 		}
 		if (shipValue.shipElements.surfacePartS != null && shipValue.shipElements.surfacePartS.Length > 0)
 		{
-			for (int num5 = 0; num5 < shipValue.shipElements.surfacePartS.Length; num5++)
+			for (int surfacePartIndex = 0; surfacePartIndex < shipValue.shipElements.surfacePartS.Length; surfacePartIndex++)
 			{
-				if (!(shipValue.shipElements.surfacePartS[num5] != null))
+				if (!(shipValue.shipElements.surfacePartS[surfacePartIndex] != null))
 				{
 					continue;
 				}
 				// Bow and wake spray only emit when the part is within half a unit of sea level.
-				if (shipValue.shipElements.surfacePartS[num5].transform.position.y > -0.5f)
+				if (shipValue.shipElements.surfacePartS[surfacePartIndex].transform.position.y > -0.5f)
 				{
-					if (shipValue.shipElements.surfacePartS[num5].transform.position.y < 0.5f)
+					if (shipValue.shipElements.surfacePartS[surfacePartIndex].transform.position.y < 0.5f)
 					{
-						shipValue.shipElements.surfacePartS[num5].enableEmission = true;
+						shipValue.shipElements.surfacePartS[surfacePartIndex].enableEmission = true;
 					}
 					else
 					{
-						shipValue.shipElements.surfacePartS[num5].enableEmission = false;
+						shipValue.shipElements.surfacePartS[surfacePartIndex].enableEmission = false;
 					}
 				}
 				else
 				{
-					shipValue.shipElements.surfacePartS[num5].enableEmission = false;
+					shipValue.shipElements.surfacePartS[surfacePartIndex].enableEmission = false;
 				}
 			}
 		}
@@ -965,33 +965,33 @@ public class Wars_ShipManager : MonoBehaviour
 		{
 			return;
 		}
-		for (int num6 = 0; num6 < shipValue.shipElements.shipSteam.Length; num6++)
+		for (int steamIndex = 0; steamIndex < shipValue.shipElements.shipSteam.Length; steamIndex++)
 		{
 			if (!shipValue.sunk)
 			{
 				if (!shipValue.smoking)
 				{
-					shipValue.shipElements.shipSteam[num6].wParticles.emissionRate = shipValue.shipElements.shipSteam[num6].minEmit + Mathf.Abs(shipValue.objectSpeed) * shipValue.shipElements.shipSteam[num6].emitDiff;
-					shipValue.shipElements.shipSteam[num6].wParticles.startSpeed = shipValue.shipElements.shipSteam[num6].minSpeed + Mathf.Abs(shipValue.objectSpeed) * shipValue.shipElements.shipSteam[num6].speedDiff;
-					shipValue.shipElements.shipSteam[num6].wParticles.startLifetime = shipValue.shipElements.shipSteam[num6].minLife + Mathf.Abs(shipValue.objectSpeed) * shipValue.shipElements.shipSteam[num6].liftDiff;
-					shipValue.shipElements.shipSteam[num6].wParticles.startColor = new Color(shipValue.shipElements.shipSteam[num6].wParticles.startColor.r, shipValue.shipElements.shipSteam[num6].wParticles.startColor.g, shipValue.shipElements.shipSteam[num6].wParticles.startColor.b, (shipValue.shipElements.shipSteam[num6].minTransparent + Mathf.Abs(shipValue.objectSpeed) * shipValue.shipElements.shipSteam[num6].transDiff) / 255f);
-					shipValue.shipElements.shipSteam[num6].wParticles.gravityModifier = 0.01f;
+					shipValue.shipElements.shipSteam[steamIndex].wParticles.emissionRate = shipValue.shipElements.shipSteam[steamIndex].minEmit + Mathf.Abs(shipValue.objectSpeed) * shipValue.shipElements.shipSteam[steamIndex].emitDiff;
+					shipValue.shipElements.shipSteam[steamIndex].wParticles.startSpeed = shipValue.shipElements.shipSteam[steamIndex].minSpeed + Mathf.Abs(shipValue.objectSpeed) * shipValue.shipElements.shipSteam[steamIndex].speedDiff;
+					shipValue.shipElements.shipSteam[steamIndex].wParticles.startLifetime = shipValue.shipElements.shipSteam[steamIndex].minLife + Mathf.Abs(shipValue.objectSpeed) * shipValue.shipElements.shipSteam[steamIndex].liftDiff;
+					shipValue.shipElements.shipSteam[steamIndex].wParticles.startColor = new Color(shipValue.shipElements.shipSteam[steamIndex].wParticles.startColor.r, shipValue.shipElements.shipSteam[steamIndex].wParticles.startColor.g, shipValue.shipElements.shipSteam[steamIndex].wParticles.startColor.b, (shipValue.shipElements.shipSteam[steamIndex].minTransparent + Mathf.Abs(shipValue.objectSpeed) * shipValue.shipElements.shipSteam[steamIndex].transDiff) / 255f);
+					shipValue.shipElements.shipSteam[steamIndex].wParticles.gravityModifier = 0.01f;
 				}
 				else
 				{
 					// While smoking, the first steam slot drives the shared smoke point and all
 					// funnel steam is turned off.
-					if (num6 == 0)
+					if (steamIndex == 0)
 					{
 						shipValue.smokePoint.wParticles.emissionRate = shipValue.smokePoint.minEmit + Mathf.Abs(shipValue.objectSpeed) * shipValue.smokePoint.emitDiff;
 						shipValue.smokePoint.wParticles.startLifetime = shipValue.smokePoint.minLife + Mathf.Abs(shipValue.objectSpeed) * shipValue.smokePoint.liftDiff;
 					}
-					shipValue.shipElements.shipSteam[num6].wParticles.emissionRate = 0f;
+					shipValue.shipElements.shipSteam[steamIndex].wParticles.emissionRate = 0f;
 				}
 			}
 			else
 			{
-				shipValue.shipElements.shipSteam[num6].wParticles.emissionRate = 0f;
+				shipValue.shipElements.shipSteam[steamIndex].wParticles.emissionRate = 0f;
 			}
 		}
 	}
@@ -1037,9 +1037,9 @@ public class Wars_ShipManager : MonoBehaviour
 		sunkSpeed = 0.05f;
 		// A ship still above 38% of its HP before the last hit gets a 5.5 s delay before its
 		// particle is detached.
-		bool flag = ((float)lastHP / ((float)maxHP * 1f) > 0.38f) ? true : false;
-		sunkDelay = (flag ? 5.5f : 0f);
-		return flag;
+		bool hadHighHp = ((float)lastHP / ((float)maxHP * 1f) > 0.38f) ? true : false;
+		sunkDelay = (hadHighHp ? 5.5f : 0f);
+		return hadHighHp;
 	}
 
 	private void SunkMotion()
@@ -1048,8 +1048,8 @@ public class Wars_ShipManager : MonoBehaviour
 		// The ship sinks eight times faster while still above y 0, and stops updating once it
 		// drops below -20.5.
 		m_rigi.position = new Vector3(m_rigi.position.x, m_rigi.position.y - sunkSpeed * ((m_rigi.position.y < 0f) ? 1f : 8f) * Time.deltaTime, m_rigi.position.z);
-		Quaternion quaternion = Quaternion.Euler(new Vector3(m_rigi.rotation.eulerAngles.x + (float)(font ? 1 : (-1)) * 0.5f * Time.deltaTime, m_rigi.rotation.eulerAngles.y, m_rigi.rotation.eulerAngles.z + (float)(left ? 1 : (-1)) * 0.5f * Time.deltaTime));
-		m_rigi.rotation = quaternion;
+		Quaternion sinkingRotation = Quaternion.Euler(new Vector3(m_rigi.rotation.eulerAngles.x + (float)(font ? 1 : (-1)) * 0.5f * Time.deltaTime, m_rigi.rotation.eulerAngles.y, m_rigi.rotation.eulerAngles.z + (float)(left ? 1 : (-1)) * 0.5f * Time.deltaTime));
+		m_rigi.rotation = sinkingRotation;
 		if (m_rigi.position.y <= -20.5f)
 		{
 			enableShip = false;
@@ -1085,8 +1085,8 @@ public class Wars_ShipManager : MonoBehaviour
 	{
 		// Turning is strongest near 82% of top speed (sin 90°) and falls to sin 110° ≈ 0.94 at
 		// full speed; it is zero when stopped.
-		float num = Mathf.Abs(moveSpeed / maxSpeed);
-		return Mathf.Sin((num * range + shiftValue) * Mathf.Deg2Rad);
+		float speedRatio = Mathf.Abs(moveSpeed / maxSpeed);
+		return Mathf.Sin((speedRatio * range + shiftValue) * Mathf.Deg2Rad);
 	}
 
 	public void CalculateCameraDistance()
@@ -1163,20 +1163,20 @@ public class Wars_ShipManager : MonoBehaviour
 		{
 			return;
 		}
-		Wars_ShipLocalValue component = c.contacts[0].otherCollider.gameObject.transform.root.GetComponent<Wars_ShipLocalValue>();
-		if (!component)
+		Wars_ShipLocalValue otherShip = c.contacts[0].otherCollider.gameObject.transform.root.GetComponent<Wars_ShipLocalValue>();
+		if (!otherShip)
 		{
 			return;
 		}
-		if (component.sunk)
+		if (otherShip.sunk)
 		{
 			return;
 		}
-		if (component.playerTeam == shipValue.playerTeam)
+		if (otherShip.playerTeam == shipValue.playerTeam)
 		{
 			return;
 		}
-		Wars_SceneManage.ShipCollisionDetected(shipValue, component, CheckHitPart(c.contacts[0].thisCollider.gameObject.name), CheckHitPart(c.contacts[0].otherCollider.gameObject.name));
+		Wars_SceneManage.ShipCollisionDetected(shipValue, otherShip, CheckHitPart(c.contacts[0].thisCollider.gameObject.name), CheckHitPart(c.contacts[0].otherCollider.gameObject.name));
 	}
 
 	public void OnCollisionStay(Collision c)
