@@ -110,15 +110,15 @@ public class ShipSpawner : UnityEngine.MonoBehaviour {
         pObject.beltRight[0] = (pObject.beltRight[1] = (pObject.beltRight[2] = 1f));
         pObject.deck[0] = (pObject.deck[1] = (pObject.deck[2] = 1f));
         for (int i = 0; i < num; i++) {
-            int num2 = -1;
+            int mountedGunIndex = -1;
             if (pObject.shipData.shipData[0].defaultGunMounted[i] >= 0 && pObject.shipData.shipData[0].defaultGunMounted[i] < Wars_Values.CheckGunInfoLength()) {
                 CreateGunsSet(pObject.shipData.shipData[0].defaultGunMounted[i], i, pObject.gameObject);
-                num2 = i;
+                mountedGunIndex = i;
             }
-            if (num2 != -1) {
-                pObject.displacement += (int)(pObject.gunMounted[num2].gunData.weight + (float)(pObject.gunMounted[num2].bullets[0] / pObject.gunMounted[num2].gunData.bind) * pObject.gunMounted[num2].gunData.weightPerBind + (float)(pObject.gunMounted[num2].bullets[1] / pObject.gunMounted[num2].gunData.bind) * pObject.gunMounted[num2].gunData.weightPerBind);
-                pObject.gunMounted[num2].GetComponent<Wars_NavalGun>().ApplyDataToGun(pObject, num2);
-                pObject.gunMounted[num2].GetComponent<Wars_NavalGun>().SetGunEnabled(true);
+            if (mountedGunIndex != -1) {
+                pObject.displacement += (int)(pObject.gunMounted[mountedGunIndex].gunData.weight + (float)(pObject.gunMounted[mountedGunIndex].bullets[0] / pObject.gunMounted[mountedGunIndex].gunData.bind) * pObject.gunMounted[mountedGunIndex].gunData.weightPerBind + (float)(pObject.gunMounted[mountedGunIndex].bullets[1] / pObject.gunMounted[mountedGunIndex].gunData.bind) * pObject.gunMounted[mountedGunIndex].gunData.weightPerBind);
+                pObject.gunMounted[mountedGunIndex].GetComponent<Wars_NavalGun>().ApplyDataToGun(pObject, mountedGunIndex);
+                pObject.gunMounted[mountedGunIndex].GetComponent<Wars_NavalGun>().SetGunEnabled(true);
             }
         }
     }
