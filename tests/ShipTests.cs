@@ -1,4 +1,4 @@
-// Issue 8, ships: the tech tree and unlocking (TechTreePanel, ShipUnlockPanel), building a ship,
+// Ships: the tech tree and unlocking (TechTreePanel, ShipUnlockPanel), building a ship,
 // the ship details and selling (DetailShipInfoPanel), parts (ShipPartPanel), coatings and flags
 // (CoatingPanel, MidCoatingPanel, CoatingSlectItem) and the weapon views (LookWeaponPanel,
 // RefitWeaponPanel), on the Menu scene (MenuScene, ShipsScene) against the game-server stand-in.
@@ -240,6 +240,7 @@ namespace Tests
             MenuScene.Tap(dazzle.gameObject);
             Assert.True(coating.MidPanel.gameObject.activeSelf);
             MenuScene.Tap(coating.MidPanel.DownBtn.gameObject);
+            Assert.Equal(Wars_Values.stringsDic[4511], MessageBox.ins.m_TitleText.text);
             MenuScene.Tap(MessageBox.ins.m_OkBtn.gameObject);
             Assert.True(Engine.PumpUntil(() => dazzle.State == CoatingPanel.State.Unlock));
             Assert.Equal(1000 - 100, player.Gold);

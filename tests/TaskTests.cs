@@ -1,4 +1,4 @@
-// Issue 8, tasks: the achievement list (TaskManager) and the task window (TasksPanel), on the Menu
+// Tasks: the achievement list (TaskManager) and the task window (TasksPanel), on the Menu
 // scene (MenuScene, ShipsScene) against the game-server stand-in.
 using System.Collections.Generic;
 using System.Linq;
@@ -39,6 +39,16 @@ namespace Tests
             List<Transform> rows = Rows(tasks);
             Assert.Equal(new[] { "Basic Training" }, rows.Select(r => r.Find("Name").GetComponent<Text>().text));
             Assert.True(rows[0].Find("GetBtn").gameObject.activeSelf);
+
+            // A claim the server refuses (it has no reward waiting) closes its waiting box; the task
+            // stays claimable.
+            AchieveRow row = GameWorld.Host.Achievements(player)[BasicTraining];
+            row.status = GameServerHost.AchieveRewarded;
+            MenuScene.Tap(rows[0].Find("GetBtn").gameObject);
+            Assert.True(MessageBox.ins.m_RootObj.activeSelf);
+            Assert.True(Engine.PumpUntil(() => !MessageBox.ins.m_RootObj.activeSelf));
+            Assert.Equal(AchieveState.CompletedAndNotRewarded, Task(BasicTraining).AchieveState);
+            row.status = GameServerHost.AchieveNotRewarded;
 
             // Claiming it pays the package and marks it rewarded; First Victory shows, not claimable.
             MenuScene.Tap(rows[0].Find("GetBtn").gameObject);
