@@ -168,27 +168,14 @@ public class SocketClientProxy : SocketClient
     public void Send(byte[] data, int cmd, string modulName, SessionCallBack callBack, object cbParam,
         SessionCallBack errorcallBack)
     {
-        // The answer is read on the receive thread: the request is listed before it can arrive.
-        lock (requestList)
-        {
-        int seq = Send(data, SessionData.TYPE_REQUEST,
-            SessionData.OPTION_PROTOBUF, SessionData.NORMAL, cmd);
-
-        SessionData sd = CreateSession(seq, cmd, modulName, callBack, cbParam, errorcallBack);
-        if (!requestList.ContainsKey(sd.seq))
-        {
-            requestList.Add(sd.seq, sd);
-        }
-        else
-        {
-            Debug.LogError("The key was used by the other event for send request!!");
-        }
-        }
+        Send(data, SessionData.TYPE_REQUEST,
+            SessionData.OPTION_PROTOBUF, SessionData.NORMAL, cmd, modulName, callBack, cbParam, errorcallBack);
     }
 
     public void Send(byte[] data, byte type, byte option, short reserve, int cmd, string modulName,
         SessionCallBack callBack, object cbParam, SessionCallBack errorcallBack)
     {
+        // The answer is read on the receive thread: the request is listed before it can arrive.
         lock (requestList)
         {
         int seq = Send(data, type, option, reserve, cmd);
