@@ -3,6 +3,7 @@
 // (BattleScene.cs and BattleScene.Fight.cs build the scene's objects).
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GameServer;
 using MsgClass;
 using UnityEngine;
@@ -135,6 +136,9 @@ namespace Tests
                 Wars_ShipLocalValue me = NFLSceneManager.player, enemy = battle.SceneManage.playerObj[other.SeatID];
                 BattleState state = GameWorld.Host.BattleOf(GameWorld.Host.GetPlayer(Wars_Values.p_data.id));
                 int full = enemy.hp;
+                // The enemy's front deck has no armour left; the player's is down to its last point.
+                state.Seat(other.SeatID).Info.partHP[0] = 0;
+                state.Seat(me.seatID).Info.partHP[0] = 1;
 
                 // Salvos until a shell strikes: the hit the shell reports is confirmed, every
                 // player hears the target's hit points, which its marker's bar shows.
@@ -147,8 +151,11 @@ namespace Tests
                 Engine.PumpFor(0.1f, 0.02f);
                 Assert.Equal((float)enemy.hp / enemy.MaxHP, TargetingSystem.GetTarGetMarker(enemy).HP.fillAmount, 4);
                 Assert.True(battle.Kills.HitMessage.gameObject.activeSelf);
-                // The shell reached the hull and set the target on fire: the player is told.
+                // The shell reached the hull and set the target on fire: the player is told, and
+                // the fire burns its hit points down.
                 Assert.True(Engine.PumpUntil(() => battle.Kills.OnFireMessage.gameObject.activeSelf, 0.02f));
+                int burning = enemy.hp;
+                Assert.True(Engine.PumpUntil(() => enemy.hp < burning));
 
                 // The other player's HE shell strikes the player's front deck: the armour panel
                 // shows the hit points left and the deck burns.
@@ -157,6 +164,10 @@ namespace Tests
                 Assert.True(Engine.PumpUntil(() => me.hp == onMe.shipHP[0]));
                 Assert.True(me.hp < me.MaxHP);
                 Assert.Equal(((float)me.hp / me.MaxHP * 100f).ToString("F0") + "%", battle.Armor.HPtext.text);
+                // The hit breaks through the player's deck (not the enemy's, hit before): the
+                // alarm sounds and holds off the next for its cooldown.
+                Assert.Equal(0, onMe.partHP[0]);
+                Assert.True((float)typeof(ArmorSystem).GetField("_soundCD", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(battle.Armor) > 0f);
                 Assert.True(Engine.PumpUntil(() => battle.Armor.Fire_breaking_out.gameObject.activeSelf));
                 DebuffInfo fire = state.Seat(me.seatID).Info.debuffInfo.Find(d => d.debuffType == GameServerHost.DebuffFire);
 

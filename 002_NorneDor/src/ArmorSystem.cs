@@ -89,8 +89,7 @@ public class ArmorSystem : MonoBehaviour {
     {
         get
         {
-            // Falls back to 50 HP per armor plate when no observed ship exists yet, so the ratios
-            // in _checkArmor still have a divisor.
+            // Falls back to 50 HP per armor plate when no observed ship exists yet.
             if (NFLSceneManager.observer == null) return 50;
             return NFLSceneManager.observer.shipData.shipData[0].ArmorHP;
         }
@@ -165,26 +164,29 @@ public class ArmorSystem : MonoBehaviour {
         #endregion
 
         // The cache is updated after the breach test, because the test compares the old values
-        // with the new ones.
-        _tmpBattleStatus.deckf = aholp.partHP[0];
-        _tmpBattleStatus.deckm = aholp.partHP[1];
-        _tmpBattleStatus.deckr = aholp.partHP[2];
+        // with the new ones. It holds the local player's values only, so hits on other seats
+        // leave it as it is.
+        if (NFLSceneManager.player != null && aholp.targetSeatID == NFLSceneManager.player.seatID)
+        {
+            _tmpBattleStatus.deckf = aholp.partHP[0];
+            _tmpBattleStatus.deckm = aholp.partHP[1];
+            _tmpBattleStatus.deckr = aholp.partHP[2];
 
-        _tmpBattleStatus.blf = aholp.partHP[3];
-        _tmpBattleStatus.blm = aholp.partHP[4];
-        _tmpBattleStatus.blr = aholp.partHP[5];
+            _tmpBattleStatus.blf = aholp.partHP[3];
+            _tmpBattleStatus.blm = aholp.partHP[4];
+            _tmpBattleStatus.blr = aholp.partHP[5];
 
-        _tmpBattleStatus.brf = aholp.partHP[6];
-        _tmpBattleStatus.brm = aholp.partHP[7];
-        _tmpBattleStatus.brr = aholp.partHP[8];
+            _tmpBattleStatus.brf = aholp.partHP[6];
+            _tmpBattleStatus.brm = aholp.partHP[7];
+            _tmpBattleStatus.brr = aholp.partHP[8];
 
-        _tmpBattleStatus.hp = aholp.shipHP[0];
+            _tmpBattleStatus.hp = aholp.shipHP[0];
 
-        _tmpBattleStatus.s = aholp.shooterSeatID;
-        _tmpBattleStatus.p = aholp.targetSeatID;
+            _tmpBattleStatus.s = aholp.shooterSeatID;
+            _tmpBattleStatus.p = aholp.targetSeatID;
+        }
 
-        // Only hits on the observed ship change the HP shown and repaint the display; hits on
-        // other seats update the cache only.
+        // Only hits on the observed ship change the HP shown and repaint the display.
         if(NFLSceneManager.observer != null && aholp.targetSeatID == NFLSceneManager.observer.seatID)
         {
             NFLSceneManager.observer.hp = aholp.shipHP[0];
@@ -204,7 +206,10 @@ public class ArmorSystem : MonoBehaviour {
         }
 
         //炸卡了  解决办法:程序在这边兼容一下
-        if (ansHPChange.partHP != null && ansHPChange.partHP.Count >= 9)
+        // Like a hit, a change on another seat leaves the local player's parts in the cache as
+        // they are.
+        if (ansHPChange.partHP != null && ansHPChange.partHP.Count >= 9
+            && NFLSceneManager.player != null && ansHPChange.seatID == NFLSceneManager.player.seatID)
         {
             _tmpBattleStatus.deckf = ansHPChange.partHP[0];
             _tmpBattleStatus.deckm = ansHPChange.partHP[1];
@@ -223,7 +228,7 @@ public class ArmorSystem : MonoBehaviour {
 
         _tmpBattleStatus.p = ansHPChange.seatID;
 
-        if (NFLSceneManager.player != null && _tmpBattleStatus.p == NFLSceneManager.observer.seatID)
+        if (NFLSceneManager.observer != null && _tmpBattleStatus.p == NFLSceneManager.observer.seatID)
         {
             _checkArmor();
         }
@@ -273,6 +278,8 @@ public class ArmorSystem : MonoBehaviour {
             }
             _PlayerLastHPPercent = Player_HPUI.fillAmount * 100.0f;      
         }
+        // Without an observed ship there are no sections to paint.
+        if (NFLSceneManager.observer == null) return;
 
         // Each section's plate count is read from temdeckArmor; a count of 0 is treated as 1 so
         // the ratio below never divides by zero.
@@ -590,7 +597,7 @@ public class ArmorSystem : MonoBehaviour {
 			return;
 		}
 
-        if (aholp.debuffInfo.targetSeatID != NFLSceneManager.player.seatID)
+        if (NFLSceneManager.player == null || aholp.debuffInfo.targetSeatID != NFLSceneManager.player.seatID)
 		{
 			return;
 		}
