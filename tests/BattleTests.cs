@@ -182,6 +182,34 @@ namespace Tests
         }
 
         [Fact]
+        public void TheGatheredLeadersDifficultyTabTellsTheMembersTheMissionItSelects()
+        {
+            MenuScene menu = BattleScene.OpenMenu("Captain", ShipOperateType.Button, p =>
+            {
+                p.Level = 3;
+                p.CompletedMissionIDs.AddRange(new[] { 1, 3 });
+            });
+            BattleStartPanel start = menu.Battle.Start;
+            Dictionary<int, WarsMissionCfg> missions = CfgMgr.Instance.GetUniqueDic<WarsMissionCfg>(CfgType.WarsMission);
+            using (var mate = OtherPlayer.LogIn("Mate"))
+            {
+                // The player invites a mate (as the panel's invite box sends it) and leads the team.
+                NetManager.Send(new Req_InviteJoinTeam { playerID = mate.Account.PlayerID }, CToSEventCode.InviteJoinTeam);
+                Assert.True(Engine.PumpUntil(() => Wars_Values.p_data.teamInfo != null && Wars_Values.p_data.teamInfo.members.Count == 2));
+                BattleScene.OpenBattleStart(menu, true);
+                Assert.Equal(missions[3].Name, start.CurSelectBattleName);
+                MenuScene.Tap(start.m_GatherBtn);
+                BattleScene.ConfirmBox();
+                Assert.Equal(3, mate.WaitFor<Ans_GatherAllTeamMember>(SToCEventCode.GatherAllTeamMember).missionID);
+
+                // The hard tab selects its last open mission, and the mate is told that one.
+                MenuScene.Tap(start.m_EMengBtn);
+                Assert.Equal(missions[4].Name, start.CurSelectBattleName);
+                Assert.Equal(4, mate.WaitFor<Ans_ChangeBattle>(SToCEventCode.ChangeBattle).missionID);
+            }
+        }
+
+        [Fact]
         public void EnteringWaitsWithACountdownCancelLeavesAndTheStartTakesThePlayerToTheBattle()
         {
             MenuScene menu = BattleScene.OpenMenu();

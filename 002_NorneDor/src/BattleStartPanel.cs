@@ -1481,9 +1481,9 @@ public class BattleStartPanel : BaseUIClass
         m_MapInfo.name = m_PuTongCfgList[0].Name;
         m_MapInfo.nationID = m_PuTongCfgList[0].NationID;
 
-        TeamLeaderChangeBattle();
-
         int index = ShowMissionBtns(false);
+        // The members are told the mission that ShowMissionBtns has selected.
+        TeamLeaderChangeBattle();
         SetMissionSelectTrans(m_MissionBtnsTransList[index == -1 ? 0 : index]);
         InitShow();
     }
@@ -1530,9 +1530,8 @@ public class BattleStartPanel : BaseUIClass
         m_MapInfo.name = m_EMengCfgList[0].Name;
         m_MapInfo.nationID = m_EMengCfgList[0].NationID;
 
-        TeamLeaderChangeBattle();
-
         int index = ShowMissionBtns(false);
+        TeamLeaderChangeBattle();
         SetMissionSelectTrans(m_MissionBtnsTransList[index == -1 ? 0 : index]);
         InitShow();
     }
